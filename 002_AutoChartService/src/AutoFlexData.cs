@@ -2,6 +2,9 @@ using System.Runtime.Serialization;
 using System.ServiceModel;
 using FENROTORChartTool;
 
+namespace FENROTORChartTool
+{
+
 
 [DataContract]
 [ServiceKnownType(typeof(AutoFlexData))]
@@ -25,4 +28,5 @@ public class AutoFlexData
         get { return ScheduleInfo; }
         set { ScheduleInfo = value; }
     }
+}
 }

@@ -1,6 +1,9 @@
 using System;
 using System.Runtime.Serialization;
 
+namespace FENROTORChartTool
+{
+
 
 [Serializable]
 [DataContract]
@@ -286,4 +289,5 @@ public class AutoReportBind
     public bool BHideMaxLicChecked { get; set; }
     [DataMember]
     public bool BMultipleChart { get; set; }
+}
 }

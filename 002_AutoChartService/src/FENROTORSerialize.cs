@@ -2,6 +2,9 @@ using System;
 using System.Runtime.Serialization;
 using FENROTORChartTool;
 
+namespace FENROTORChartTool
+{
+
 [Serializable]
 public class FENROTORSerialize : ISerializable
 {
@@ -44,4 +47,5 @@ public class FENROTORSerialize : ISerializable
     }
 
 
+}
 }

@@ -1,0 +1,499 @@
+// Stand-in for Microsoft Access (the Jet engine) and its client System.Data.OleDb, which Mono does not implement (its
+// OleDbConnection constructor throws). The members FlexReport calls: OleDbConnection, OleDbCommand with its parameters,
+// OleDbDataReader, OleDbDataAdapter, OleDbType and OleDbFactory. They hand on to SQLite files through Mono.Data.Sqlite:
+// the .mdb named by the Jet connection string's Data Source (a Windows path) is a SQLite database. The Jet SQL sent is
+// made SQLite's by Jet (Jet.cs), which also attaches the files of the database's linked tables.
+// Compiled as source into a program, these types take precedence over System.Data.dll's (warning CS0436).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Globalization;
+using Mono.Data.Sqlite;
+
+namespace System.Data.OleDb
+{
+    public enum OleDbType
+    {
+        Date,
+        Numeric,
+        VarChar
+    }
+
+    public sealed class OleDbFactory : DbProviderFactory
+    {
+        public static readonly OleDbFactory Instance = new OleDbFactory();
+
+        public override DbConnection CreateConnection()
+        {
+            return new OleDbConnection();
+        }
+
+        public override DbCommand CreateCommand()
+        {
+            return new OleDbCommand();
+        }
+
+        public override DbParameter CreateParameter()
+        {
+            return new OleDbParameter();
+        }
+    }
+
+    public sealed class OleDbConnection : DbConnection
+    {
+        private readonly SqliteConnection m_Inner = new SqliteConnection();
+        private string m_ConnectionString = string.Empty;
+        private string m_DataSource = string.Empty;
+
+        static OleDbConnection()
+        {
+            Jet.RegisterFunctions();
+        }
+
+        public OleDbConnection()
+        {
+        }
+
+        public OleDbConnection(string connectionString)
+        {
+            ConnectionString = connectionString;
+        }
+
+        internal SqliteConnection Inner
+        {
+            get { return m_Inner; }
+        }
+
+        // As Jet, a missing file is an error, not a new database.
+        public override string ConnectionString
+        {
+            get { return m_ConnectionString; }
+            set
+            {
+                m_ConnectionString = value ?? string.Empty;
+                DbConnectionStringBuilder oJet = new DbConnectionStringBuilder { ConnectionString = m_ConnectionString };
+                object oSource;
+                m_DataSource = oJet.TryGetValue("Data Source", out oSource) ? (string)oSource : string.Empty;
+                SqliteConnectionStringBuilder oSqlite = new SqliteConnectionStringBuilder();
+                oSqlite.DataSource = Jet.MapPath(m_DataSource);
+                oSqlite.FailIfMissing = true;
+                m_Inner.ConnectionString = oSqlite.ConnectionString;
+            }
+        }
+
+        public override string Database
+        {
+            get { return m_DataSource; }
+        }
+
+        public override string DataSource
+        {
+            get { return m_DataSource; }
+        }
+
+        public override string ServerVersion
+        {
+            get { return m_Inner.ServerVersion; }
+        }
+
+        public override ConnectionState State
+        {
+            get { return m_Inner.State; }
+        }
+
+        public override void Open()
+        {
+            m_Inner.Open();
+            Jet.Prepare(m_Inner, Jet.MapPath(m_DataSource));
+        }
+
+        public override void Close()
+        {
+            m_Inner.Close();
+        }
+
+        public override void ChangeDatabase(string databaseName)
+        {
+            throw new NotSupportedException();
+        }
+
+        protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
+        {
+            return m_Inner.BeginTransaction(isolationLevel);
+        }
+
+        protected override DbCommand CreateDbCommand()
+        {
+            return new OleDbCommand(string.Empty, this);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                m_Inner.Dispose();
+            base.Dispose(disposing);
+        }
+    }
+
+    public sealed class OleDbCommand : DbCommand
+    {
+        private readonly SqliteCommand m_Inner = new SqliteCommand();
+        private readonly OleDbParameterCollection m_Parameters = new OleDbParameterCollection();
+        private OleDbConnection m_Connection;
+        private string m_CommandText = string.Empty;
+        private int m_CommandTimeout = 30;
+
+        public OleDbCommand()
+        {
+        }
+
+        public OleDbCommand(string cmdText)
+        {
+            CommandText = cmdText;
+        }
+
+        public OleDbCommand(string cmdText, OleDbConnection connection)
+        {
+            CommandText = cmdText;
+            Connection = connection;
+        }
+
+        public override string CommandText
+        {
+            get { return m_CommandText; }
+            set { m_CommandText = value ?? string.Empty; }
+        }
+
+        // 0 waits without limit.
+        public override int CommandTimeout
+        {
+            get { return m_CommandTimeout; }
+            set
+            {
+                m_CommandTimeout = value;
+                m_Inner.CommandTimeout = value == 0 ? int.MaxValue / 1000 : value;
+            }
+        }
+
+        public override CommandType CommandType { get; set; }
+
+        public override bool DesignTimeVisible { get; set; }
+
+        public override UpdateRowSource UpdatedRowSource { get; set; }
+
+        public new OleDbConnection Connection
+        {
+            get { return m_Connection; }
+            set
+            {
+                m_Connection = value;
+                m_Inner.Connection = value == null ? null : value.Inner;
+            }
+        }
+
+        protected override DbConnection DbConnection
+        {
+            get { return m_Connection; }
+            set { Connection = (OleDbConnection)value; }
+        }
+
+        public new OleDbParameterCollection Parameters
+        {
+            get { return m_Parameters; }
+        }
+
+        protected override DbParameterCollection DbParameterCollection
+        {
+            get { return m_Parameters; }
+        }
+
+        protected override DbTransaction DbTransaction
+        {
+            get { return m_Inner.Transaction; }
+            set { m_Inner.Transaction = (SqliteTransaction)value; }
+        }
+
+        public override void Cancel()
+        {
+            m_Inner.Cancel();
+        }
+
+        public override void Prepare()
+        {
+        }
+
+        protected override DbParameter CreateDbParameter()
+        {
+            return new OleDbParameter();
+        }
+
+        // As OleDb, parameters are bound by position: the n-th marker (? or @name) takes the n-th parameter.
+        private SqliteCommand Bind()
+        {
+            int iMarkers;
+            m_Inner.CommandText = Jet.ToSqlite(m_CommandText, out iMarkers);
+            if (iMarkers > m_Parameters.Count)
+                throw new InvalidOperationException("No value given for one or more required parameters.");
+            m_Inner.Parameters.Clear();
+            for (int i = 0; i < iMarkers; i++)
+                m_Inner.Parameters.Add(new SqliteParameter("@p" + i, m_Parameters[i].Value ?? DBNull.Value));
+            return m_Inner;
+        }
+
+        public new OleDbDataReader ExecuteReader()
+        {
+            return (OleDbDataReader)ExecuteDbDataReader(CommandBehavior.Default);
+        }
+
+        protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
+        {
+            return new OleDbDataReader(Bind().ExecuteReader(behavior));
+        }
+
+        public override int ExecuteNonQuery()
+        {
+            return Bind().ExecuteNonQuery();
+        }
+
+        public override object ExecuteScalar()
+        {
+            return Bind().ExecuteScalar();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                m_Inner.Dispose();
+            base.Dispose(disposing);
+        }
+    }
+
+    public sealed class OleDbParameter : DbParameter
+    {
+        public OleDbParameter()
+        {
+        }
+
+        public OleDbParameter(string name, OleDbType dataType, int size, string srcColumn)
+        {
+            ParameterName = name;
+            OleDbType = dataType;
+            Size = size;
+            SourceColumn = srcColumn;
+        }
+
+        public OleDbType OleDbType { get; set; }
+
+        public override DbType DbType { get; set; }
+
+        public override ParameterDirection Direction { get; set; }
+
+        public override bool IsNullable { get; set; }
+
+        public override string ParameterName { get; set; }
+
+        public override int Size { get; set; }
+
+        public override string SourceColumn { get; set; }
+
+        public override bool SourceColumnNullMapping { get; set; }
+
+        public override DataRowVersion SourceVersion { get; set; } = DataRowVersion.Current;
+
+        public override object Value { get; set; }
+
+        public override void ResetDbType()
+        {
+        }
+    }
+
+    public sealed class OleDbParameterCollection : DbParameterCollection
+    {
+        private readonly List<OleDbParameter> m_Items = new List<OleDbParameter>();
+
+        public new OleDbParameter this[int index]
+        {
+            get { return m_Items[index]; }
+        }
+
+        public OleDbParameter Add(string parameterName, OleDbType oleDbType)
+        {
+            return Add(new OleDbParameter(parameterName, oleDbType, 0, null));
+        }
+
+        public OleDbParameter Add(string parameterName, OleDbType oleDbType, int size, string sourceColumn)
+        {
+            return Add(new OleDbParameter(parameterName, oleDbType, size, sourceColumn));
+        }
+
+        public OleDbParameter AddWithValue(string parameterName, object value)
+        {
+            return Add(new OleDbParameter { ParameterName = parameterName, Value = value });
+        }
+
+        private OleDbParameter Add(OleDbParameter parameter)
+        {
+            m_Items.Add(parameter);
+            return parameter;
+        }
+
+        public override int Count
+        {
+            get { return m_Items.Count; }
+        }
+
+        public override object SyncRoot
+        {
+            get { return m_Items; }
+        }
+
+        public override int Add(object value)
+        {
+            m_Items.Add((OleDbParameter)value);
+            return m_Items.Count - 1;
+        }
+
+        public override void AddRange(Array values)
+        {
+            foreach (object oValue in values)
+                Add(oValue);
+        }
+
+        public override void Clear()
+        {
+            m_Items.Clear();
+        }
+
+        public override bool Contains(object value)
+        {
+            return IndexOf(value) >= 0;
+        }
+
+        public override bool Contains(string value)
+        {
+            return IndexOf(value) >= 0;
+        }
+
+        public override void CopyTo(Array array, int index)
+        {
+            ((ICollection)m_Items).CopyTo(array, index);
+        }
+
+        public override IEnumerator GetEnumerator()
+        {
+            return m_Items.GetEnumerator();
+        }
+
+        public override int IndexOf(object value)
+        {
+            return m_Items.IndexOf(value as OleDbParameter);
+        }
+
+        public override int IndexOf(string parameterName)
+        {
+            return m_Items.FindIndex(x => string.Equals(x.ParameterName, parameterName, StringComparison.OrdinalIgnoreCase));
+        }
+
+        public override void Insert(int index, object value)
+        {
+            m_Items.Insert(index, (OleDbParameter)value);
+        }
+
+        public override void Remove(object value)
+        {
+            m_Items.Remove((OleDbParameter)value);
+        }
+
+        public override void RemoveAt(int index)
+        {
+            m_Items.RemoveAt(index);
+        }
+
+        public override void RemoveAt(string parameterName)
+        {
+            m_Items.RemoveAt(IndexOf(parameterName));
+        }
+
+        protected override DbParameter GetParameter(int index)
+        {
+            return m_Items[index];
+        }
+
+        protected override DbParameter GetParameter(string parameterName)
+        {
+            return m_Items[IndexOf(parameterName)];
+        }
+
+        protected override void SetParameter(int index, DbParameter value)
+        {
+            m_Items[index] = (OleDbParameter)value;
+        }
+
+        protected override void SetParameter(string parameterName, DbParameter value)
+        {
+            m_Items[IndexOf(parameterName)] = (OleDbParameter)value;
+        }
+    }
+
+    public sealed class OleDbDataReader : DbDataReader
+    {
+        private readonly DbDataReader m_Inner;
+
+        internal OleDbDataReader(DbDataReader inner)
+        {
+            m_Inner = inner;
+        }
+
+        public override int Depth { get { return m_Inner.Depth; } }
+        public override int FieldCount { get { return m_Inner.FieldCount; } }
+        public override bool HasRows { get { return m_Inner.HasRows; } }
+        public override bool IsClosed { get { return m_Inner.IsClosed; } }
+        public override int RecordsAffected { get { return m_Inner.RecordsAffected; } }
+        public override object this[int ordinal] { get { return m_Inner[ordinal]; } }
+        public override object this[string name] { get { return m_Inner[name]; } }
+        public override bool GetBoolean(int ordinal) { return m_Inner.GetBoolean(ordinal); }
+        public override byte GetByte(int ordinal) { return m_Inner.GetByte(ordinal); }
+        public override long GetBytes(int ordinal, long dataOffset, byte[] buffer, int bufferOffset, int length) { return m_Inner.GetBytes(ordinal, dataOffset, buffer, bufferOffset, length); }
+        public override char GetChar(int ordinal) { return m_Inner.GetChar(ordinal); }
+        public override long GetChars(int ordinal, long dataOffset, char[] buffer, int bufferOffset, int length) { return m_Inner.GetChars(ordinal, dataOffset, buffer, bufferOffset, length); }
+        public override string GetDataTypeName(int ordinal) { return m_Inner.GetDataTypeName(ordinal); }
+        // A date computed by a query comes from SQLite as text.
+        public override DateTime GetDateTime(int ordinal) { return Convert.ToDateTime(m_Inner.GetValue(ordinal), CultureInfo.InvariantCulture); }
+        public override decimal GetDecimal(int ordinal) { return m_Inner.GetDecimal(ordinal); }
+        public override double GetDouble(int ordinal) { return m_Inner.GetDouble(ordinal); }
+        public override IEnumerator GetEnumerator() { return m_Inner.GetEnumerator(); }
+        public override Type GetFieldType(int ordinal) { return m_Inner.GetFieldType(ordinal); }
+        public override float GetFloat(int ordinal) { return m_Inner.GetFloat(ordinal); }
+        public override Guid GetGuid(int ordinal) { return m_Inner.GetGuid(ordinal); }
+        public override short GetInt16(int ordinal) { return m_Inner.GetInt16(ordinal); }
+        public override int GetInt32(int ordinal) { return m_Inner.GetInt32(ordinal); }
+        public override long GetInt64(int ordinal) { return m_Inner.GetInt64(ordinal); }
+        public override string GetName(int ordinal) { return m_Inner.GetName(ordinal); }
+        public override int GetOrdinal(string name) { return m_Inner.GetOrdinal(name); }
+        public override DataTable GetSchemaTable() { return m_Inner.GetSchemaTable(); }
+        public override string GetString(int ordinal) { return m_Inner.GetString(ordinal); }
+        public override object GetValue(int ordinal) { return m_Inner.GetValue(ordinal); }
+        public override int GetValues(object[] values) { return m_Inner.GetValues(values); }
+        public override bool IsDBNull(int ordinal) { return m_Inner.IsDBNull(ordinal); }
+        public override bool NextResult() { return m_Inner.NextResult(); }
+        public override bool Read() { return m_Inner.Read(); }
+        public override void Close() { m_Inner.Close(); }
+    }
+
+    // Update(DataTable) writes the table's added rows through InsertCommand, as DbDataAdapter does.
+    public sealed class OleDbDataAdapter : DbDataAdapter
+    {
+        public OleDbDataAdapter(string selectCommandText, OleDbConnection selectConnection)
+        {
+            SelectCommand = new OleDbCommand(selectCommandText, selectConnection);
+        }
+
+        public new OleDbCommand InsertCommand
+        {
+            get { return (OleDbCommand)base.InsertCommand; }
+            set { base.InsertCommand = value; }
+        }
+    }
+}
