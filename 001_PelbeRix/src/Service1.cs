@@ -1063,7 +1063,7 @@ namespace PelbeRix
                 startinfo.UseShellExecute = false;
                 startinfo.FileName = pathcombined;
                 startinfo.WindowStyle = ProcessWindowStyle.Hidden;
-                startinfo.Arguments = sPath;
+                startinfo.Arguments = "\"" + sPath + "\"";
                 try
                 {
                     Process.Start(startinfo);

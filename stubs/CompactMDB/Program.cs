@@ -10,10 +10,10 @@ namespace CompactMDB
 {
     static class Program
     {
-        // The service passes the Windows path unquoted: a path with spaces arrives as several arguments.
+        // The service passes the .mdb's Windows path.
         static int Main(string[] args)
         {
-            string strPath = Jet.MapPath(string.Join(" ", args));
+            string strPath = Jet.MapPath(args[0]);
             long lBefore = new FileInfo(strPath).Length;
             using (SqliteConnection oConn = new SqliteConnection("Data Source=" + strPath + ";FailIfMissing=True"))
             {

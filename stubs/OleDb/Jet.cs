@@ -31,13 +31,11 @@ namespace System.Data.OleDb
             return strPath.Replace('\\', '/');
         }
 
-        // Write-ahead logging lets a reader of one connection stay open while another writes, as Jet's page locks allow.
         // Access keeps its linked tables in MSysObjects (Type 6, Database = the file that holds them): those files are
         // attached, so their tables answer to their names through this connection. A relative Database is taken from
-        // the folder of the .mdb.
+        // the folder of the .mdb. Attached files are put in write-ahead logging, as the .mdb itself.
         public static void Prepare(SqliteConnection oConn, string strFile)
         {
-            Execute(oConn, "PRAGMA journal_mode=WAL", null);
             if (Convert.ToInt32(Execute(oConn, "SELECT count(*) FROM sqlite_master WHERE type='table' AND name='MSysObjects'", null)) == 0)
                 return;
             List<string> oFiles = new List<string>();

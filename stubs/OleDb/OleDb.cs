@@ -66,7 +66,8 @@ namespace System.Data.OleDb
             get { return m_Inner; }
         }
 
-        // As Jet, a missing file is an error, not a new database.
+        // As Jet, a missing file is an error, not a new database. Write-ahead logging lets a reader of one connection stay
+        // open while another writes, as Jet's page locks allow (Mono.Data.Sqlite sets the journal mode at each Open).
         public override string ConnectionString
         {
             get { return m_ConnectionString; }
@@ -76,9 +77,10 @@ namespace System.Data.OleDb
                 DbConnectionStringBuilder oJet = new DbConnectionStringBuilder { ConnectionString = m_ConnectionString };
                 object oSource;
                 m_DataSource = oJet.TryGetValue("Data Source", out oSource) ? (string)oSource : string.Empty;
-                SqliteConnectionStringBuilder oSqlite = new SqliteConnectionStringBuilder();
-                oSqlite.DataSource = Jet.MapPath(m_DataSource);
-                oSqlite.FailIfMissing = true;
+                DbConnectionStringBuilder oSqlite = new DbConnectionStringBuilder();
+                oSqlite.Add("Data Source", Jet.MapPath(m_DataSource));
+                oSqlite.Add("FailIfMissing", "True");
+                oSqlite.Add("Journal Mode", "WAL");
                 m_Inner.ConnectionString = oSqlite.ConnectionString;
             }
         }
@@ -137,26 +139,27 @@ namespace System.Data.OleDb
         }
     }
 
+    // Each execution runs a SQLite command of its own, finished when done (a reader's when the reader closes), so that
+    // closing the connection closes the file.
     public sealed class OleDbCommand : DbCommand
     {
-        private readonly SqliteCommand m_Inner = new SqliteCommand();
         private readonly OleDbParameterCollection m_Parameters = new OleDbParameterCollection();
         private OleDbConnection m_Connection;
+        private DbTransaction m_Transaction;
         private string m_CommandText = string.Empty;
-        private int m_CommandTimeout = 30;
 
         public OleDbCommand()
         {
+            CommandTimeout = 30;
         }
 
-        public OleDbCommand(string cmdText)
+        public OleDbCommand(string cmdText) : this()
         {
             CommandText = cmdText;
         }
 
-        public OleDbCommand(string cmdText, OleDbConnection connection)
+        public OleDbCommand(string cmdText, OleDbConnection connection) : this(cmdText)
         {
-            CommandText = cmdText;
             Connection = connection;
         }
 
@@ -166,16 +169,7 @@ namespace System.Data.OleDb
             set { m_CommandText = value ?? string.Empty; }
         }
 
-        // 0 waits without limit.
-        public override int CommandTimeout
-        {
-            get { return m_CommandTimeout; }
-            set
-            {
-                m_CommandTimeout = value;
-                m_Inner.CommandTimeout = value == 0 ? int.MaxValue / 1000 : value;
-            }
-        }
+        public override int CommandTimeout { get; set; }
 
         public override CommandType CommandType { get; set; }
 
@@ -186,17 +180,13 @@ namespace System.Data.OleDb
         public new OleDbConnection Connection
         {
             get { return m_Connection; }
-            set
-            {
-                m_Connection = value;
-                m_Inner.Connection = value == null ? null : value.Inner;
-            }
+            set { m_Connection = value; }
         }
 
         protected override DbConnection DbConnection
         {
             get { return m_Connection; }
-            set { Connection = (OleDbConnection)value; }
+            set { m_Connection = (OleDbConnection)value; }
         }
 
         public new OleDbParameterCollection Parameters
@@ -211,13 +201,12 @@ namespace System.Data.OleDb
 
         protected override DbTransaction DbTransaction
         {
-            get { return m_Inner.Transaction; }
-            set { m_Inner.Transaction = (SqliteTransaction)value; }
+            get { return m_Transaction; }
+            set { m_Transaction = value; }
         }
 
         public override void Cancel()
         {
-            m_Inner.Cancel();
         }
 
         public override void Prepare()
@@ -229,17 +218,18 @@ namespace System.Data.OleDb
             return new OleDbParameter();
         }
 
-        // As OleDb, parameters are bound by position: the n-th marker (? or @name) takes the n-th parameter.
+        // As OleDb, parameters are bound by position: the n-th marker (? or @name) takes the n-th parameter. A timeout
+        // of 0 waits without limit.
         private SqliteCommand Bind()
         {
             int iMarkers;
-            m_Inner.CommandText = Jet.ToSqlite(m_CommandText, out iMarkers);
+            SqliteCommand oCmd = new SqliteCommand(Jet.ToSqlite(m_CommandText, out iMarkers), m_Connection.Inner, (SqliteTransaction)m_Transaction);
+            oCmd.CommandTimeout = CommandTimeout == 0 ? int.MaxValue / 1000 : CommandTimeout;
             if (iMarkers > m_Parameters.Count)
                 throw new InvalidOperationException("No value given for one or more required parameters.");
-            m_Inner.Parameters.Clear();
             for (int i = 0; i < iMarkers; i++)
-                m_Inner.Parameters.Add(new SqliteParameter("@p" + i, m_Parameters[i].Value ?? DBNull.Value));
-            return m_Inner;
+                oCmd.Parameters.Add(new SqliteParameter("@p" + i, m_Parameters[i].Value ?? DBNull.Value));
+            return oCmd;
         }
 
         public new OleDbDataReader ExecuteReader()
@@ -249,24 +239,20 @@ namespace System.Data.OleDb
 
         protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
         {
-            return new OleDbDataReader(Bind().ExecuteReader(behavior));
+            SqliteCommand oCmd = Bind();
+            return new OleDbDataReader(oCmd.ExecuteReader(behavior), oCmd);
         }
 
         public override int ExecuteNonQuery()
         {
-            return Bind().ExecuteNonQuery();
+            using (SqliteCommand oCmd = Bind())
+                return oCmd.ExecuteNonQuery();
         }
 
         public override object ExecuteScalar()
         {
-            return Bind().ExecuteScalar();
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing)
-                m_Inner.Dispose();
-            base.Dispose(disposing);
+            using (SqliteCommand oCmd = Bind())
+                return oCmd.ExecuteScalar();
         }
     }
 
@@ -288,7 +274,7 @@ namespace System.Data.OleDb
 
         public override DbType DbType { get; set; }
 
-        public override ParameterDirection Direction { get; set; }
+        public override ParameterDirection Direction { get; set; } = ParameterDirection.Input;
 
         public override bool IsNullable { get; set; }
 
@@ -440,10 +426,12 @@ namespace System.Data.OleDb
     public sealed class OleDbDataReader : DbDataReader
     {
         private readonly DbDataReader m_Inner;
+        private readonly SqliteCommand m_Command;
 
-        internal OleDbDataReader(DbDataReader inner)
+        internal OleDbDataReader(DbDataReader inner, SqliteCommand command)
         {
             m_Inner = inner;
+            m_Command = command;
         }
 
         public override int Depth { get { return m_Inner.Depth; } }
@@ -479,7 +467,7 @@ namespace System.Data.OleDb
         public override bool IsDBNull(int ordinal) { return m_Inner.IsDBNull(ordinal); }
         public override bool NextResult() { return m_Inner.NextResult(); }
         public override bool Read() { return m_Inner.Read(); }
-        public override void Close() { m_Inner.Close(); }
+        public override void Close() { m_Inner.Close(); m_Command.Dispose(); }
     }
 
     // Update(DataTable) writes the table's added rows through InsertCommand, as DbDataAdapter does.

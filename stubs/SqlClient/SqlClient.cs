@@ -25,11 +25,6 @@ namespace System.Data.SqlClient
         {
             return new SqlCommand();
         }
-
-        public override DbParameter CreateParameter()
-        {
-            return new SqliteParameter();
-        }
     }
 
     // Write-ahead logging (Journal Mode=WAL) lets a reader stay open while another connection writes, as SQL Server does.

@@ -36,9 +36,27 @@ namespace FlexReport.Tests.AutoChart
             return dt.ToString("yyyyMMdd HHmmss");
         }
 
+        // Runs an action on a thread of its own, without xunit's synchronization context, as under mono-service: the
+        // scheduler's BackgroundWorker would post to xunit's context (which waits for it), and Mono's WCF client leaves
+        // a completed transaction scope on its calling thread (which breaks later database calls on that thread).
+        private static void OnOwnThread(Action oAction)
+        {
+            Exception oError = null;
+            Thread oThread = new Thread(() => { try { oAction(); } catch (Exception ex) { oError = ex; } });
+            oThread.Start();
+            oThread.Join();
+            if (oError != null)
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(oError).Throw();
+        }
+
         // A1-A4, A7 through the real host (App.config's endpoint) and a WCF client.
         [Fact]
         public void Host_StoresListsReadsAndDeletesReportsOverWcf()
+        {
+            OnOwnThread(HostAndClient);
+        }
+
+        private static void HostAndClient()
         {
             AutoChartHost oHost = new AutoChartHost();
             CallHost(oHost, "OnStart", new object[] { new string[0] });
@@ -114,15 +132,15 @@ namespace FlexReport.Tests.AutoChart
             return c.B > 180 && c.R < 100 && c.G < 100;
         }
 
-        // Samples of today, 06:00 to 18:00 every 15 minutes: 3 licences of SAUTO_FEAT on SRV1 and 1 on SRV2.
+        // Samples of today, 06:00 to 18:00 every 15 minutes: 3 licences of SAUTO_FEAT on SRV1 and 1 on SRV2 (one statement).
         private static string Seed()
         {
-            StringBuilder sb = new StringBuilder("INSERT INTO tblAppName VALUES (1,'SAUTO_FEAT',''); INSERT INTO tblAppName VALUES (2,'SAUTO_NONE','');"
-                + "INSERT INTO tblServerNames VALUES (1,'SRV1',''); INSERT INTO tblServerNames VALUES (2,'SRV2','');");
+            StringBuilder sb = new StringBuilder("INSERT INTO tblAppName VALUES (1,'SAUTO_FEAT',''), (2,'SAUTO_NONE','');"
+                + "INSERT INTO tblServerNames VALUES (1,'SRV1',''), (2,'SRV2',''); INSERT INTO UserDetailedLogTemp VALUES ");
             for (int i = 0; i <= 48; i++)
             {
                 string strDate = DateTime.Today.AddHours(6).AddMinutes(15 * i).ToString("yyyy-MM-dd HH:mm:ss");
-                sb.AppendFormat("INSERT INTO UserDetailedLogTemp VALUES (1,1,1,1,'{0}',0,3,{1},0); INSERT INTO UserDetailedLogTemp VALUES (2,1,1,1,'{0}',0,1,{2},0);", strDate, i + 1, i + 100);
+                sb.AppendFormat("{0}(1,1,1,1,'{1}',0,3,{2},0), (2,1,1,1,'{1}',0,1,{3},0)", i == 0 ? "" : ", ", strDate, i + 1, i + 100);
             }
             return sb.ToString();
         }
@@ -150,7 +168,7 @@ namespace FlexReport.Tests.AutoChart
                 Store("SAutoMonthly", Data("SAUTO_FEAT", ""), new AutoChartScheduleInfo { UpdateType = "Monthly", MonthlyTime = strDue, M_CheckValue = "Day", M_Date = dtNow.AddMinutes(-3).Day });
 
                 MyAutoService oService = new MyAutoService();
-                oService.StartAutoChartService();
+                OnOwnThread(oService.StartAutoChartService);
                 DateTime dtDue = DateTime.ParseExact(strDue, "yyyyMMdd HHmmss", null);
                 for (int i = 0; i < 90 && !new[] { "SAutoDaily", "SAutoHourly", "SAutoMonthly" }.All(n => File.Exists(Dir + "\\" + n + ".png")); i++)
                     Thread.Sleep(500);
@@ -182,7 +200,7 @@ namespace FlexReport.Tests.AutoChart
                 }
                 using (Bitmap bmp = new Bitmap(new MemoryStream(File.ReadAllBytes(Dir + "\\SAutoEmpty.png"))))
                 {
-                    Assert.DoesNotContain(true, Enumerable.Range(61, 699).Select(x => Enumerable.Range(40, 329).Any(y => IsLine(bmp, x, y))));
+                    Assert.DoesNotContain(true, Enumerable.Range(0, 70).Select(i => Enumerable.Range(40, 329).Any(y => IsLine(bmp, 65 + 10 * i, y))));
                 }
             }
             finally

@@ -4,11 +4,12 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using PelbeRix;
 using Xunit;
 
-namespace FlexReport.Tests.PelbeRix
+namespace FlexReport.Tests
 {
     // The test database of the config (FlexReportTests.sqlite, through the SQL Server stand-in), made anew from 001's schema.
     public static class FlexReportTestDb
@@ -47,7 +48,10 @@ namespace FlexReport.Tests.PelbeRix
             return oRows;
         }
     }
+}
 
+namespace FlexReport.Tests.PelbeRix
+{
     [Collection("FlexReport database")]
     public class SamplingServiceTests
     {
@@ -152,14 +156,24 @@ INSERT INTO tblUserDetailedLogPrev VALUES ('LIC2','bob','pc-bob','INVENTOR','202
         [Fact]
         public void OnStart_StartsTheSamplingWorker()
         {
-            DateTime oStart = DateTime.Now.AddSeconds(-1);
+            int iBefore = File.Exists(Today("ServiceLog")) ? Lines(Today("ServiceLog")).Length - 1 : 0;
             Service1 oService = new Service1();
 
-            typeof(Service1).GetMethod("OnStart", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(oService, new object[] { new string[0] });
+            // As under mono-service, no synchronization context: xunit's would wait for the endless worker to end.
+            SynchronizationContext oContext = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
+            try
+            {
+                typeof(Service1).GetMethod("OnStart", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(oService, new object[] { new string[0] });
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(oContext);
+            }
 
-            for (int i = 0; i < 50 && !Lines(Today("ServiceLog")).Any(x => x.Contains("CallService_DoWork==>Started")); i++)
-                System.Threading.Thread.Sleep(100);
-            string[] strLines = Lines(Today("ServiceLog")).Where(x => x.Length > 19 && DateTime.Parse(x.Substring(0, 19)) >= oStart).ToArray();
+            for (int i = 0; i < 50 && !Lines(Today("ServiceLog")).Skip(iBefore).Any(x => x.Contains("CallService_DoWork==>Started")); i++)
+                Thread.Sleep(100);
+            string[] strLines = Lines(Today("ServiceLog")).Skip(iBefore).ToArray();
             Assert.Contains(strLines, x => x.EndsWith("DEBUG OnStart==>Ended"));
             Assert.Contains(strLines, x => x.EndsWith("DEBUG CallService_DoWork==>Started"));
             Assert.Equal("FENROTOR FlexReport Sampling Service", oService.ServiceName);
@@ -178,11 +192,12 @@ INSERT INTO tblUserDetailedLogPrev VALUES ('LIC2','bob','pc-bob','INVENTOR','202
                 File.SetLastWriteTime(strFile, DateTime.Now.AddMonths(-3)); // Mono on Linux takes the creation time from it
             }
 
-            Service1.TrackErrorLog("Service1->Test", "message 42");
-            CGlobalLogging.Error("TrackErrorLogTest", "message 43");
+            string strMessage = Guid.NewGuid().ToString();
+            Service1.TrackErrorLog("Service1->Test", strMessage);
+            CGlobalLogging.Error("TrackErrorLogTest", strMessage);
 
-            Assert.EndsWith(" ==> Service1->Test==>message 42", Lines(Today("SamplingLog")).Last(x => x.Length > 0));
-            Assert.EndsWith(" ERROR TrackErrorLogTest==>message 43", Lines(Today("ServiceLog")).Last(x => x.Length > 0));
+            Assert.Contains(Lines(Today("SamplingLog")), x => x.EndsWith(" ==> Service1->Test==>" + strMessage));
+            Assert.Contains(Lines(Today("ServiceLog")), x => x.EndsWith(" ERROR TrackErrorLogTest==>" + strMessage));
             Assert.False(File.Exists(strOldLog));
             Assert.True(File.Exists(strOldOther));
             File.Delete(strOldOther);
