@@ -7,6 +7,7 @@ using Xceed.Chart.GraphicsCore;
 using Xceed.Chart.Utilities;
 using Xceed.Chart.Standard;
 using System.Runtime.InteropServices;
+using View = Xceed.Chart.Standard.View;
 
 namespace Xceed.Chart.Core
 {

@@ -14,7 +14,7 @@ namespace Xceed.Chart.Core
 {
   [Serializable]
   [ClassInterface(ClassInterfaceType.AutoDual)]
-  public abstract class SurfaceSeriesBase : SeriesBase, IDataUserControl
+  public abstract partial class SurfaceSeriesBase : SeriesBase, IDataUserControl
   {
     // Custom palette mode
     protected Palette m_CustomPalette ;

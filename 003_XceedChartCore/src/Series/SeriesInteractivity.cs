@@ -1,0 +1,27 @@
+using System;
+using Xceed.Chart.GraphicsCore;
+
+namespace Xceed.Chart.Core
+{
+	/// <summary>
+	/// The interactivity (tooltip, URL) of a series.
+	/// </summary>
+	[Serializable]
+	public class SeriesInteractivity : Interactivity
+	{
+		public SeriesInteractivity()
+		{
+		}
+	}
+
+	/// <summary>
+	/// The interactivity of a surface series.
+	/// </summary>
+	[Serializable]
+	public class SurfaceSeriesInteractivity : SeriesInteractivity
+	{
+		public SurfaceSeriesInteractivity()
+		{
+		}
+	}
+}

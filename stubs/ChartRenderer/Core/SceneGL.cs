@@ -1,0 +1,164 @@
+// Stand-in for the chart library's OpenGL renderer (the 3D chart scene and its line helper).
+// Not a renderer: drawing calls draw nothing; the scene keeps the state the chart's code sets and reads back.
+using System;
+using System.Drawing;
+using Xceed.Chart.GraphicsCore;
+using Xceed.Chart.GraphicsGL;
+
+namespace Xceed.Chart.Core
+{
+	public class SceneGL : GraphicsDeviceBase
+	{
+		public GLAxisParallelPrimitive m_CacheAxisParallelPrim;
+		public SceneGLLine Line;
+		public RenderPass CurrentPass;
+		public DeviceRenderMode RenderMode;
+		public bool AlphaPassIsRequested;
+		public bool EnableAntialiasing;
+		public object CurrentTexture;
+		internal LightModel m_LightModel;
+		internal FillEffect m_FillEffect;
+		internal LineProperties m_LineProperties;
+		internal int m_nTransformDepth;
+		internal int m_nClipPlanes;
+
+		public SceneGL() : this( new Size( 400, 300 ) )
+		{
+		}
+
+		public SceneGL( Size szSurface ) : base( szSurface )
+		{
+			Line = new SceneGLLine( this );
+			RenderMode = DeviceRenderMode.Normal;
+		}
+
+		public void ActivateLightModel( LightModel lightModel )
+		{
+			m_LightModel = lightModel;
+		}
+
+		public void ActivatePolygonRendering()
+		{
+		}
+
+		public void DeactivatePolygonRendering()
+		{
+		}
+
+		public void ActivateAlphaRendering()
+		{
+		}
+
+		public void DeactivateAlphaRendering()
+		{
+		}
+
+		public void ActivateLineRendering()
+		{
+		}
+
+		public void DeactivateLineRendering()
+		{
+		}
+
+		public void ActivateFillEffect( FillEffect fillEffect )
+		{
+			m_FillEffect = fillEffect;
+		}
+
+		public void ActivateLineProperties( LineProperties lineProperties )
+		{
+			m_LineProperties = lineProperties;
+		}
+
+		public GLAxisParallelPrimitive GetPrimitiveFromPointStyle( PointStyle style )
+		{
+			return new GLAxisParallelPrimitive();
+		}
+
+		public void RenderPrimitive( GLPrimitive primitive, FillEffect fillEffect, LineProperties border )
+		{
+			m_FillEffect = fillEffect;
+			m_LineProperties = border;
+		}
+
+		public void BeginTransform()
+		{
+			m_nTransformDepth++;
+		}
+
+		public void EndTransform()
+		{
+			m_nTransformDepth--;
+		}
+
+		public void SetTranslationNF( float fX, float fY, float fZ )
+		{
+		}
+
+		public void SetRotationNF( float fAngle, float fX, float fY, float fZ )
+		{
+		}
+
+		public void FlushArrays()
+		{
+		}
+
+		public void EnableClipPlaneNF( int nIndex, ref Vector vecOrigin, ref Vector vecNormal )
+		{
+			m_nClipPlanes |= 1 << nIndex;
+		}
+
+		public void DisableClipPlaneNF( int nIndex )
+		{
+			m_nClipPlanes &= ~( 1 << nIndex );
+		}
+
+		// returns whether two sided rendering was on before
+		public bool EnableTwoSidedRenderingNF()
+		{
+			return false;
+		}
+
+		public void DisableTwoSidedRenderingNF( bool bWasEnabled )
+		{
+		}
+
+		public void EnablePolygonOffsetNF()
+		{
+		}
+
+		public void DisablePolygonOffsetNF()
+		{
+		}
+
+		public void PolygonOffsetNF( float fFactor, int nUnits )
+		{
+		}
+
+		public void EnableColorMaterialNF()
+		{
+		}
+
+		public void DisableColorMaterialNF()
+		{
+		}
+	}
+
+	// The line between v1 and v2, in model coordinates, with the scene's active line properties.
+	public class SceneGLLine
+	{
+		public Vector v1;
+		public Vector v2;
+		internal SceneGL m_Scene;
+
+		public SceneGLLine( SceneGL scene )
+		{
+			m_Scene = scene;
+		}
+
+		public void RenderBorder()
+		{
+		}
+	}
+}

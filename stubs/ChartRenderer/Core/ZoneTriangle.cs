@@ -1,0 +1,51 @@
+// Stand-in for the chart library's OpenGL renderer (the zone triangle that splits a surface triangle by the
+// palette's zones). Not a renderer: it keeps the palette and the zone asked for and draws nothing.
+using System;
+using Xceed.Chart.GraphicsCore;
+
+namespace Xceed.Chart.Core
+{
+	public class ZoneTriangle
+	{
+		public Palette m_Palette;
+		public float m_fAlpha;
+		internal int m_nBeginIsoline;
+		internal int m_nEndIsoline;
+
+		public ZoneTriangle()
+		{
+			m_fAlpha = 1;
+		}
+
+		// the zone between the palette entries nBegin and nEnd
+		public void SetIsolines( int nBegin, int nEnd )
+		{
+			m_nBeginIsoline = nBegin;
+			m_nEndIsoline = nEnd;
+		}
+
+		public void RenderNormal()
+		{
+		}
+
+		public void RenderSmoothColorPolygon()
+		{
+		}
+
+		public void RenderSingleColorPolygon()
+		{
+		}
+
+		public void RenderIsoline( int nIndex )
+		{
+		}
+
+		public void RenderSplitLineSmooth( SurfacePoint p1, SurfacePoint p2 )
+		{
+		}
+
+		public void RenderSplitLineExact( SurfacePoint p1, SurfacePoint p2 )
+		{
+		}
+	}
+}

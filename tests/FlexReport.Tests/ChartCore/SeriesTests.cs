@@ -1,0 +1,188 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Linq;
+using Xceed.Chart.Core;
+using Xceed.Chart.GraphicsCore;
+using Xunit;
+
+namespace FlexReport.Tests.ChartCore
+{
+	// The series of the Core model (bubbles, surfaces, the series collection) through the chart they are added to.
+	public class SeriesTests
+	{
+		static Chart MakeChart( params SeriesBase[] series )
+		{
+			ChartControlBase control = new ChartControlBase();
+			Chart chart = new Chart();
+			control.Charts.Add( chart );
+			foreach( SeriesBase s in series )
+				chart.Series.Add( s );
+			return chart;
+		}
+
+		static DataSeries ByMask( DataSeriesCollection col, DataSeriesMask mask )
+		{
+			return col.Cast<DataSeries>().Single( ds => ds.m_DataSeriesMask == mask );
+		}
+
+		static object[] ValuesOf( DataSeries ds )
+		{
+			return Enumerable.Range( 0, ds.Count ).Select( i => ds[i] ).ToArray();
+		}
+
+		// C2: every AddBubble form, the order by size (DBNull last), the data series, the bubble scale
+		[Fact]
+		public void BubbleSeriesTakesBubblesOrdersThemBySizeAndHandsOutItsData()
+		{
+			BubbleSeries bubble = new BubbleSeries();
+			Chart chart = MakeChart( bubble );
+			FillEffect blue = new FillEffect( Color.Blue );
+			LineProperties border = new LineProperties( 2, Color.Green );
+
+			bubble.AddBubble( 10, 1, 5 );
+			bubble.AddBubble( 20, 2, 15, "b" );
+			bubble.AddBubble( 30, 3, 10, "c", blue );
+			bubble.AddBubble( 40, 4, 1, "d", null, border );
+			bubble.AddBubble( 50, 5, 7, "e" );
+			bubble.Sizes[4] = DBNull.Value;
+
+			ArrayList order = new ArrayList( new[] { 0, 1, 2, 3, 4 } );
+			order.Sort( bubble );
+			Assert.Equal( new object[] { 1, 2, 0, 3, 4 }, order.ToArray() );
+
+			DataSeriesCollection col = bubble.GetDataSeries( DataSeriesMask.All, DataSeriesMask.None, true );
+			Assert.True( col.IsAligned() );
+			Assert.Equal( new object[] { 10.0, 20.0, 30.0, 40.0, 50.0 }, ValuesOf( ByMask( col, DataSeriesMask.Values ) ) );
+			Assert.Equal( new object[] { 1.0, 2.0, 3.0, 4.0, 5.0 }, ValuesOf( ByMask( col, DataSeriesMask.XValues ) ) );
+			Assert.Same( bubble.Sizes, ByMask( col, DataSeriesMask.BubbleSizes ) );
+			Assert.Equal( new object[] { 5.0, 15.0, 10.0, 1.0, DBNull.Value }, ValuesOf( bubble.Sizes ) );
+			Assert.Equal( new object[] { blue, DBNull.Value, DBNull.Value, DBNull.Value, DBNull.Value },
+				ValuesOf( ByMask( col, DataSeriesMask.FillEffects ) ) );
+			Assert.Equal( new object[] { border, DBNull.Value, DBNull.Value, DBNull.Value, DBNull.Value },
+				ValuesOf( ByMask( col, DataSeriesMask.LineProperties ) ) );
+			Assert.Equal( 5, ByMask( col, DataSeriesMask.Labels ).Count );
+
+			// excluding the appearance leaves out the fill effects and line properties
+			col = bubble.GetDataSeries( DataSeriesMask.All, DataSeriesMask.Appearance, false );
+			Assert.DoesNotContain( col.Cast<DataSeries>(), ds => ds.m_DataSeriesMask == DataSeriesMask.FillEffects );
+			Assert.Contains( bubble.Sizes, col.Cast<DataSeries>() );
+
+			// drawn: sizes 1..15 map onto MinSize..MaxSize, an empty size draws at MinSize
+			bubble.MinSize = 2;
+			bubble.MaxSize = 16;
+			chart.Render2D( new SceneGDI() );
+			float[] sizes = Enumerable.Range( 0, 5 ).Select( i =>
+			{
+				Assert.True( bubble.CalculateDataPoint( i ) );
+				return ( (BubbleDataPoint)bubble.m_CurDataPoint ).GetBubbleSize();
+			} ).ToArray();
+			Assert.Equal( new float[] { 6, 16, 11, 2, 2 }, sizes );
+
+			// a bubble takes its entry of the appearance's fill effects and line properties, else the series' own
+			bubble.CalculateDataPoint( 0 );
+			Assert.Same( blue, bubble.m_CurDataPoint.m_FillEffect );
+			Assert.Same( border, bubble.m_CurDataPoint.m_LineProps );
+			bubble.CalculateDataPoint( 1 );
+			Assert.Same( bubble.BubbleFillEffect, bubble.m_CurDataPoint.m_FillEffect );
+			Assert.Same( bubble.BubbleBorder, bubble.m_CurDataPoint.m_LineProps );
+		}
+
+		// a surface whose elevations are its values (the library has no concrete surface of its own)
+		class ValueSurface : SurfaceSeriesBase
+		{
+			public double[] Values = new double[0];
+			internal override SeriesType GetSeriesType() { return SeriesType.Surface; }
+			internal override object GetMinValue( DimensionType d, int id ) { return Values.Length == 0 ? (object)DBNull.Value : Values.Min(); }
+			internal override object GetMaxValue( DimensionType d, int id ) { return Values.Length == 0 ? (object)DBNull.Value : Values.Max(); }
+			internal override void RenderZoneFilling() { }
+			internal override void RenderUniformFilling() { }
+			internal override void RenderFrameMeshContour( SceneGL scene ) { }
+			internal override void RenderFrameDots( SceneGL scene ) { }
+			internal override void RenderSelectionPolygons( SceneGL scene ) { }
+			internal override void SetTexturePlane( SceneGL scene ) { }
+			internal override bool HasNoSegments() { return false; }
+			internal override int GetCellCountX() { return 1; }
+		}
+
+		// C3: the automatic palette spans the values in PaletteSteps steps, or follows the vertical axis' ticks
+		[Fact]
+		public void SurfaceSeriesBuildsItsAutomaticPaletteFromItsValues()
+		{
+			ValueSurface surface = new ValueSurface { Values = new double[] { 30, 10, 25 } };
+			Chart chart = MakeChart( surface );
+			surface.SyncPaletteWithAxisScale = false;
+			surface.PaletteSteps = 4;
+
+			chart.Render( new SceneGL() );
+			Palette palette = surface.m_Palette;
+			Assert.Same( surface.m_AutoPalette, palette );
+			Assert.Equal( new double[] { 10, 15, 20, 25, 30 }, Enumerable.Range( 0, palette.Count ).Select( palette.ValueByIndex ) );
+			Assert.Equal( new[] { Color.Red, Color.Orange, Color.Yellow, Color.LightGreen, Color.LimeGreen },
+				Enumerable.Range( 0, palette.Count ).Select( palette.ColorByIndex ) );
+
+			surface.SyncPaletteWithAxisScale = true;
+			chart.Render( new SceneGL() );
+			ArrayList ticks = chart.Axis( StandardAxis.PrimaryY ).m_arrDisplayedMajorTicks;
+			Assert.True( ticks.Count > 1 );
+			Assert.Equal( ticks.Cast<object>().Select( Convert.ToDouble ), Enumerable.Range( 0, palette.Count ).Select( palette.ValueByIndex ) );
+
+			// the custom palette is used as given once the automatic one is off
+			surface.AutomaticPalette = false;
+			surface.Palette.Add( 50, Color.Green );
+			chart.Render( new SceneGL() );
+			Assert.Same( surface.Palette, surface.m_Palette );
+			Assert.Equal( new double[] { 0, 50, 100 }, Enumerable.Range( 0, 3 ).Select( surface.Palette.ValueByIndex ) );
+		}
+
+		// C1: a cloned chart has series of its own
+		[Fact]
+		public void ChartCloneHasIndependentSeries()
+		{
+			BubbleSeries bubble = new BubbleSeries();
+			bubble.AddBubble( 10, 1, 5, "a" );
+			Chart chart = MakeChart( bubble );
+
+			Chart copy = (Chart)chart.Clone();
+			BubbleSeries copied = (BubbleSeries)copy.Series[0];
+			Assert.NotSame( bubble, copied );
+			Assert.Same( copy, copied.m_Chart );
+			Assert.Equal( 10.0, copied.m_Values[0] );
+
+			copied.AddBubble( 20, 2, 6, "b" );
+			copied.Sizes[0] = 99.0;
+			copied.Name = "copy";
+			copy.Series.Add( new BubbleSeries() );
+
+			Assert.Single( chart.Series );
+			Assert.Equal( 1, bubble.m_Values.Count );
+			Assert.Equal( 5.0, bubble.Sizes[0] );
+			Assert.NotEqual( "copy", bubble.Name );
+			Assert.Same( chart, bubble.m_Chart );
+		}
+
+		// the first visible series that does not tolerate others decides how the chart draws its series
+		[Fact]
+		public void SeriesCollectionWorksOutTheTolerance()
+		{
+			BubbleSeries first = new BubbleSeries(), second = new BubbleSeries();
+			PieSeries hidden = new PieSeries { Visible = false }, pie = new PieSeries();
+			Chart chart = MakeChart( first, hidden, second, pie );
+			SeriesCollection series = chart.Series;
+
+			Assert.Equal( 0, series.GetFirstFromType( SeriesType.Bubble ) );
+			Assert.Equal( 2, series.GetNextFromType( SeriesType.Bubble, 0 ) );
+			Assert.Equal( -1, series.GetNextFromType( SeriesType.Bubble, 2 ) );
+
+			series.DetermineTolerance();
+			Assert.Equal( SeriesTolerance.None, series.m_SeriesTolerance );
+			Assert.Equal( SeriesType.Pie, series.m_ToleratedSeriesType );
+			Assert.Same( pie, series.GetToleratedSeries() );
+			chart.Render2D( new SceneGDI() );
+
+			pie.Visible = false;
+			series.DetermineTolerance();
+			Assert.Equal( SeriesTolerance.All, series.m_SeriesTolerance );
+		}
+	}
+}

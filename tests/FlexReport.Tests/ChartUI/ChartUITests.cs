@@ -1,0 +1,246 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Design;
+using System.Windows.Forms;
+using Xceed.Chart.Core;
+using Xceed.Chart.GraphicsCore;
+using Xceed.Chart.Standard;
+using Xunit;
+using View = Xceed.Chart.Standard.View;
+
+namespace FlexReport.Tests.ChartUI
+{
+	// The library's editors and controls, driven under Xvfb: each modal form is worked and closed from
+	// Application.Idle, the way a user would click it.
+	public class ChartUITests
+	{
+		// runs act on the next shown form of type T, inside its modal loop
+		static void WhenShown<T>( Action<T> act ) where T : Form
+		{
+			EventHandler h = null;
+			h = delegate
+			{
+				foreach( Form f in Application.OpenForms )
+				{
+					if( f is T && f.Visible )
+					{
+						Application.Idle -= h;
+						act( (T)f );
+						return;
+					}
+				}
+			};
+			Application.Idle += h;
+		}
+
+		static T Find<T>( Control parent ) where T : Control
+		{
+			foreach( Control c in parent.Controls )
+			{
+				T found = c as T ?? Find<T>( c );
+				if( found != null )
+					return found;
+			}
+			return null;
+		}
+
+		static void Click( Form f, string sButton )
+		{
+			foreach( Control c in f.Controls )
+				foreach( Control b in c.Controls )
+					if( b is Button && b.Text == sButton )
+					{
+						((Button)b).PerformClick();
+						return;
+					}
+			throw new InvalidOperationException( "no button " + sButton );
+		}
+
+		static void ClickTool( Form f, string sButton )
+		{
+			foreach( Control c in f.Controls )
+				if( c is ToolStrip )
+					foreach( ToolStripItem item in ((ToolStrip)c).Items )
+						if( item.Text == sButton )
+							item.PerformClick();
+		}
+
+		// edits the object shown in the form's property grid, then presses OK or Cancel
+		static void EditInGrid<T>( bool bOK, Action<T> change )
+		{
+			WhenShown<Form>( f =>
+			{
+				change( (T)Find<PropertyGrid>( f ).SelectedObject );
+				Click( f, bOK ? "OK" : "Cancel" );
+			} );
+		}
+
+		static object EditWithTypeEditor( object value )
+		{
+			UITypeEditor editor = (UITypeEditor)TypeDescriptor.GetEditor( value, typeof( UITypeEditor ) );
+			return editor.EditValue( null, null, value );
+		}
+
+		[Fact]
+		public void C8_ShadowEditor_HandsBackOnOK_KeepsOnCancel()
+		{
+			Shadow shadow = new Shadow();
+			EditInGrid<Shadow>( false, s => s.Offset = new PointF( 9, 9 ) );
+			Assert.False( shadow.ShowEditor() );
+			Assert.NotEqual( new PointF( 9, 9 ), shadow.Offset );
+
+			EditInGrid<Shadow>( true, s => { s.Offset = new PointF( 7, 3 ); s.Color = Color.Red; } );
+			Assert.True( shadow.ShowEditor() );
+			Assert.Equal( new PointF( 7, 3 ), shadow.Offset );
+			Assert.Equal( Color.Red.ToArgb(), shadow.Color.ToArgb() );
+		}
+
+		[Fact]
+		public void C7_FrameEditors_EditACopyInTheFrameControl()
+		{
+			StandardFrame frame = new StandardFrame();
+			EditInGrid<StandardFrame>( true, f => f.OuterStyle = FrameBevelStyle.Raised );
+			Assert.True( frame.ShowEditor() );
+			Assert.Equal( FrameBevelStyle.Raised, frame.OuterStyle );
+
+			EditInGrid<StandardFrame>( false, f => f.OuterStyle = FrameBevelStyle.Sunken );
+			Assert.False( frame.ShowEditor() );
+			Assert.Equal( FrameBevelStyle.Raised, frame.OuterStyle );
+
+			ImageFrame image = new ImageFrame();
+			WhenShown<Form>( f =>
+			{
+				Assert.Equal( "Image Frame Editor", f.Text );
+				((ImageFrame)Find<PropertyGrid>( f ).SelectedObject).BackgroundColor = Color.Navy;
+				Click( f, "OK" );
+			} );
+			Assert.True( image.ShowEditor() );
+			Assert.Equal( Color.Navy.ToArgb(), image.BackgroundColor.ToArgb() );
+		}
+
+		[Fact]
+		public void C9_ViewEditor_PredefinedProjectionChangesTheView()
+		{
+			View view = new View();
+			view.SetPredefinedProjection( PredefinedProjection.Orthogonal );
+			ProjectionType before = view.Projection;
+
+			WhenShown<Form>( f =>
+			{
+				ComboBox combo = FindCombo( f, 16 );
+				combo.SelectedIndex = (int)PredefinedProjection.PerspectiveElevated;
+				Click( f, "Cancel" );
+			} );
+			Assert.False( view.ShowEditor() );
+			Assert.Equal( before, view.Projection );
+
+			WhenShown<Form>( f =>
+			{
+				FindCombo( f, 16 ).SelectedIndex = (int)PredefinedProjection.PerspectiveElevated;
+				Click( f, "OK" );
+			} );
+			Assert.True( view.ShowEditor() );
+
+			View expected = new View();
+			expected.SetPredefinedProjection( PredefinedProjection.PerspectiveElevated );
+			Assert.Equal( expected.Projection, view.Projection );
+			Assert.NotEqual( before, view.Projection );
+		}
+
+		static ComboBox FindCombo( Control parent, int nItems )
+		{
+			foreach( Control c in parent.Controls )
+			{
+				ComboBox combo = c as ComboBox;
+				if( combo != null && combo.Items.Count == nItems )
+					return combo;
+				combo = FindCombo( c, nItems );
+				if( combo != null )
+					return combo;
+			}
+			return null;
+		}
+
+		[Fact]
+		public void C6_WatermarkCollectionEditor_AddsToACopy()
+		{
+			WatermarkCollection marks = new WatermarkCollection();
+			marks.Add( new Watermark() );
+
+			WhenShown<CollectionForm>( f => { ClickTool( f, "Add" ); Click( f, "Cancel" ); } );
+			Assert.Same( marks, EditWithTypeEditor( marks ) );
+			Assert.Equal( 1, marks.Count );
+
+			WhenShown<CollectionForm>( f => { ClickTool( f, "Add" ); ClickTool( f, "Add" ); ClickTool( f, "Delete" ); Click( f, "OK" ); } );
+			WatermarkCollection result = (WatermarkCollection)EditWithTypeEditor( marks );
+			Assert.Equal( 2, result.Count );
+			Assert.NotSame( marks[0], result[0] );
+			Assert.Equal( 1, marks.Count );
+		}
+
+		[Fact]
+		public void C4_AxisEditors_AddCustomAxisConstLineAndLabel()
+		{
+			Chart chart = new Chart();
+			int nAxes = chart.Axes.Count;
+
+			WhenShown<CollectionForm>( f =>
+			{
+				// standard axes can be neither deleted nor moved
+				ClickTool( f, "Delete" );
+				WhenShown<AddAxisForm>( dlg =>
+				{
+					dlg.OrientationComboBox.SelectedIndex = 1;
+					dlg.PositionComboBox.SelectedIndex = 1;
+					Click( dlg, "OK" );
+				} );
+				ClickTool( f, "Add" );
+				Click( f, "OK" );
+			} );
+			Assert.True( chart.ShowAxesEditor() );
+			Assert.Equal( nAxes + 1, chart.Axes.Count );
+			Axis custom = (Axis)chart.Axes[nAxes];
+			Assert.IsType<HorizontalAxis>( custom );
+			Assert.Equal( AxisPredefinedPosition.FrontTop, custom.PredefinedPosition );
+
+			AxisConstLineCollection lines = new AxisConstLineCollection();
+			WhenShown<CollectionForm>( f => { ClickTool( f, "Add" ); ((AxisConstLine)Find<PropertyGrid>( f ).SelectedObject).Value = 42; Click( f, "OK" ); } );
+			AxisConstLineCollection newLines = (AxisConstLineCollection)EditWithTypeEditor( lines );
+			Assert.Equal( 42, newLines[0].Value );
+			Assert.Equal( 0, lines.Count );
+
+			AxisLabelCollection labels = new AxisLabelCollection();
+			WhenShown<CollectionForm>( f => { ClickTool( f, "Add" ); ClickTool( f, "Add" ); Click( f, "OK" ); } );
+			Assert.Equal( 2, ((AxisLabelCollection)EditWithTypeEditor( labels )).Count );
+		}
+
+		[Fact]
+		public void C10_ColorButton_ClickShowsPopup_PickSetsColor()
+		{
+			Form host = new Form();
+			ColorButton button = new ColorButton();
+			host.Controls.Add( button );
+			host.Show();
+			int nChanged = 0;
+			button.ColorChanged += delegate { nChanged++; };
+
+			button.PerformClick();
+			Form popup = null;
+			foreach( Form f in Application.OpenForms )
+				if( f is Xceed.Chart.UIControls.ColorPopupWindow )
+					popup = f;
+			Assert.True( popup.Visible );
+
+			// a click on the second cell of the grid (Brown)
+			typeof( Control ).GetMethod( "OnMouseUp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance )
+				.Invoke( popup, new object[] { new MouseEventArgs( MouseButtons.Left, 1, 2 + 18 + 9, 2 + 9, 0 ) } );
+
+			Assert.Equal( Color.Brown, button.Color );
+			Assert.Equal( 1, nChanged );
+			Assert.False( popup.Visible );
+			host.Dispose();
+		}
+	}
+}
