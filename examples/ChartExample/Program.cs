@@ -14,7 +14,9 @@ namespace ChartExample
 		[STAThread]
 		static int Main( string[] args )
 		{
+			ChartControlBase control = new ChartControlBase();
 			Chart chart = new Chart();
+			control.Charts.Add( chart );
 			BubbleSeries bubbles = new BubbleSeries();
 			bubbles.Name = "Licences";
 			chart.Series.Add( bubbles );

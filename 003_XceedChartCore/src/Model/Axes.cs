@@ -92,21 +92,11 @@ namespace Xceed.Chart.Core
 			return SeriesType.Radar;
 		}
 
-		/// <summary>The radii and the number of categories (spokes) of the radar series.</summary>
+		/// <summary>The radii of the radar, from the chart's width and height.</summary>
 		internal void CalculateRadarParameters()
 		{
 			CalculateRadii();
-
-			m_nCategories = 0;
-			for ( int i = 0; i < m_Chart.m_Series.Count; i++ )
-			{
-				if ( ShowsSeries( m_Chart.m_Series[i] ) )
-					m_nCategories = Math.Max( m_nCategories, m_Chart.m_Series[i].GetCategoriesCount() );
-			}
 		}
-
-		[NonSerialized]
-		internal int m_nCategories;
 	}
 
 	[Serializable]

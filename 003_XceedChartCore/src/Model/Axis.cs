@@ -159,11 +159,6 @@ namespace Xceed.Chart.Core
 			ShowAtWall( m_arrMinorLineWalls, wall, bShow );
 		}
 
-		public bool GetMajorShowAtWall( ChartWallType wall )
-		{
-			return m_arrMajorLineWalls.Contains( wall );
-		}
-
 		/// <summary>Model coordinate of a value on the axis.</summary>
 		public float GetValueCoordinate( double dValue )
 		{

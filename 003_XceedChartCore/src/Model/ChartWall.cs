@@ -17,11 +17,6 @@ namespace Xceed.Chart.Core
 	[ClassInterface( ClassInterfaceType.AutoDual )]
 	public class ChartWall : ICloneable, IRebindable, IRebindableParent
 	{
-		public ChartWall()
-			: this( ChartWallType.Back )
-		{
-		}
-
 		internal ChartWall( ChartWallType type )
 		{
 			m_WallType = type;

@@ -82,10 +82,6 @@ namespace Xceed.Chart.Core
 	/// <summary>Series kinds.</summary>
 	public enum SeriesType
 	{
-		Bar,
-		Line,
-		Area,
-		Point,
 		Bubble,
 		Pie,
 		Radar,
@@ -96,13 +92,11 @@ namespace Xceed.Chart.Core
 	public enum LegendMode
 	{
 		Automatic,
-		Manual,
-		Disabled
+		Manual
 	}
 
 	public enum SeriesLegendMode
 	{
-		None,
 		Series,
 		DataPoints,
 		SeriesLogic
@@ -170,7 +164,7 @@ namespace Xceed.Chart.Core
 	public enum ConstLineStyle
 	{
 		Line,
-		Plane
+		Rectangle
 	}
 
 	public enum DataSeriesType

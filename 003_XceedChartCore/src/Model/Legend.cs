@@ -93,12 +93,6 @@ namespace Xceed.Chart.Core
 			set { m_sText = value; }
 		}
 
-		public LegendMarkShape MarkShape
-		{
-			get { return m_MarkShape; }
-			set { m_MarkShape = value; }
-		}
-
 		internal string m_sText;
 		internal LegendMarkShape m_MarkShape;
 		internal LineProperties m_MarkLineProps;

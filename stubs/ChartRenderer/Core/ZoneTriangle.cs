@@ -1,7 +1,6 @@
 // Stand-in for the chart library's OpenGL renderer (the zone triangle that splits a surface triangle by the
 // palette's zones). Not a renderer: it keeps the palette and the zone asked for and draws nothing.
 using System;
-using Xceed.Chart.GraphicsCore;
 
 namespace Xceed.Chart.Core
 {

@@ -1,7 +1,6 @@
 // Stand-in for the chart library's OpenGL renderer (its primitives and the surface polygon calls).
 // Not a renderer: primitives only carry their placement; drawing calls draw nothing.
 using System;
-using System.Drawing;
 using Xceed.Chart.GraphicsCore;
 
 namespace Xceed.Chart.GraphicsGL

@@ -32,11 +32,10 @@ namespace Xceed.Chart.GraphicsCore
 		public Size CameraSurfaceDimensions
 		{
 			get { return m_SurfaceDimensions; }
-			set { m_SurfaceDimensions = value; }
 		}
 
 		// the rectangle of the surface left inside the margins
-		public Rectangle CameraViewport
+		internal Rectangle CameraViewport
 		{
 			get
 			{
@@ -82,7 +81,7 @@ namespace Xceed.Chart.GraphicsCore
 			vecViewport.z = v.z;
 		}
 
-		// what the Preview control shows: the outline of a unit box seen through the view
+		// what the Preview control shows: the outline of a unit box seen through the view, at half the preview's size
 		public virtual void RenderPreview( Graphics graphics, Rectangle bounds, ViewBase view, Background background )
 		{
 			if( view == null || bounds.Width <= 0 || bounds.Height <= 0 )
@@ -91,7 +90,7 @@ namespace Xceed.Chart.GraphicsCore
 			m_SurfaceDimensions = bounds.Size;
 			m_CameraViewportMargin = new Padding( 0 );
 			Camera.m_vecSceneOffset = new Vector();
-			Camera.m_vecSceneDimensions = new Vector( 1, 1, 1 );
+			Camera.m_vecSceneDimensions = new Vector( 2, 2, 2 );
 			Camera.m_bFlat = false;
 
 			PointF[] arrCorners = new PointF[8];

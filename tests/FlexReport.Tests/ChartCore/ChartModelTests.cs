@@ -58,8 +58,8 @@ namespace FlexReport.Tests.ChartCore
 			Assert.Equal( AxisPredefinedPosition.FrontRight, chart.Axis( StandardAxis.PrimaryY ).PredefinedPosition );
 			Assert.True( chart.Wall( ChartWallType.Right ).Visible );
 			Assert.False( chart.Wall( ChartWallType.Left ).Visible );
-			Assert.True( chart.Axis( StandardAxis.PrimaryY ).GetMajorShowAtWall( ChartWallType.Right ) );
-			Assert.False( chart.Axis( StandardAxis.PrimaryY ).GetMajorShowAtWall( ChartWallType.Left ) );
+			Assert.Contains( ChartWallType.Right, chart.Axis( StandardAxis.PrimaryY ).m_arrMajorLineWalls.Cast<ChartWallType>() );
+			Assert.DoesNotContain( ChartWallType.Left, chart.Axis( StandardAxis.PrimaryY ).m_arrMajorLineWalls.Cast<ChartWallType>() );
 
 			chart.PredefinedChartStyle = PredefinedChartStyle.Vertical;
 			Assert.True( chart.Wall( ChartWallType.Left ).Visible );
@@ -132,6 +132,11 @@ namespace FlexReport.Tests.ChartCore
 			SceneGDI scene2D = new SceneGDI();
 			chart.Render2D( scene2D );
 			chart.RenderTexts2D( scene2D );
+
+			// the series shows on the chart's legend
+			bubble.Name = "bubbles";
+			chart.PopulateLegend();
+			Assert.Equal( "bubbles", ( (LegendDataItem)Assert.Single( control.Legends[0].Data.Items ) ).Text );
 
 			// 3..47 in steps of 5; 12..31 in steps of 2; the range fills the chart height, the line on its front left edge
 			Assert.Equal( Enumerable.Range( 0, 11 ).Select( i => i * 5.0 ), Ticks( vertical ) );

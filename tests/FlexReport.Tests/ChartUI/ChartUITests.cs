@@ -35,11 +35,13 @@ namespace FlexReport.Tests.ChartUI
 			Application.Idle += h;
 		}
 
-		static T Find<T>( Control parent ) where T : Control
+		static T Find<T>( Control parent, Func<T, bool> match = null ) where T : Control
 		{
 			foreach( Control c in parent.Controls )
 			{
-				T found = c as T ?? Find<T>( c );
+				T found = c as T;
+				if( found == null || ( match != null && !match( found ) ) )
+					found = Find<T>( c, match );
 				if( found != null )
 					return found;
 			}
@@ -48,14 +50,7 @@ namespace FlexReport.Tests.ChartUI
 
 		static void Click( Form f, string sButton )
 		{
-			foreach( Control c in f.Controls )
-				foreach( Control b in c.Controls )
-					if( b is Button && b.Text == sButton )
-					{
-						((Button)b).PerformClick();
-						return;
-					}
-			throw new InvalidOperationException( "no button " + sButton );
+			Find<Button>( f, b => b.Text == sButton ).PerformClick();
 		}
 
 		static void ClickTool( Form f, string sButton )
@@ -129,8 +124,7 @@ namespace FlexReport.Tests.ChartUI
 
 			WhenShown<Form>( f =>
 			{
-				ComboBox combo = FindCombo( f, 16 );
-				combo.SelectedIndex = (int)PredefinedProjection.PerspectiveElevated;
+				Find<ComboBox>( f, c => c.Items.Count == 16 ).SelectedIndex = (int)PredefinedProjection.PerspectiveElevated;
 				Click( f, "Cancel" );
 			} );
 			Assert.False( view.ShowEditor() );
@@ -138,7 +132,7 @@ namespace FlexReport.Tests.ChartUI
 
 			WhenShown<Form>( f =>
 			{
-				FindCombo( f, 16 ).SelectedIndex = (int)PredefinedProjection.PerspectiveElevated;
+				Find<ComboBox>( f, c => c.Items.Count == 16 ).SelectedIndex = (int)PredefinedProjection.PerspectiveElevated;
 				Click( f, "OK" );
 			} );
 			Assert.True( view.ShowEditor() );
@@ -149,20 +143,6 @@ namespace FlexReport.Tests.ChartUI
 			Assert.NotEqual( before, view.Projection );
 		}
 
-		static ComboBox FindCombo( Control parent, int nItems )
-		{
-			foreach( Control c in parent.Controls )
-			{
-				ComboBox combo = c as ComboBox;
-				if( combo != null && combo.Items.Count == nItems )
-					return combo;
-				combo = FindCombo( c, nItems );
-				if( combo != null )
-					return combo;
-			}
-			return null;
-		}
-
 		[Fact]
 		public void C6_WatermarkCollectionEditor_AddsToACopy()
 		{
@@ -171,19 +151,20 @@ namespace FlexReport.Tests.ChartUI
 
 			WhenShown<CollectionForm>( f => { ClickTool( f, "Add" ); Click( f, "Cancel" ); } );
 			Assert.Same( marks, EditWithTypeEditor( marks ) );
-			Assert.Equal( 1, marks.Count );
+			Assert.Single( marks );
 
 			WhenShown<CollectionForm>( f => { ClickTool( f, "Add" ); ClickTool( f, "Add" ); ClickTool( f, "Delete" ); Click( f, "OK" ); } );
 			WatermarkCollection result = (WatermarkCollection)EditWithTypeEditor( marks );
 			Assert.Equal( 2, result.Count );
 			Assert.NotSame( marks[0], result[0] );
-			Assert.Equal( 1, marks.Count );
+			Assert.Single( marks );
 		}
 
 		[Fact]
 		public void C4_AxisEditors_AddCustomAxisConstLineAndLabel()
 		{
 			Chart chart = new Chart();
+			new ChartControlBase().Charts.Add( chart );
 			int nAxes = chart.Axes.Count;
 
 			WhenShown<CollectionForm>( f =>
@@ -209,7 +190,7 @@ namespace FlexReport.Tests.ChartUI
 			WhenShown<CollectionForm>( f => { ClickTool( f, "Add" ); ((AxisConstLine)Find<PropertyGrid>( f ).SelectedObject).Value = 42; Click( f, "OK" ); } );
 			AxisConstLineCollection newLines = (AxisConstLineCollection)EditWithTypeEditor( lines );
 			Assert.Equal( 42, newLines[0].Value );
-			Assert.Equal( 0, lines.Count );
+			Assert.Empty( lines );
 
 			AxisLabelCollection labels = new AxisLabelCollection();
 			WhenShown<CollectionForm>( f => { ClickTool( f, "Add" ); ClickTool( f, "Add" ); Click( f, "OK" ); } );
