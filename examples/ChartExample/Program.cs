@@ -46,9 +46,12 @@ namespace ChartExample
 				timer.Tick += delegate
 				{
 					timer.Stop();
+					Form dialog = null;
 					foreach( Form form in Application.OpenForms )
 						if( form.Modal )
-							form.DialogResult = DialogResult.OK;
+							dialog = form;
+					if( dialog != null )
+						dialog.AcceptButton.PerformClick();
 				};
 				timer.Start();
 			}

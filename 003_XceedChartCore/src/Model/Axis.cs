@@ -15,7 +15,7 @@ namespace Xceed.Chart.Core
 	/// </summary>
 	[Serializable]
 	[ClassInterface( ClassInterfaceType.AutoDual )]
-	public abstract class Axis : ICloneable, IRebindable, IRebindableParent
+	public abstract class Axis : IRebindable, IRebindableParent
 	{
 		#region Constructors
 		protected Axis( AxisOrientation orientation )
@@ -30,14 +30,6 @@ namespace Xceed.Chart.Core
 		#endregion
 
 		#region IRebindable / IRebindableParent
-		public object Clone()
-		{
-			ReflectorReplicator r = new ReflectorReplicator();
-			Axis axis = (Axis)r.Replicate( this );
-			axis.UpdateBackpointers( m_Parent );
-			return axis;
-		}
-
 		[EditorBrowsable( EditorBrowsableState.Never )]
 		public virtual void UpdateBackpointers( IRebindableParent parent )
 		{

@@ -15,7 +15,7 @@ namespace Xceed.Chart.Core
 	/// </summary>
 	[Serializable]
 	[ClassInterface( ClassInterfaceType.AutoDual )]
-	public class ChartWall : ICloneable, IRebindable, IRebindableParent
+	public class ChartWall : IRebindable
 	{
 		internal ChartWall( ChartWallType type )
 		{
@@ -28,15 +28,7 @@ namespace Xceed.Chart.Core
 			m_Border = new LineProperties();
 		}
 
-		#region IRebindable / IRebindableParent
-		public object Clone()
-		{
-			ReflectorReplicator r = new ReflectorReplicator();
-			ChartWall wall = (ChartWall)r.Replicate( this );
-			wall.UpdateBackpointers( m_Parent );
-			return wall;
-		}
-
+		#region IRebindable
 		[EditorBrowsable( EditorBrowsableState.Never )]
 		public void UpdateBackpointers( IRebindableParent parent )
 		{
@@ -66,21 +58,6 @@ namespace Xceed.Chart.Core
 		public void SetParent( IRebindableParent parent )
 		{
 			m_Parent = parent;
-		}
-
-		[EditorBrowsable( EditorBrowsableState.Never )]
-		public bool CanConvertTo( Type parentType )
-		{
-			return parentType.IsInstanceOfType( this ) || ( m_Parent != null && m_Parent.CanConvertTo( parentType ) );
-		}
-
-		[EditorBrowsable( EditorBrowsableState.Never )]
-		public object ConvertTo( Type parentType )
-		{
-			if ( parentType.IsInstanceOfType( this ) )
-				return this;
-
-			return m_Parent != null && m_Parent.CanConvertTo( parentType ) ? m_Parent.ConvertTo( parentType ) : null;
 		}
 		#endregion
 

@@ -64,7 +64,7 @@ namespace Xceed.Chart.Standard
 
 			Panel buttons = new Panel();
 			buttons.Dock = DockStyle.Bottom;
-			buttons.Height = 40;
+			buttons.Size = new Size( ClientSize.Width, 40 );
 			buttons.Visible = bTopLevel;
 			m_OKButton = new Button();
 			m_OKButton.Text = "OK";

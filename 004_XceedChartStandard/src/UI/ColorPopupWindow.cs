@@ -148,6 +148,7 @@ namespace Xceed.Chart.UIControls
 		{
 			Graphics g = e.Graphics;
 			g.Clear( BackColor );
+			g.DrawRectangle( SystemPens.ControlDark, 0, 0, ClientSize.Width - 1, ClientSize.Height - 1 );
 
 			for( int i = 0; i < m_arrColors.Length; i++ )
 			{

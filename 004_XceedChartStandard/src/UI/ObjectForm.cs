@@ -35,7 +35,7 @@ namespace Xceed.Chart.Utilities
 
 			m_ButtonPanel = new Panel();
 			m_ButtonPanel.Dock = DockStyle.Bottom;
-			m_ButtonPanel.Height = 40;
+			m_ButtonPanel.Size = new Size( ClientSize.Width, 40 );
 			m_OKButton = new Button();
 			m_OKButton.Text = "OK";
 			m_OKButton.DialogResult = DialogResult.OK;

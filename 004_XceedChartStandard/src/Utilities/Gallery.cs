@@ -17,11 +17,6 @@ namespace Xceed.Chart.Utilities
 			m_arrItems = new ArrayList();
 		}
 
-		public string Name
-		{
-			get { return m_sName; }
-		}
-
 		public ArrayList Items
 		{
 			get { return m_arrItems; }

@@ -17,11 +17,6 @@ namespace Xceed.Chart.Utilities
 			m_ItemType = itemType;
 		}
 
-		public Type ItemType
-		{
-			get { return m_ItemType; }
-		}
-
 		public override int Add( object value )
 		{
 			int index = AddNoRebind( value );

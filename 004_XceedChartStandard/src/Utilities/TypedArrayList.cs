@@ -20,11 +20,6 @@ namespace Xceed.Chart.Utilities
 			m_ItemType = itemType;
 		}
 
-		public string Name
-		{
-			get { return m_sName; }
-		}
-
 		public override int Add( object value )
 		{
 			CheckType( value );

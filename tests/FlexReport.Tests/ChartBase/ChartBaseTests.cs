@@ -125,6 +125,7 @@ namespace FlexReport.Tests.ChartBase
 
 			Assert.Equal( new[] { header, footer }, labels.Cast<ChartLabel>() );
 			Assert.Same( labels, header.GetParent() );
+			Assert.Throws<ArgumentException>( () => labels.Add( new Watermark() ) );
 			Assert.Equal( "Title", header.Text );
 			foreach( ChartLabel label in labels )
 			{
