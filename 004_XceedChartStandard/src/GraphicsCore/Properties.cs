@@ -151,11 +151,6 @@ namespace Xceed.Chart.GraphicsCore
 			m_Color = color;
 			m_Image = null;
 		}
-
-		public void SetImage( Image image )
-		{
-			m_Image = image;
-		}
 	}
 
 	// A shadow cast by an object: offset from it and fading over its shadow area.
