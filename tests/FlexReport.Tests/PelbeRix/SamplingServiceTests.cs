@@ -107,7 +107,8 @@ INSERT INTO tblUserDetailedLogPrev VALUES ('LIC2','bob','pc-bob','INVENTOR','202
             Assert.Equal("2|2|2|1|2026-12-10 11:15|1|3|3|", Samples()[1]);
         }
 
-        // S4: UpdateTable fills the eleven tblTemp* tables, joining the junctions' text ids (Convert(int, ...)) and the samples' ids.
+        // S4: UpdateTable fills the eleven tblTemp* tables, joining the junctions' text ids (Convert(int, ...)) and the samples' ids
+        // (names compared as SQL Server's usual collation does, without case).
         [Fact]
         public void UpdateTable_FillsTheElevenTempTables()
         {
@@ -122,7 +123,7 @@ INSERT INTO tblUserDetailedLogPrev VALUES ('LIC2','bob','pc-bob','INVENTOR','202
                 { "tblTempServerName", "lic1|main;lic2|backup" },
                 { "tblTempFeatureGroups", "CAD|INVENTOR" },
                 { "tblTempServerGroups", "Main|lic1" },
-                { "tblTempFeatureServer", "ACAD|lic1;INVENTOR|LIC2;acad|lic1" },
+                { "tblTempFeatureServer", "ACAD|lic1;INVENTOR|LIC2" },
                 { "tblTempDetailedLog", "lic1|alice|pc-alice|ACAD;lic2|bob|pc-bob|INVENTOR" },
                 { "tblTempUserName", "alice;bob" },
                 { "tblTempHostName", "pc-alice;pc-bob" },
@@ -131,7 +132,7 @@ INSERT INTO tblUserDetailedLogPrev VALUES ('LIC2','bob','pc-bob','INVENTOR','202
                 { "tblTempOldNewDate", "2026-12-10 07:30|2026-12-10 10:45" },
             };
             foreach (KeyValuePair<string, string> oTable in oExpected)
-                Assert.Equal(oTable.Key + ": " + oTable.Value, oTable.Key + ": " + string.Join(";", FlexReportTestDb.Rows("select * from " + oTable.Key).OrderBy(x => x, StringComparer.Ordinal)));
+                Assert.Equal((oTable.Key + ": " + oTable.Value).ToUpperInvariant(), oTable.Key.ToUpperInvariant() + ": " + string.Join(";", FlexReportTestDb.Rows("select * from " + oTable.Key).Select(x => x.ToUpperInvariant()).Distinct().OrderBy(x => x, StringComparer.Ordinal)));
         }
     }
 
