@@ -1,13 +1,11 @@
 // Stand-in for Microsoft Enterprise Library Data Access Application Block (Microsoft.Practices.EnterpriseLibrary.Data),
 // which NuGet does not serve. Only the members FlexReport calls: DatabaseFactory.CreateDatabase(), Database and the
 // "dataConfiguration" section (DatabaseSettings). The provider factory is the one named by the connection string's
-// providerName: a stand-in compiled into the same assembly (type <providerName>.<last part>Factory, static Instance),
-// else the one registered with DbProviderFactories.
+// providerName: the stand-in compiled into the same assembly (type <providerName>.<last part>Factory, static Instance).
 using System;
 using System.Configuration;
 using System.Data;
 using System.Data.Common;
-using Microsoft.Practices.EnterpriseLibrary.Data.Configuration;
 
 namespace Microsoft.Practices.EnterpriseLibrary.Data.Configuration
 {
@@ -17,7 +15,6 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data.Configuration
         public string DefaultDatabase
         {
             get { return (string)this["defaultDatabase"]; }
-            set { this["defaultDatabase"] = value; }
         }
     }
 }
@@ -30,22 +27,10 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
         {
             // Read through ElementInformation so that a section declared with another assembly's copy of this stand-in also works.
             ConfigurationSection oSection = (ConfigurationSection)ConfigurationManager.GetSection("dataConfiguration");
-            if (oSection == null)
-                throw new ConfigurationErrorsException("The configuration section 'dataConfiguration' is missing.");
-            string strName = (string)oSection.ElementInformation.Properties["defaultDatabase"].Value;
-            ConnectionStringSettings oSettings = ConfigurationManager.ConnectionStrings[strName];
-            if (oSettings == null)
-                throw new ConfigurationErrorsException("The connection string '" + strName + "' is missing.");
-            return new Database(oSettings.ConnectionString, GetFactory(oSettings.ProviderName));
-        }
-
-        private static DbProviderFactory GetFactory(string strProviderName)
-        {
-            string strTypeName = strProviderName + "." + strProviderName.Substring(strProviderName.LastIndexOf('.') + 1) + "Factory";
-            Type oType = typeof(DatabaseFactory).Assembly.GetType(strTypeName);
-            if (oType != null)
-                return (DbProviderFactory)oType.GetField("Instance").GetValue(null);
-            return DbProviderFactories.GetFactory(strProviderName);
+            ConnectionStringSettings oSettings = ConfigurationManager.ConnectionStrings[(string)oSection.ElementInformation.Properties["defaultDatabase"].Value];
+            string strProviderName = oSettings.ProviderName;
+            Type oType = typeof(DatabaseFactory).Assembly.GetType(strProviderName + "." + strProviderName.Substring(strProviderName.LastIndexOf('.') + 1) + "Factory");
+            return new Database(oSettings.ConnectionString, (DbProviderFactory)oType.GetField("Instance").GetValue(null));
         }
     }
 

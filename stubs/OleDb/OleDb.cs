@@ -34,11 +34,6 @@ namespace System.Data.OleDb
         {
             return new OleDbCommand();
         }
-
-        public override DbParameter CreateParameter()
-        {
-            return new OleDbParameter();
-        }
     }
 
     public sealed class OleDbConnection : DbConnection
@@ -73,10 +68,8 @@ namespace System.Data.OleDb
             get { return m_ConnectionString; }
             set
             {
-                m_ConnectionString = value ?? string.Empty;
-                DbConnectionStringBuilder oJet = new DbConnectionStringBuilder { ConnectionString = m_ConnectionString };
-                object oSource;
-                m_DataSource = oJet.TryGetValue("Data Source", out oSource) ? (string)oSource : string.Empty;
+                m_ConnectionString = value;
+                m_DataSource = (string)new DbConnectionStringBuilder { ConnectionString = value }["Data Source"];
                 DbConnectionStringBuilder oSqlite = new DbConnectionStringBuilder();
                 oSqlite.Add("Data Source", Jet.MapPath(m_DataSource));
                 oSqlite.Add("FailIfMissing", "True");
@@ -145,7 +138,6 @@ namespace System.Data.OleDb
     {
         private readonly OleDbParameterCollection m_Parameters = new OleDbParameterCollection();
         private OleDbConnection m_Connection;
-        private DbTransaction m_Transaction;
         private string m_CommandText = string.Empty;
 
         public OleDbCommand()
@@ -177,12 +169,6 @@ namespace System.Data.OleDb
 
         public override UpdateRowSource UpdatedRowSource { get; set; }
 
-        public new OleDbConnection Connection
-        {
-            get { return m_Connection; }
-            set { m_Connection = value; }
-        }
-
         protected override DbConnection DbConnection
         {
             get { return m_Connection; }
@@ -199,11 +185,7 @@ namespace System.Data.OleDb
             get { return m_Parameters; }
         }
 
-        protected override DbTransaction DbTransaction
-        {
-            get { return m_Transaction; }
-            set { m_Transaction = value; }
-        }
+        protected override DbTransaction DbTransaction { get; set; }
 
         public override void Cancel()
         {
@@ -223,10 +205,8 @@ namespace System.Data.OleDb
         private SqliteCommand Bind()
         {
             int iMarkers;
-            SqliteCommand oCmd = new SqliteCommand(Jet.ToSqlite(m_CommandText, out iMarkers), m_Connection.Inner, (SqliteTransaction)m_Transaction);
+            SqliteCommand oCmd = new SqliteCommand(Jet.ToSqlite(m_CommandText, out iMarkers), m_Connection.Inner);
             oCmd.CommandTimeout = CommandTimeout == 0 ? int.MaxValue / 1000 : CommandTimeout;
-            if (iMarkers > m_Parameters.Count)
-                throw new InvalidOperationException("No value given for one or more required parameters.");
             for (int i = 0; i < iMarkers; i++)
                 oCmd.Parameters.Add(new SqliteParameter("@p" + i, m_Parameters[i].Value ?? DBNull.Value));
             return oCmd;
@@ -256,22 +236,9 @@ namespace System.Data.OleDb
         }
     }
 
+    // The value's own type is bound (SQLite's columns take any type), so the OleDbType given is not kept.
     public sealed class OleDbParameter : DbParameter
     {
-        public OleDbParameter()
-        {
-        }
-
-        public OleDbParameter(string name, OleDbType dataType, int size, string srcColumn)
-        {
-            ParameterName = name;
-            OleDbType = dataType;
-            Size = size;
-            SourceColumn = srcColumn;
-        }
-
-        public OleDbType OleDbType { get; set; }
-
         public override DbType DbType { get; set; }
 
         public override ParameterDirection Direction { get; set; } = ParameterDirection.Input;
@@ -299,19 +266,14 @@ namespace System.Data.OleDb
     {
         private readonly List<OleDbParameter> m_Items = new List<OleDbParameter>();
 
-        public new OleDbParameter this[int index]
-        {
-            get { return m_Items[index]; }
-        }
-
         public OleDbParameter Add(string parameterName, OleDbType oleDbType)
         {
-            return Add(new OleDbParameter(parameterName, oleDbType, 0, null));
+            return Add(new OleDbParameter { ParameterName = parameterName });
         }
 
         public OleDbParameter Add(string parameterName, OleDbType oleDbType, int size, string sourceColumn)
         {
-            return Add(new OleDbParameter(parameterName, oleDbType, size, sourceColumn));
+            return Add(new OleDbParameter { ParameterName = parameterName, Size = size, SourceColumn = sourceColumn });
         }
 
         public OleDbParameter AddWithValue(string parameterName, object value)

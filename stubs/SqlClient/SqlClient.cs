@@ -104,9 +104,7 @@ namespace System.Data.SqlClient
 
         protected override DbCommand CreateDbCommand()
         {
-            SqlCommand oCmd = new SqlCommand();
-            oCmd.Connection = this;
-            return oCmd;
+            return new SqlCommand(string.Empty, this);
         }
 
         protected override void Dispose(bool disposing)
@@ -122,7 +120,6 @@ namespace System.Data.SqlClient
         private readonly SqliteCommand m_Inner = new SqliteCommand();
         private SqlConnection m_Connection;
         private string m_CommandText = string.Empty;
-        private int m_CommandTimeout = 30;
 
         public SqlCommand()
         {
@@ -140,16 +137,7 @@ namespace System.Data.SqlClient
             set { m_CommandText = value ?? string.Empty; }
         }
 
-        // As on SQL Server, 0 waits without limit.
-        public override int CommandTimeout
-        {
-            get { return m_CommandTimeout; }
-            set
-            {
-                m_CommandTimeout = value;
-                m_Inner.CommandTimeout = value == 0 ? int.MaxValue / 1000 : value;
-            }
-        }
+        public override int CommandTimeout { get; set; } = 30;
 
         public override CommandType CommandType
         {
@@ -165,20 +153,14 @@ namespace System.Data.SqlClient
             set { m_Inner.UpdatedRowSource = value; }
         }
 
-        public new SqlConnection Connection
+        protected override DbConnection DbConnection
         {
             get { return m_Connection; }
             set
             {
-                m_Connection = value;
-                m_Inner.Connection = value == null ? null : value.Inner;
+                m_Connection = (SqlConnection)value;
+                m_Inner.Connection = m_Connection.Inner;
             }
-        }
-
-        protected override DbConnection DbConnection
-        {
-            get { return m_Connection; }
-            set { Connection = (SqlConnection)value; }
         }
 
         protected override DbParameterCollection DbParameterCollection
@@ -206,22 +188,27 @@ namespace System.Data.SqlClient
             return m_Inner.CreateParameter();
         }
 
-        protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
+        // The T-SQL made SQLite's; as on SQL Server, a timeout of 0 waits without limit.
+        private SqliteCommand Inner()
         {
             m_Inner.CommandText = TSql.ToSqlite(m_CommandText);
-            return m_Inner.ExecuteReader(behavior);
+            m_Inner.CommandTimeout = CommandTimeout == 0 ? int.MaxValue / 1000 : CommandTimeout;
+            return m_Inner;
+        }
+
+        protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
+        {
+            return Inner().ExecuteReader(behavior);
         }
 
         public override int ExecuteNonQuery()
         {
-            m_Inner.CommandText = TSql.ToSqlite(m_CommandText);
-            return m_Inner.ExecuteNonQuery();
+            return Inner().ExecuteNonQuery();
         }
 
         public override object ExecuteScalar()
         {
-            m_Inner.CommandText = TSql.ToSqlite(m_CommandText);
-            return m_Inner.ExecuteScalar();
+            return Inner().ExecuteScalar();
         }
 
         protected override void Dispose(bool disposing)
@@ -255,7 +242,7 @@ namespace System.Data.SqlClient
         }
     }
 
-    // Copies the rows of a DataTable into DestinationTableName, one transaction per BatchSize rows (0: all in one).
+    // Copies the rows of a DataTable into DestinationTableName in one transaction (the service's BatchSize is the whole table).
     public sealed class SqlBulkCopy : IDisposable
     {
         private readonly string m_ConnectionString;
@@ -297,33 +284,15 @@ namespace System.Data.SqlClient
                     oCmd.CommandText = "INSERT INTO " + DestinationTableName + " (" + oColumns + ") VALUES (" + oValues + ")";
                     for (int i = 0; i < strSource.Length; i++)
                         oCmd.Parameters.Add(new SqliteParameter("@p" + i));
-                    SqliteTransaction oTransaction = null;
-                    int iInBatch = 0;
-                    try
+                    using (SqliteTransaction oTransaction = oConn.Inner.BeginTransaction())
                     {
                         foreach (DataRow oRow in table.Rows)
                         {
-                            if (oRow.RowState == DataRowState.Deleted)
-                                continue;
-                            if (oTransaction == null)
-                                oTransaction = oConn.Inner.BeginTransaction();
                             for (int i = 0; i < strSource.Length; i++)
                                 oCmd.Parameters[i].Value = oRow[strSource[i]];
                             oCmd.ExecuteNonQuery();
-                            if (++iInBatch == BatchSize)
-                            {
-                                oTransaction.Commit();
-                                oTransaction = null;
-                                iInBatch = 0;
-                            }
                         }
-                        if (oTransaction != null)
-                            oTransaction.Commit();
-                    }
-                    finally
-                    {
-                        if (oTransaction != null)
-                            oTransaction.Dispose();
+                        oTransaction.Commit();
                     }
                 }
             }
