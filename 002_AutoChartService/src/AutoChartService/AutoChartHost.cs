@@ -29,11 +29,7 @@ namespace AutoChartService
 
         protected override void OnStop()
         {
-            if (m_Host != null)
-            {
-                m_Host.Close();
-                m_Host = null;
-            }
+            m_Host.Close();
         }
     }
 }
