@@ -110,15 +110,8 @@ namespace Xceed.Chart.GraphicsCore
 
 	public enum ChartElement
 	{
-		None = 0,
-		Chart,
-		Axis,
-		Series,
-		Wall,
-		Legend,
-		Labels,
-		Watermark,
-		Background
+		Labels = 0,
+		Watermark
 	}
 
 	public enum RenderDevice
@@ -135,9 +128,6 @@ namespace Xceed.Chart.GraphicsCore
 
 	public enum LightScheme
 	{
-		Default = 0,
-		Vertical,
-		Horizontal,
-		NoLight
+		Vertical = 0
 	}
 }

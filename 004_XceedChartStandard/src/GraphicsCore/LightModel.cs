@@ -5,45 +5,15 @@ using System.Drawing.Imaging;
 
 namespace Xceed.Chart.GraphicsCore
 {
-	// The lighting of a 3D scene: an ambient light and directional lights (directions towards the lights,
-	// in model space, x right, y up, z towards the viewer).
+	// The lighting of a 3D scene, one of the predefined schemes (the renderer stand-in does not light).
 	[Serializable]
 	public class LightModel
 	{
-		public bool m_bEnableLighting;
-		public Color m_GlobalAmbientLight;
-		public Vector[] m_arrLightDirections;
 		public LightScheme m_nPredefinedScheme;
-
-		public LightModel()
-		{
-			SetPredefinedScheme( LightScheme.Default );
-		}
 
 		public void SetPredefinedScheme( LightScheme scheme )
 		{
 			m_nPredefinedScheme = scheme;
-			m_bEnableLighting = scheme != LightScheme.NoLight;
-			m_GlobalAmbientLight = Color.FromArgb( 255, 64, 64, 64 );
-
-			switch( scheme )
-			{
-				case LightScheme.Vertical:
-					m_arrLightDirections = new Vector[] { new Vector( 0, 1, 0.5f ) };
-					break;
-
-				case LightScheme.Horizontal:
-					m_arrLightDirections = new Vector[] { new Vector( -1, 0, 0.5f ) };
-					break;
-
-				case LightScheme.NoLight:
-					m_arrLightDirections = new Vector[0];
-					break;
-
-				default:
-					m_arrLightDirections = new Vector[] { new Vector( -1, 1, 1 ) };
-					break;
-			}
 		}
 	}
 

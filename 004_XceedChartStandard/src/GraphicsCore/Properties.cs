@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
-using System.Drawing.Drawing2D;
 using Xceed.Chart.Utilities;
 
 namespace Xceed.Chart.GraphicsCore
@@ -13,7 +12,6 @@ namespace Xceed.Chart.GraphicsCore
 	{
 		public int m_nWidth;
 		public Color m_Color;
-		public DashStyle m_nPattern;
 
 		public LinePropertiesBase() : this( 1, Color.Black )
 		{
@@ -23,7 +21,6 @@ namespace Xceed.Chart.GraphicsCore
 		{
 			m_nWidth = nWidth;
 			m_Color = color;
-			m_nPattern = DashStyle.Solid;
 		}
 
 		// whether the line shows at all
@@ -62,13 +59,6 @@ namespace Xceed.Chart.GraphicsCore
 		{
 			get { return m_Color; }
 			set { m_Color = value; }
-		}
-
-		[Description( "The dash pattern of the line." )]
-		public DashStyle Pattern
-		{
-			get { return m_nPattern; }
-			set { m_nPattern = value; }
 		}
 	}
 
@@ -252,13 +242,6 @@ namespace Xceed.Chart.GraphicsCore
 			set { m_Inflate = value; }
 		}
 
-		[Description( "The fill of the backplane." )]
-		public FillEffect FillEffect
-		{
-			get { return m_FillEffect; }
-			set { m_FillEffect = value; }
-		}
-
 		public void InitFromBackplane( Backplane backplane )
 		{
 			m_bVisible = backplane.m_bVisible;
@@ -270,18 +253,16 @@ namespace Xceed.Chart.GraphicsCore
 		}
 	}
 
-	// What happens when the user points at an object: its tooltip, its link.
+	// What happens when the user points at an object: its tooltip.
 	[Serializable]
 	[TypeConverter( typeof( ExpandableObjectConverter ) )]
 	public class Interactivity
 	{
 		public string m_sTooltip;
-		public string m_sURL;
 
 		public Interactivity()
 		{
 			m_sTooltip = "";
-			m_sURL = "";
 		}
 
 		[Description( "The tooltip shown over the object." )]
@@ -289,13 +270,6 @@ namespace Xceed.Chart.GraphicsCore
 		{
 			get { return m_sTooltip; }
 			set { m_sTooltip = value; }
-		}
-
-		[Description( "The URL the object links to." )]
-		public string URL
-		{
-			get { return m_sURL; }
-			set { m_sURL = value; }
 		}
 	}
 }

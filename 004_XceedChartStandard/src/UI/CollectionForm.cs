@@ -29,8 +29,6 @@ namespace Xceed.Chart.Standard
 		protected ToolStripButton m_MoveDownButton;
 		protected ListView m_ListView;
 		protected PropertyGrid m_PropertyGrid;
-		protected Button m_OKButton;
-		protected Button m_CancelButton;
 
 		public CollectionForm( string sTitle, bool bTopLevel )
 		{
@@ -62,30 +60,10 @@ namespace Xceed.Chart.Standard
 			m_PropertyGrid.Dock = DockStyle.Fill;
 			m_PropertyGrid.PropertyValueChanged += new PropertyValueChangedEventHandler( PropertyGrid_PropertyValueChanged );
 
-			Panel buttons = new Panel();
-			buttons.Dock = DockStyle.Bottom;
-			buttons.Size = new Size( ClientSize.Width, 40 );
-			buttons.Visible = bTopLevel;
-			m_OKButton = new Button();
-			m_OKButton.Text = "OK";
-			m_OKButton.DialogResult = DialogResult.OK;
-			m_OKButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-			m_OKButton.Location = new Point( ClientSize.Width - 170, 8 );
-			m_OKButton.Click += new EventHandler( OKButton_Click );
-			m_CancelButton = new Button();
-			m_CancelButton.Text = "Cancel";
-			m_CancelButton.DialogResult = DialogResult.Cancel;
-			m_CancelButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-			m_CancelButton.Location = new Point( ClientSize.Width - 85, 8 );
-			buttons.Controls.Add( m_OKButton );
-			buttons.Controls.Add( m_CancelButton );
-
 			Controls.Add( m_PropertyGrid );
 			Controls.Add( m_ListView );
 			Controls.Add( m_ToolBar );
-			Controls.Add( buttons );
-			AcceptButton = m_OKButton;
-			CancelButton = m_CancelButton;
+			Controls.Add( ObjectForm.CreateButtonPanel( this, bTopLevel, new EventHandler( OKButton_Click ) ) );
 		}
 
 		/// <summary>
@@ -211,31 +189,10 @@ namespace Xceed.Chart.Standard
 			m_MoveDownButton.Enabled = bFree && nIndex < m_Collection.Count - 1 && CanDeleteAtIndex( nIndex + 1 );
 		}
 
-		protected void AddItem()
-		{
-			object obj = OnAddButtonClicked();
-			if( obj == null )
-				return;
-
-			m_Collection.Add( obj );
-			RebuildView();
-			SelectObject( m_Collection.Count - 1 );
-		}
-
-		protected void DeleteItem( int nIndex )
-		{
-			if( nIndex == -1 || !CanDeleteAtIndex( nIndex ) )
-				return;
-
-			m_Collection.RemoveAt( nIndex );
-			RebuildView();
-			SelectObject( Math.Min( nIndex, m_Collection.Count - 1 ) );
-		}
-
 		/// <summary>
 		/// Swaps the item at nIndex with its neighbour (nOffset -1: up, +1: down) when both may move.
 		/// </summary>
-		protected void MoveItem( int nIndex, int nOffset )
+		private void MoveItem( int nIndex, int nOffset )
 		{
 			int nOther = nIndex + nOffset;
 			if( nIndex == -1 || nOther < 0 || nOther >= m_Collection.Count || !CanDeleteAtIndex( nIndex ) || !CanDeleteAtIndex( nOther ) )
@@ -250,12 +207,24 @@ namespace Xceed.Chart.Standard
 
 		private void AddButton_Click( object sender, EventArgs e )
 		{
-			AddItem();
+			object obj = OnAddButtonClicked();
+			if( obj == null )
+				return;
+
+			m_Collection.Add( obj );
+			RebuildView();
+			SelectObject( m_Collection.Count - 1 );
 		}
 
 		private void DeleteButton_Click( object sender, EventArgs e )
 		{
-			DeleteItem( SelectedIndex );
+			int nIndex = SelectedIndex;
+			if( nIndex == -1 || !CanDeleteAtIndex( nIndex ) )
+				return;
+
+			m_Collection.RemoveAt( nIndex );
+			RebuildView();
+			SelectObject( Math.Min( nIndex, m_Collection.Count - 1 ) );
 		}
 
 		private void MoveUpButton_Click( object sender, EventArgs e )

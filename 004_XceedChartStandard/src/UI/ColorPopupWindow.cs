@@ -6,12 +6,11 @@ using System.Windows.Forms;
 namespace Xceed.Chart.UIControls
 {
 	/// <summary>
-	/// How the popup hands a colour out: DirectColor while the mouse moves over the grid, IndirectColor when a cell is clicked.
+	/// How the popup hands a colour out: IndirectColor, when a cell is clicked.
 	/// </summary>
 	public enum ColorSelectMode
 	{
-		DirectColor = 0,
-		IndirectColor
+		IndirectColor = 0
 	}
 
 	/// <summary>
@@ -60,7 +59,6 @@ namespace Xceed.Chart.UIControls
 		public Color Color
 		{
 			get { return m_Color; }
-			set { m_Color = value; Invalidate(); }
 		}
 
 		/// <summary>
@@ -105,23 +103,12 @@ namespace Xceed.Chart.UIControls
 			return nIndex < m_arrColors.Length ? nIndex : -1;
 		}
 
-		protected void SelectColor( int nIndex )
-		{
-			m_Color = m_arrColors[nIndex];
-			Invalidate();
-
-			if( ColorChanged != null )
-				ColorChanged( this, EventArgs.Empty );
-		}
-
 		protected override void OnMouseMove( MouseEventArgs e )
 		{
 			int nIndex = HitTest( e.X, e.Y );
 			if( nIndex != m_nTrackIndex )
 			{
 				m_nTrackIndex = nIndex;
-				if( nIndex != -1 && m_ColorMode == ColorSelectMode.DirectColor )
-					SelectColor( nIndex );
 				Invalidate();
 			}
 			base.OnMouseMove( e );
@@ -132,7 +119,9 @@ namespace Xceed.Chart.UIControls
 			int nIndex = HitTest( e.X, e.Y );
 			if( nIndex != -1 )
 			{
-				SelectColor( nIndex );
+				m_Color = m_arrColors[nIndex];
+				if( ColorChanged != null )
+					ColorChanged( this, EventArgs.Empty );
 				HidePopupWindow();
 			}
 			base.OnMouseUp( e );

@@ -210,11 +210,6 @@ namespace Xceed.Chart.Standard
 			using( SolidBrush brush = new SolidBrush( m_Color ) )
 				graphics.FillRectangle( brush, ContentsRect );
 		}
-
-		public override void SetAlpha( int nAlpha )
-		{
-			m_Color = Color.FromArgb( nAlpha, m_Color );
-		}
 	}
 
 	/// <summary>

@@ -20,9 +20,6 @@ namespace Xceed.Chart.Utilities
 		protected UserControlBase m_UserControl;
 		protected PropertyGrid m_PropertyGrid;
 		protected object m_Copy;
-		protected Panel m_ButtonPanel;
-		protected Button m_OKButton;
-		protected Button m_CancelButton;
 
 		public ObjectForm( bool bTopLevel )
 		{
@@ -33,37 +30,44 @@ namespace Xceed.Chart.Utilities
 			MaximizeBox = false;
 			ClientSize = new Size( 473, 416 );
 
-			m_ButtonPanel = new Panel();
-			m_ButtonPanel.Dock = DockStyle.Bottom;
-			m_ButtonPanel.Size = new Size( ClientSize.Width, 40 );
-			m_OKButton = new Button();
-			m_OKButton.Text = "OK";
-			m_OKButton.DialogResult = DialogResult.OK;
-			m_OKButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-			m_OKButton.Location = new Point( ClientSize.Width - 170, 8 );
-			m_OKButton.Click += new EventHandler( OKButton_Click );
-			m_CancelButton = new Button();
-			m_CancelButton.Text = "Cancel";
-			m_CancelButton.DialogResult = DialogResult.Cancel;
-			m_CancelButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-			m_CancelButton.Location = new Point( ClientSize.Width - 85, 8 );
-			m_ButtonPanel.Controls.Add( m_OKButton );
-			m_ButtonPanel.Controls.Add( m_CancelButton );
-			m_ButtonPanel.Visible = bTopLevel;
-			Controls.Add( m_ButtonPanel );
-
-			AcceptButton = m_OKButton;
-			CancelButton = m_CancelButton;
+			Controls.Add( CreateButtonPanel( this, bTopLevel, new EventHandler( OKButton_Click ) ) );
 		}
 
 		/// <summary>
-		/// Sets the user control that edits the object (instead of the one the object offers).
+		/// The OK and Cancel buttons of an editor form, docked at its bottom (shown only when the form is top level);
+		/// they are the form's accept and cancel buttons.
+		/// </summary>
+		internal static Panel CreateButtonPanel( Form form, bool bVisible, EventHandler onOK )
+		{
+			Panel panel = new Panel();
+			panel.Dock = DockStyle.Bottom;
+			panel.Size = new Size( form.ClientSize.Width, 40 );
+			panel.Visible = bVisible;
+
+			Button ok = new Button();
+			ok.Text = "OK";
+			ok.DialogResult = DialogResult.OK;
+			ok.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+			ok.Location = new Point( form.ClientSize.Width - 170, 8 );
+			ok.Click += onOK;
+			Button cancel = new Button();
+			cancel.Text = "Cancel";
+			cancel.DialogResult = DialogResult.Cancel;
+			cancel.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+			cancel.Location = new Point( form.ClientSize.Width - 85, 8 );
+			panel.Controls.Add( ok );
+			panel.Controls.Add( cancel );
+
+			form.AcceptButton = ok;
+			form.CancelButton = cancel;
+			return panel;
+		}
+
+		/// <summary>
+		/// Sets the user control that edits the object (instead of the one the object offers); called before the form loads.
 		/// </summary>
 		public void SetUserControl( UserControlBase userControl )
 		{
-			if( m_UserControl != null )
-				Controls.Remove( m_UserControl );
-
 			m_UserControl = userControl;
 		}
 

@@ -53,11 +53,6 @@ namespace Xceed.Chart.GraphicsCore
 			CancelButton = cancel;
 		}
 
-		internal float this[int index]
-		{
-			get { return (float)m_arrFields[index].Value; }
-		}
-
 		/// <summary>
 		/// Shows the dialog; returns the edited values, or null on Cancel.
 		/// </summary>
@@ -70,7 +65,7 @@ namespace Xceed.Chart.GraphicsCore
 			{
 				arrResult = new float[arrNames.Length];
 				for( int i = 0; i < arrResult.Length; i++ )
-					arrResult[i] = form[i];
+					arrResult[i] = (float)form.m_arrFields[i].Value;
 			}
 
 			form.Dispose();

@@ -31,13 +31,6 @@ namespace Xceed.Chart.Utilities
 			return base.Add( value );
 		}
 
-		public override void Insert( int index, object value )
-		{
-			CheckType( value );
-			base.Insert( index, value );
-			Rebind( value );
-		}
-
 		// a deep copy of the collection and its items, bound to the same parent
 		public override object Clone()
 		{

@@ -36,32 +36,14 @@ namespace Xceed.Chart.Utilities
 		// gives parent to the rebindable children of obj (obj's own back pointers are set by obj)
 		public void UpdateBackpointers( object obj, IRebindableParent parent )
 		{
-			if( !Enter( obj ) )
-				return;
-
-			foreach( object child in GetChildren( obj ) )
-			{
-				IRebindable rebindable = child as IRebindable;
-				if( rebindable == null )
-					UpdateBackpointers( child, parent );
-				else if( Enter( child ) )
-					rebindable.UpdateBackpointers( parent );
-			}
+			if( Enter( obj ) )
+				WalkChildren( obj, child => UpdateBackpointers( child, parent ), rebindable => rebindable.UpdateBackpointers( parent ) );
 		}
 
 		public void ClearBackpointers( object obj )
 		{
-			if( !Enter( obj ) )
-				return;
-
-			foreach( object child in GetChildren( obj ) )
-			{
-				IRebindable rebindable = child as IRebindable;
-				if( rebindable == null )
-					ClearBackpointers( child );
-				else if( Enter( child ) )
-					rebindable.ClearBackpointers();
-			}
+			if( Enter( obj ) )
+				WalkChildren( obj, ClearBackpointers, rebindable => rebindable.ClearBackpointers() );
 		}
 
 		// makes the missing [NonSerialized, ChildField] children of obj and of its descendants
@@ -79,13 +61,19 @@ namespace Xceed.Chart.Utilities
 				}
 			}
 
+			WalkChildren( obj, CreateNonSerializedObjects, rebindable => rebindable.CreateNonSerializedObjects() );
+		}
+
+		// hands a call down to the children of obj: walk for the plain ones, call for the rebindable ones (once each)
+		private void WalkChildren( object obj, Action<object> walk, Action<IRebindable> call )
+		{
 			foreach( object child in GetChildren( obj ) )
 			{
 				IRebindable rebindable = child as IRebindable;
 				if( rebindable == null )
-					CreateNonSerializedObjects( child );
+					walk( child );
 				else if( Enter( child ) )
-					rebindable.CreateNonSerializedObjects();
+					call( rebindable );
 			}
 		}
 

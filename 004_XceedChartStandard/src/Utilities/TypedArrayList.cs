@@ -26,12 +26,6 @@ namespace Xceed.Chart.Utilities
 			return base.Add( value );
 		}
 
-		public override void Insert( int index, object value )
-		{
-			CheckType( value );
-			base.Insert( index, value );
-		}
-
 		// adds the item unless it is already there; returns its index
 		public int AddEx( object value )
 		{

@@ -4,7 +4,6 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using Xceed.Chart.GraphicsCore;
-using Xceed.Chart.Graphics2D.Shapes;
 
 namespace Xceed.Chart.Graphics2D
 {
@@ -13,9 +12,6 @@ namespace Xceed.Chart.Graphics2D
 		public float m_fModelScaleX;
 		public float m_fModelScaleY;
 		public SmoothingMode SmoothingMode;
-		internal FillEffect m_FillEffect;
-		internal LineProperties m_LineProperties;
-		internal RectangleF m_rcClip;
 
 		// a 2D scene: its chart lies flat in the viewport
 		public ChartSceneBaseGDI()
@@ -84,24 +80,21 @@ namespace Xceed.Chart.Graphics2D
 			return new RectangleF( fLeft, fTop, ModelScaleX( fX + fWidth ) - fLeft, ModelScaleY( fY ) - fTop );
 		}
 
+		// the fill, line and clip of what is drawn next: nothing is drawn
 		public void ActivateFillEffect( FillEffect fillEffect )
 		{
-			m_FillEffect = fillEffect;
 		}
 
 		public void ActivateLineProperties( LineProperties lineProperties, int nIndex )
 		{
-			m_LineProperties = lineProperties;
 		}
 
 		public void SetClipRect( RectangleF rcClip )
 		{
-			m_rcClip = rcClip;
 		}
 
 		public void ResetClipRect()
 		{
-			m_rcClip = RectangleF.Empty;
 		}
 	}
 

@@ -14,8 +14,6 @@ namespace Xceed.Chart.GraphicsCore
 		public SceneTextRenderer TextRenderer;
 		public SceneBackplaneRenderer BackplaneRenderer;
 		internal Size m_SurfaceDimensions;
-		internal Interactivity m_EventSink;
-		internal int m_nEventSinkIndex;
 
 		protected GraphicsDeviceBase() : this( new Size( 400, 300 ) )
 		{
@@ -45,11 +43,9 @@ namespace Xceed.Chart.GraphicsCore
 			}
 		}
 
-		// the object that receives the mouse events of what is drawn next
+		// the object that receives the mouse events of what is drawn next: nothing is drawn, no events come
 		public void SetEventSink( Interactivity interactivity, int nIndex )
 		{
-			m_EventSink = interactivity;
-			m_nEventSinkIndex = nIndex;
 		}
 
 		// the natural size of the fill's image, empty when it has none
