@@ -21,7 +21,6 @@ namespace Xceed.Chart.Core
 		protected Axis( AxisOrientation orientation )
 		{
 			m_AxisOrientation = orientation;
-			m_bVisible = true;
 			m_arrMajorLineWalls = new ArrayList();
 			m_arrMinorLineWalls = new ArrayList();
 			m_AxisRuler = new AxisRuler();
@@ -115,20 +114,6 @@ namespace Xceed.Chart.Core
 			set { m_PredefinedPos = value; }
 		}
 
-		[Category( "Appearance" ), Description( "Controls the axis line" )]
-		public LineProperties LineProperties
-		{
-			get { return m_LineProps; }
-			set { m_LineProps = value; }
-		}
-
-		[Category( "Appearance" ), Description( "Controls the text of the axis labels" )]
-		public ChartText Text
-		{
-			get { return m_Text; }
-			set { m_Text = value; }
-		}
-
 		[Category( "Attributes" ), Description( "Gives you access to the constant lines of the axis" )]
 		public AxisConstLineCollection ConstLines
 		{
@@ -193,7 +178,6 @@ namespace Xceed.Chart.Core
 			m_Text = new ChartText();
 			m_ConstLines = new AxisConstLineCollection();
 			m_Labels = new AxisLabelCollection();
-			m_AxisRuler.m_PagingMode = PagingMode.None;
 		}
 
 		/// <summary>
@@ -202,9 +186,6 @@ namespace Xceed.Chart.Core
 		/// </summary>
 		internal virtual void InitTitlesAndTexts( PredefinedChartStyle style )
 		{
-			if ( m_Text == null )
-				return;
-
 			bool bSideways = style != PredefinedChartStyle.Vertical;
 			bool bRunsUp = ( m_AxisOrientation == AxisOrientation.Vertical ) != bSideways;
 

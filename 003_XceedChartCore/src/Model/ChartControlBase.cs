@@ -28,24 +28,6 @@ namespace Xceed.Chart.Core
 			get { return m_Charts; }
 		}
 
-		public LegendCollection Legends
-		{
-			get { return m_Legends; }
-		}
-
-		public ChartSettings Settings
-		{
-			get { return m_Settings; }
-		}
-
-		/// <summary>The device the charts project their model points through.</summary>
-		[Browsable( false )]
-		public GraphicsDeviceBase Device
-		{
-			get { return m_Device; }
-			set { m_Device = value; }
-		}
-
 		[EditorBrowsable( EditorBrowsableState.Never )]
 		public IRebindableParent GetParent()
 		{
@@ -88,20 +70,17 @@ namespace Xceed.Chart.Core
 		public ChartSettings()
 		{
 			m_RenderDevice = RenderDevice.OpenGL;
-			m_bDoublePassBlending = false;
 		}
 
 		public RenderDevice RenderDevice
 		{
 			get { return m_RenderDevice; }
-			set { m_RenderDevice = value; }
 		}
 
 		/// <summary>Renders the transparent polygons again after the lines when antialiasing is on.</summary>
 		public bool DoublePassBlending
 		{
 			get { return m_bDoublePassBlending; }
-			set { m_bDoublePassBlending = value; }
 		}
 
 		internal RenderDevice m_RenderDevice;
@@ -115,12 +94,6 @@ namespace Xceed.Chart.Core
 		public ChartCollection()
 			: base( typeof( Chart ) )
 		{
-		}
-
-		public new Chart this[ int index ]
-		{
-			get { return (Chart)base[index]; }
-			set { base[index] = value; }
 		}
 	}
 }

@@ -73,21 +73,7 @@ namespace Xceed.Chart.Core
 		public float Width
 		{
 			get { return m_fWidth; }
-			set { m_fWidth = value < 0 ? 0 : value; }
-		}
-
-		[Category( "Appearance" ), Description( "Controls the filling of the wall" )]
-		public FillEffect FillEffect
-		{
-			get { return m_FillEffect; }
-			set { m_FillEffect = value; }
-		}
-
-		[Category( "Appearance" ), Description( "Controls the border of the wall" )]
-		public LineProperties Border
-		{
-			get { return m_Border; }
-			set { m_Border = value; }
+			set { m_fWidth = value; }
 		}
 		#endregion
 
@@ -192,7 +178,6 @@ namespace Xceed.Chart.Core
 		public new ChartWall this[ int index ]
 		{
 			get { return (ChartWall)base[index]; }
-			set { base[index] = value; }
 		}
 
 		[EditorBrowsable( EditorBrowsableState.Never )]

@@ -17,11 +17,10 @@ namespace Xceed.Chart.Core
 			m_Data = new LegendData();
 		}
 
-		[Category( "General" ), Description( "Automatic legends are filled by the charts, manual ones by you" ), DefaultValue( LegendMode.Automatic )]
+		[Category( "General" ), Description( "Automatic legends are filled by the charts" ), DefaultValue( LegendMode.Automatic )]
 		public LegendMode Mode
 		{
 			get { return m_Mode; }
-			set { m_Mode = value; }
 		}
 
 		[Category( "Attributes" ), Description( "Gives you access to the items of the legend" )]
@@ -46,7 +45,6 @@ namespace Xceed.Chart.Core
 		public new Legend this[ int index ]
 		{
 			get { return (Legend)base[index]; }
-			set { base[index] = value; }
 		}
 	}
 
@@ -108,20 +106,6 @@ namespace Xceed.Chart.Core
 		{
 			m_Mode = SeriesLegendMode.Series;
 			m_sFormat = "<label>";
-		}
-
-		[Category( "General" ), Description( "Controls what the series shows on the legend" ), DefaultValue( SeriesLegendMode.Series )]
-		public SeriesLegendMode Mode
-		{
-			get { return m_Mode; }
-			set { m_Mode = value; }
-		}
-
-		[Category( "General" ), Description( "The format of the legend texts" )]
-		public string Format
-		{
-			get { return m_sFormat; }
-			set { m_sFormat = value; }
 		}
 
 		internal SeriesLegendMode m_Mode;

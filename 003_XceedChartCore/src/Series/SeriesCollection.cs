@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using Xceed.Chart.GraphicsCore;
 using Xceed.Chart.GraphicsGL;
 using Xceed.Chart.Graphics2D;
@@ -82,22 +83,29 @@ namespace Xceed.Chart.Core
 				this[ i ].PrepareForRender();
 		}
 
-		internal void Render( SceneGL scene, RenderPass rp )
+		// the series that can render, in their order: all of them, or only those of the tolerated type
+		private ArrayList GetSeriesToRender( bool bToleratedTypeOnly )
 		{
+			ArrayList arrSeries = new ArrayList();
 			for ( int i = 0; i < Count; i++ )
 			{
-				if ( this[ i ].CanRender() )
-					RenderSeries( this[ i ], scene, rp );
+				if ( this[ i ].CanRender() && ( !bToleratedTypeOnly || this[ i ].GetSeriesType() == m_ToleratedSeriesType ) )
+					arrSeries.Add( this[ i ] );
 			}
+
+			return arrSeries;
+		}
+
+		internal void Render( SceneGL scene, RenderPass rp )
+		{
+			foreach ( SeriesBase series in GetSeriesToRender( false ) )
+				RenderSeries( series, scene, rp );
 		}
 
 		internal void RenderToleratedSeries( SceneGL scene, RenderPass rp )
 		{
-			for ( int i = GetFirstFromType( m_ToleratedSeriesType ); i != -1; i = GetNextFromType( m_ToleratedSeriesType, i ) )
-			{
-				if ( this[ i ].CanRender() )
-					RenderSeries( this[ i ], scene, rp );
-			}
+			foreach ( SeriesBase series in GetSeriesToRender( true ) )
+				RenderSeries( series, scene, rp );
 		}
 
 		internal void RenderExclusiveSeries( SceneGL scene, RenderPass rp )
@@ -117,20 +125,14 @@ namespace Xceed.Chart.Core
 
 		internal void Render2D( SceneGDI scene, RenderPass rp )
 		{
-			for ( int i = 0; i < Count; i++ )
-			{
-				if ( this[ i ].CanRender() )
-					RenderSeries2D( this[ i ], scene, rp );
-			}
+			foreach ( SeriesBase series in GetSeriesToRender( false ) )
+				RenderSeries2D( series, scene, rp );
 		}
 
 		internal void RenderToleratedSeries2D( SceneGDI scene, RenderPass rp )
 		{
-			for ( int i = GetFirstFromType( m_ToleratedSeriesType ); i != -1; i = GetNextFromType( m_ToleratedSeriesType, i ) )
-			{
-				if ( this[ i ].CanRender() )
-					RenderSeries2D( this[ i ], scene, rp );
-			}
+			foreach ( SeriesBase series in GetSeriesToRender( true ) )
+				RenderSeries2D( series, scene, rp );
 		}
 
 		internal void RenderExclusiveSeries2D( SceneGDI scene, RenderPass rp )

@@ -30,7 +30,6 @@ namespace Xceed.Chart.Core
 	public class SeriesBaseUserControl : UserControlBase
 	{
 		protected SeriesBase m_Series;
-		protected TabControl m_TabControl;
 		protected PropertyGrid m_PropertyGrid;
 		protected TabPage m_DataPage;
 		protected DataSeriesGrid m_Grid;
@@ -46,11 +45,11 @@ namespace Xceed.Chart.Core
 			m_Grid.Dock = DockStyle.Fill;
 			m_DataPage = new TabPage( "Data" );
 
-			m_TabControl = new TabControl();
-			m_TabControl.Dock = DockStyle.Fill;
-			m_TabControl.TabPages.Add( page );
-			m_TabControl.TabPages.Add( m_DataPage );
-			Controls.Add( m_TabControl );
+			TabControl tabControl = new TabControl();
+			tabControl.Dock = DockStyle.Fill;
+			tabControl.TabPages.Add( page );
+			tabControl.TabPages.Add( m_DataPage );
+			Controls.Add( tabControl );
 			Size = new System.Drawing.Size( 473, 376 );
 		}
 
@@ -153,27 +152,19 @@ namespace Xceed.Chart.Core
 	}
 
 	/// <summary>
-	/// The data control of a surface series: its data in the grid, with the surface's palette mode above.
+	/// The data control of a surface series: the grid that shows its data, with the surface's palette mode above.
 	/// </summary>
 	[ToolboxItem( false )]
 	[EditorBrowsable( EditorBrowsableState.Never )]
 	public class SurfaceDataUserControl : UserControl
 	{
-		protected DataSeriesGrid m_Grid;
-		protected SurfaceSeriesBase m_Series;
-
 		public SurfaceDataUserControl( DataSeriesGrid grid, SurfaceSeriesBase series )
 		{
-			m_Grid = grid;
-			m_Series = series;
-
 			Label label = new Label();
 			label.Dock = DockStyle.Top;
 			label.Text = series.AutomaticPalette ? "Automatic palette, " + series.PaletteSteps.ToString() + " steps" : "Custom palette";
 
-			m_Grid.Dock = DockStyle.Fill;
-			m_Grid.SetSeries( series );
-			Controls.Add( m_Grid );
+			Controls.Add( grid );
 			Controls.Add( label );
 		}
 	}

@@ -18,7 +18,7 @@ namespace Xceed.Chart.Core
 
 		public SceneGDI( Size szSurface ) : base( szSurface )
 		{
-			Line = new SceneGDILine( this );
+			Line = new SceneGDILine();
 		}
 
 		// the shape of a point style; true when the shape is drawn on whole pixels (boxes), false for round ones
@@ -44,12 +44,6 @@ namespace Xceed.Chart.Core
 	{
 		public Vector v1;
 		public Vector v2;
-		internal SceneGDI m_Scene;
-
-		public SceneGDILine( SceneGDI scene )
-		{
-			m_Scene = scene;
-		}
 
 		public void Render()
 		{

@@ -16,11 +16,6 @@ namespace Xceed.Chart.Core
 		public bool AlphaPassIsRequested;
 		public bool EnableAntialiasing;
 		public object CurrentTexture;
-		internal LightModel m_LightModel;
-		internal FillEffect m_FillEffect;
-		internal LineProperties m_LineProperties;
-		internal int m_nTransformDepth;
-		internal int m_nClipPlanes;
 
 		public SceneGL() : this( new Size( 400, 300 ) )
 		{
@@ -28,13 +23,12 @@ namespace Xceed.Chart.Core
 
 		public SceneGL( Size szSurface ) : base( szSurface )
 		{
-			Line = new SceneGLLine( this );
+			Line = new SceneGLLine();
 			RenderMode = DeviceRenderMode.Normal;
 		}
 
 		public void ActivateLightModel( LightModel lightModel )
 		{
-			m_LightModel = lightModel;
 		}
 
 		public void ActivatePolygonRendering()
@@ -63,12 +57,10 @@ namespace Xceed.Chart.Core
 
 		public void ActivateFillEffect( FillEffect fillEffect )
 		{
-			m_FillEffect = fillEffect;
 		}
 
 		public void ActivateLineProperties( LineProperties lineProperties )
 		{
-			m_LineProperties = lineProperties;
 		}
 
 		public GLAxisParallelPrimitive GetPrimitiveFromPointStyle( PointStyle style )
@@ -78,18 +70,14 @@ namespace Xceed.Chart.Core
 
 		public void RenderPrimitive( GLPrimitive primitive, FillEffect fillEffect, LineProperties border )
 		{
-			m_FillEffect = fillEffect;
-			m_LineProperties = border;
 		}
 
 		public void BeginTransform()
 		{
-			m_nTransformDepth++;
 		}
 
 		public void EndTransform()
 		{
-			m_nTransformDepth--;
 		}
 
 		public void SetTranslationNF( float fX, float fY, float fZ )
@@ -106,12 +94,10 @@ namespace Xceed.Chart.Core
 
 		public void EnableClipPlaneNF( int nIndex, ref Vector vecOrigin, ref Vector vecNormal )
 		{
-			m_nClipPlanes |= 1 << nIndex;
 		}
 
 		public void DisableClipPlaneNF( int nIndex )
 		{
-			m_nClipPlanes &= ~( 1 << nIndex );
 		}
 
 		// returns whether two sided rendering was on before
@@ -150,12 +136,6 @@ namespace Xceed.Chart.Core
 	{
 		public Vector v1;
 		public Vector v2;
-		internal SceneGL m_Scene;
-
-		public SceneGLLine( SceneGL scene )
-		{
-			m_Scene = scene;
-		}
 
 		public void RenderBorder()
 		{

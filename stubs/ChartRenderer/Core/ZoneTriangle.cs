@@ -1,5 +1,5 @@
 // Stand-in for the chart library's OpenGL renderer (the zone triangle that splits a surface triangle by the
-// palette's zones). Not a renderer: it keeps the palette and the zone asked for and draws nothing.
+// palette's zones). Not a renderer: it takes the palette and the zone asked for and draws nothing.
 using System;
 
 namespace Xceed.Chart.Core
@@ -8,19 +8,10 @@ namespace Xceed.Chart.Core
 	{
 		public Palette m_Palette;
 		public float m_fAlpha;
-		internal int m_nBeginIsoline;
-		internal int m_nEndIsoline;
-
-		public ZoneTriangle()
-		{
-			m_fAlpha = 1;
-		}
 
 		// the zone between the palette entries nBegin and nEnd
 		public void SetIsolines( int nBegin, int nEnd )
 		{
-			m_nBeginIsoline = nBegin;
-			m_nEndIsoline = nEnd;
 		}
 
 		public void RenderNormal()

@@ -136,7 +136,7 @@ namespace FlexReport.Tests.ChartCore
 			// the series shows on the chart's legend
 			bubble.Name = "bubbles";
 			chart.PopulateLegend();
-			Assert.Equal( "bubbles", ( (LegendDataItem)Assert.Single( control.Legends[0].Data.Items ) ).Text );
+			Assert.Equal( "bubbles", ( (LegendDataItem)Assert.Single( control.m_Legends[0].Data.Items ) ).Text );
 
 			// 3..47 in steps of 5; 12..31 in steps of 2; the range fills the chart height, the line on its front left edge
 			Assert.Equal( Enumerable.Range( 0, 11 ).Select( i => i * 5.0 ), Ticks( vertical ) );
@@ -164,7 +164,7 @@ namespace FlexReport.Tests.ChartCore
 			Assert.Equal( 1.0, Ticks( vertical ).Last() );
 			Vector client = new Vector();
 			Assert.False( chart.ConvertModelToClientCoordinate( new Vector( 0, 0, 0 ), ref client ) );
-			control.Device = scene;
+			control.m_Device = scene;
 			Assert.True( chart.ConvertModelToClientCoordinate( new Vector( 0, 0, 0 ), ref client ) );
 		}
 	}
