@@ -4,7 +4,7 @@ using Xceed.Chart.GraphicsCore;
 namespace Xceed.Chart.Core
 {
 	/// <summary>
-	/// The interactivity (tooltip, URL) of a series.
+	/// The interactivity (tooltip) of a series.
 	/// </summary>
 	[Serializable]
 	public class SeriesInteractivity : Interactivity
