@@ -1,5 +1,6 @@
-// Example of the chart library: a chart with a bubble series, header and footer labels and a watermark;
-// then the chart's View editor opens (with --auto it is closed with OK after two seconds).
+// Example of the chart library: a chart with a bubble series, header and footer labels and a watermark, rendered
+// through its control, with one model point converted to client coordinates and back; then the chart's View editor
+// opens (with --auto it is closed with OK after two seconds).
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -33,11 +34,17 @@ namespace ChartExample
 			watermarks.Add( watermark );
 
 			SceneGDI scene = new SceneGDI( new Size( 400, 300 ) );
+			control.Render( scene );
 			labels.Render2D( scene );
 			watermarks.Render( scene, true );
 
 			Console.WriteLine( "Chart: " + chart.Series.Count + " series, " + chart.Axes.Count + " axes" );
 			Console.WriteLine( "Bubbles: " + bubbles.Sizes.Count + ", header \"" + labels[0].Text + "\", footer \"" + labels[1].Text + "\", watermarks: " + watermarks.Count );
+
+			Vector model = new Vector( 5, 10, 0 ), client = new Vector(), back = new Vector();
+			chart.ConvertModelToClientCoordinate( model, ref client );
+			chart.ConvertClientToModelCoordinate( client, ref back );
+			Console.WriteLine( "Model point (" + model.x + ", " + model.y + ") is client point (" + client.x + ", " + client.y + "), back to model (" + back.x + ", " + back.y + ")" );
 
 			if( Array.IndexOf( args, "--auto" ) != -1 )
 			{

@@ -118,12 +118,22 @@ namespace Xceed.Chart.Core
 		public AxisConstLineCollection ConstLines
 		{
 			get { return m_ConstLines; }
+			set
+			{
+				m_ConstLines = value;
+				m_ConstLines.UpdateBackpointers( this );
+			}
 		}
 
 		[Category( "Attributes" ), Description( "Gives you access to the custom labels of the axis" )]
 		public AxisLabelCollection Labels
 		{
 			get { return m_Labels; }
+			set
+			{
+				m_Labels = value;
+				m_Labels.UpdateBackpointers( this );
+			}
 		}
 
 		public void SetMajorShowAtWall( ChartWallType wall, bool bShow )

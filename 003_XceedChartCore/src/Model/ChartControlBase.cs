@@ -28,6 +28,31 @@ namespace Xceed.Chart.Core
 			get { return m_Charts; }
 		}
 
+		/// <summary>
+		/// Renders all the charts on the device, a SceneGL (3D) or a SceneGDI (2D), and keeps the device for the
+		/// charts' coordinate conversions.
+		/// </summary>
+		public void Render( GraphicsDeviceBase device )
+		{
+			SceneGL sceneGL = device as SceneGL;
+			m_Device = device;
+			m_Settings.m_RenderDevice = sceneGL != null ? RenderDevice.OpenGL : RenderDevice.NoOpenGL;
+
+			foreach ( Chart chart in m_Charts )
+			{
+				if ( sceneGL != null )
+				{
+					chart.Render( sceneGL );
+					chart.RenderTexts( sceneGL );
+				}
+				else
+				{
+					chart.Render2D( (SceneGDI)device );
+					chart.RenderTexts2D( (SceneGDI)device );
+				}
+			}
+		}
+
 		[EditorBrowsable( EditorBrowsableState.Never )]
 		public IRebindableParent GetParent()
 		{

@@ -1,4 +1,4 @@
 using System.Runtime.CompilerServices;
 
-// the tests reach the render passes and palettes, which are internal
+// the tests read what a render works out (palettes, axis ticks, data points), which is internal
 [assembly: InternalsVisibleTo( "FlexReport.Tests" )]

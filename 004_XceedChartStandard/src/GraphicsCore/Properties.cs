@@ -189,6 +189,7 @@ namespace Xceed.Chart.GraphicsCore
 		public Background()
 		{
 			m_FrameType = FrameType.ftNoFrame;
+			m_StandardFrame = new Xceed.Chart.Standard.StandardFrame();
 			m_FillEffect = new FillEffect();
 		}
 

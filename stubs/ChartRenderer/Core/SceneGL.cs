@@ -122,6 +122,11 @@ namespace Xceed.Chart.Core
 		{
 		}
 
+		// the texture of the active fill effect spans x and z from vecBegin to vecEnd
+		public void SetTexturePlaneNF( ref Vector vecBegin, ref Vector vecEnd )
+		{
+		}
+
 		public void EnableColorMaterialNF()
 		{
 		}

@@ -112,9 +112,9 @@ namespace FlexReport.Tests.ChartCore
 			Assert.NotSame( label, labels[0] );
 		}
 
-		// C11: a chart with data renders through the stand-in in 3D and 2D; its axes scale to the data
+		// C11: a control renders its chart in 3D and 2D and keeps the device for the conversions; the axes scale to the data
 		[Fact]
-		public void ChartRendersAndScalesItsAxesToTheData()
+		public void ControlRendersItsChartScalesTheAxesAndConvertsThroughTheDevice()
 		{
 			ChartControlBase control = new ChartControlBase();
 			Chart chart = MakeChart( control );
@@ -126,12 +126,21 @@ namespace FlexReport.Tests.ChartCore
 			vertical.ConstLines.Add().Value = 20;
 			vertical.Labels.Add().Text = "label";
 
+			// no device, no conversion
+			Vector model = new Vector( 3, -5, 8 ), client = new Vector(), back = new Vector();
+			Assert.False( chart.ConvertModelToClientCoordinate( model, ref client ) );
+
+			// a model point goes to the client and back, in 3D and in 2D
 			SceneGL scene = new SceneGL();
-			chart.Render( scene );
-			chart.RenderTexts( scene );
 			SceneGDI scene2D = new SceneGDI();
-			chart.Render2D( scene2D );
-			chart.RenderTexts2D( scene2D );
+			foreach( GraphicsDeviceBase device in new GraphicsDeviceBase[] { scene, scene2D } )
+			{
+				control.Render( device );
+				Assert.True( chart.ConvertModelToClientCoordinate( model, ref client ) );
+				Assert.True( chart.ConvertClientToModelCoordinate( client, ref back ) );
+				Assert.Equal( new[] { model.x, model.y, model.z }, new[] { back.x, back.y, back.z }, new FloatNear() );
+			}
+			Assert.NotEqual( client.x, model.x );
 
 			// the series shows on the chart's legend
 			bubble.Name = "bubbles";
@@ -150,22 +159,24 @@ namespace FlexReport.Tests.ChartCore
 			// series that ask for room widen the scale; one value only is widened by the series
 			bubble.InflateMargins = true;
 			bubble.MaxSize = 20;
-			chart.Render2D( scene2D );
+			control.Render( scene2D );
 			Assert.True( Ticks( vertical ).First() < 0 && Ticks( vertical ).Last() > 50 );
 			bubble.m_Values[1] = 3.0;
 			bubble.InflateMargins = false;
-			chart.Render2D( scene2D );
+			control.Render( scene2D );
 			Assert.Equal( new[] { 2.0, 4.0, 11 }, new[] { Ticks( vertical ).First(), Ticks( vertical ).Last(), Ticks( vertical ).Length } );
 
-			// without series an axis runs from 0 to 1; no device, no conversion
+			// without series an axis runs from 0 to 1
 			chart.Series.Clear();
-			chart.Render( scene );
+			control.Render( scene );
 			Assert.Equal( 0.0, Ticks( vertical ).First() );
 			Assert.Equal( 1.0, Ticks( vertical ).Last() );
-			Vector client = new Vector();
-			Assert.False( chart.ConvertModelToClientCoordinate( new Vector( 0, 0, 0 ), ref client ) );
-			control.m_Device = scene;
-			Assert.True( chart.ConvertModelToClientCoordinate( new Vector( 0, 0, 0 ), ref client ) );
+		}
+
+		class FloatNear : System.Collections.Generic.IEqualityComparer<float>
+		{
+			public bool Equals( float a, float b ) { return Math.Abs( a - b ) < 1e-3; }
+			public int GetHashCode( float f ) { return 0; }
 		}
 	}
 }

@@ -11,9 +11,8 @@ namespace FlexReport.Tests.ChartCore
 	// The series of the Core model (bubbles, surfaces, the series collection) through the chart they are added to.
 	public class SeriesTests
 	{
-		static Chart MakeChart( params SeriesBase[] series )
+		static Chart MakeChart( ChartControlBase control, params SeriesBase[] series )
 		{
-			ChartControlBase control = new ChartControlBase();
 			Chart chart = new Chart();
 			control.Charts.Add( chart );
 			foreach( SeriesBase s in series )
@@ -36,7 +35,8 @@ namespace FlexReport.Tests.ChartCore
 		public void BubbleSeriesTakesBubblesOrdersThemBySizeAndHandsOutItsData()
 		{
 			BubbleSeries bubble = new BubbleSeries();
-			Chart chart = MakeChart( bubble );
+			ChartControlBase control = new ChartControlBase();
+			MakeChart( control, bubble );
 			FillEffect blue = new FillEffect( Color.Blue );
 			LineProperties border = new LineProperties( 2, Color.Green );
 
@@ -71,7 +71,7 @@ namespace FlexReport.Tests.ChartCore
 			// drawn: sizes 1..15 map onto MinSize..MaxSize, an empty size draws at MinSize
 			bubble.MinSize = 2;
 			bubble.MaxSize = 16;
-			chart.Render2D( new SceneGDI() );
+			control.Render( new SceneGDI() );
 			float[] sizes = Enumerable.Range( 0, 5 ).Select( i =>
 			{
 				Assert.True( bubble.CalculateDataPoint( i ) );
@@ -88,49 +88,41 @@ namespace FlexReport.Tests.ChartCore
 			Assert.Same( bubble.BubbleBorder, bubble.m_CurDataPoint.m_LineProps );
 		}
 
-		// a surface whose elevations are its values (the library has no concrete surface of its own)
-		class ValueSurface : SurfaceSeriesBase
-		{
-			public double[] Values = new double[0];
-			internal override SeriesType GetSeriesType() { return SeriesType.Surface; }
-			internal override object GetMinValue( DimensionType d, int id ) { return Values.Length == 0 ? (object)DBNull.Value : Values.Min(); }
-			internal override object GetMaxValue( DimensionType d, int id ) { return Values.Length == 0 ? (object)DBNull.Value : Values.Max(); }
-			internal override void RenderZoneFilling() { }
-			internal override void RenderUniformFilling() { }
-			internal override void RenderFrameMeshContour( SceneGL scene ) { }
-			internal override void RenderFrameDots( SceneGL scene ) { }
-			internal override void RenderSelectionPolygons( SceneGL scene ) { }
-			internal override void SetTexturePlane( SceneGL scene ) { }
-			internal override bool HasNoSegments() { return false; }
-			internal override int GetCellCountX() { return 1; }
-		}
-
-		// C3: the automatic palette spans the values in PaletteSteps steps, or follows the vertical axis' ticks
+		// C3: a grid surface beside bubbles: drawn in 3D only; after a render its automatic palette spans its values in
+		// PaletteSteps steps, or follows the vertical axis' ticks; the custom palette once the automatic one is off
 		[Fact]
 		public void SurfaceSeriesBuildsItsAutomaticPaletteFromItsValues()
 		{
-			ValueSurface surface = new ValueSurface { Values = new double[] { 30, 10, 25 } };
-			Chart chart = MakeChart( surface );
+			GridSurfaceSeries surface = new GridSurfaceSeries();
+			surface.Values = new double[,] { { 30, 10, 20 }, { 25, 15, 10 } };
+			BubbleSeries bubble = new BubbleSeries();
+			bubble.AddBubble( 12, 1, 5, "a" );
+			ChartControlBase control = new ChartControlBase();
+			Chart chart = MakeChart( control, bubble, surface );
 			surface.SyncPaletteWithAxisScale = false;
 			surface.PaletteSteps = 4;
 
-			chart.Render( new SceneGL() );
+			control.Render( new SceneGDI() );
+			Assert.Null( surface.m_Palette );
+
+			control.Render( new SceneGL() );
 			Palette palette = surface.m_Palette;
 			Assert.Same( surface.m_AutoPalette, palette );
 			Assert.Equal( new double[] { 10, 15, 20, 25, 30 }, Enumerable.Range( 0, palette.Count ).Select( palette.ValueByIndex ) );
 			Assert.Equal( new[] { Color.Red, Color.Orange, Color.Yellow, Color.LightGreen, Color.LimeGreen },
 				Enumerable.Range( 0, palette.Count ).Select( palette.ColorByIndex ) );
+			ArrayList depthTicks = chart.Axis( StandardAxis.Depth ).m_arrDisplayedMajorTicks;
+			Assert.Equal( new object[] { 0.0, 2.0 }, new[] { depthTicks[0], depthTicks[depthTicks.Count - 1] } );
 
 			surface.SyncPaletteWithAxisScale = true;
-			chart.Render( new SceneGL() );
+			control.Render( new SceneGL() );
 			ArrayList ticks = chart.Axis( StandardAxis.PrimaryY ).m_arrDisplayedMajorTicks;
 			Assert.True( ticks.Count > 1 );
 			Assert.Equal( ticks.Cast<object>().Select( Convert.ToDouble ), Enumerable.Range( 0, palette.Count ).Select( palette.ValueByIndex ) );
 
-			// the custom palette is used as given once the automatic one is off
 			surface.AutomaticPalette = false;
 			surface.Palette.Add( 50, Color.Green );
-			chart.Render( new SceneGL() );
+			control.Render( new SceneGL() );
 			Assert.Same( surface.Palette, surface.m_Palette );
 			Assert.Equal( new double[] { 0, 50, 100 }, Enumerable.Range( 0, 3 ).Select( surface.Palette.ValueByIndex ) );
 		}
@@ -141,7 +133,7 @@ namespace FlexReport.Tests.ChartCore
 		{
 			BubbleSeries bubble = new BubbleSeries();
 			bubble.AddBubble( 10, 1, 5, "a" );
-			Chart chart = MakeChart( bubble );
+			Chart chart = MakeChart( new ChartControlBase(), bubble );
 
 			Chart copy = (Chart)chart.Clone();
 			BubbleSeries copied = (BubbleSeries)copy.Series[0];
@@ -167,7 +159,8 @@ namespace FlexReport.Tests.ChartCore
 		{
 			BubbleSeries first = new BubbleSeries(), second = new BubbleSeries();
 			PieSeries hidden = new PieSeries { Visible = false }, pie = new PieSeries();
-			Chart chart = MakeChart( first, hidden, second, pie );
+			ChartControlBase control = new ChartControlBase();
+			Chart chart = MakeChart( control, first, hidden, second, pie );
 			SeriesCollection series = chart.Series;
 
 			Assert.Equal( 0, series.GetFirstFromType( SeriesType.Bubble ) );
@@ -178,7 +171,7 @@ namespace FlexReport.Tests.ChartCore
 			Assert.Equal( SeriesTolerance.None, series.m_SeriesTolerance );
 			Assert.Equal( SeriesType.Pie, series.m_ToleratedSeriesType );
 			Assert.Same( pie, series.GetToleratedSeries() );
-			chart.Render2D( new SceneGDI() );
+			control.Render( new SceneGDI() );
 
 			pie.Visible = false;
 			series.DetermineTolerance();

@@ -3,6 +3,7 @@ using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Design;
+using System.Reflection;
 using System.Windows.Forms;
 using Xceed.Chart.Core;
 using Xceed.Chart.GraphicsCore;
@@ -16,7 +17,7 @@ namespace FlexReport.Tests.ChartUI
 	// Application.Idle, the way a user would click it.
 	public class ChartUITests
 	{
-		// runs act on the next shown form of type T, inside its modal loop
+		// runs act on the next shown modal form of type T, inside its modal loop
 		static void WhenShown<T>( Action<T> act ) where T : Form
 		{
 			EventHandler h = null;
@@ -24,7 +25,7 @@ namespace FlexReport.Tests.ChartUI
 			{
 				foreach( Form f in Application.OpenForms )
 				{
-					if( f is T && f.Visible )
+					if( f is T && f.Visible && f.Modal )
 					{
 						Application.Idle -= h;
 						act( (T)f );
@@ -78,6 +79,38 @@ namespace FlexReport.Tests.ChartUI
 			return editor.EditValue( null, null, value );
 		}
 
+		// shows obj in a property grid and clicks the "..." button of its property sName
+		static void ClickEditButtonInGrid( object obj, string sName )
+		{
+			using( Form host = new Form() )
+			{
+				PropertyGrid grid = new PropertyGrid();
+				host.Controls.Add( grid );
+				grid.SelectedObject = obj;
+				host.Show();
+
+				GridItem root = grid.SelectedGridItem;
+				while( root.Parent != null )
+					root = root.Parent;
+				grid.SelectedGridItem = FindGridItem( root, sName );
+
+				Control view = Find<Control>( grid, c => c.GetType().Name == "PropertyGridView" );
+				view.GetType().GetMethod( "DialogButtonClicked", BindingFlags.NonPublic | BindingFlags.Instance )
+					.Invoke( view, new object[] { view, EventArgs.Empty } );
+			}
+		}
+
+		static GridItem FindGridItem( GridItem parent, string sName )
+		{
+			foreach( GridItem item in parent.GridItems )
+			{
+				GridItem found = item.Label == sName ? item : FindGridItem( item, sName );
+				if( found != null )
+					return found;
+			}
+			return null;
+		}
+
 		[Fact]
 		public void C8_ShadowEditor_HandsBackOnOK_KeepsOnCancel()
 		{
@@ -113,6 +146,16 @@ namespace FlexReport.Tests.ChartUI
 			} );
 			Assert.True( image.ShowEditor() );
 			Assert.Equal( Color.Navy.ToArgb(), image.BackgroundColor.ToArgb() );
+
+			// a new watermark's frame editor opens on its standard frame and hands the edited frame back
+			Watermark watermark = new Watermark();
+			WhenShown<Form>( f =>
+			{
+				((StandardFrame)Find<PropertyGrid>( f ).SelectedObject).OuterStyle = FrameBevelStyle.Sunken;
+				Click( f, "OK" );
+			} );
+			ClickEditButtonInGrid( watermark, "StandardFrame" );
+			Assert.Equal( FrameBevelStyle.Sunken, watermark.StandardFrame.OuterStyle );
 		}
 
 		[Fact]
@@ -186,15 +229,21 @@ namespace FlexReport.Tests.ChartUI
 			Assert.IsType<HorizontalAxis>( custom );
 			Assert.Equal( AxisPredefinedPosition.FrontTop, custom.PredefinedPosition );
 
-			AxisConstLineCollection lines = new AxisConstLineCollection();
+			// in a property grid the editors' result goes to the axis on OK; Cancel leaves the axis as it was
+			Axis axis = chart.Axis( StandardAxis.PrimaryY );
 			WhenShown<CollectionForm>( f => { ClickTool( f, "Add" ); ((AxisConstLine)Find<PropertyGrid>( f ).SelectedObject).Value = 42; Click( f, "OK" ); } );
-			AxisConstLineCollection newLines = (AxisConstLineCollection)EditWithTypeEditor( lines );
-			Assert.Equal( 42, newLines[0].Value );
-			Assert.Empty( lines );
+			ClickEditButtonInGrid( axis, "ConstLines" );
+			Assert.Equal( 42, ((AxisConstLine)Assert.Single( axis.ConstLines )).Value );
 
-			AxisLabelCollection labels = new AxisLabelCollection();
-			WhenShown<CollectionForm>( f => { ClickTool( f, "Add" ); ClickTool( f, "Add" ); Click( f, "OK" ); } );
-			Assert.Equal( 2, ((AxisLabelCollection)EditWithTypeEditor( labels )).Count );
+			WhenShown<CollectionForm>( f => { ClickTool( f, "Add" ); ((AxisLabel)Find<PropertyGrid>( f ).SelectedObject).Text = "limit"; Click( f, "OK" ); } );
+			ClickEditButtonInGrid( axis, "Labels" );
+			AxisLabelCollection labels = axis.Labels;
+			Assert.Equal( "limit", ((AxisLabel)Assert.Single( labels )).Text );
+
+			WhenShown<CollectionForm>( f => { ClickTool( f, "Add" ); Click( f, "Cancel" ); } );
+			ClickEditButtonInGrid( axis, "Labels" );
+			Assert.Same( labels, axis.Labels );
+			Assert.Single( axis.Labels );
 		}
 
 		[Fact]

@@ -172,7 +172,8 @@ INSERT INTO tblUserDetailedLogPrev VALUES ('LIC2','bob','pc-bob','INVENTOR','202
                 SynchronizationContext.SetSynchronizationContext(oContext);
             }
 
-            for (int i = 0; i < 50 && !Lines(Today("ServiceLog")).Skip(iBefore).Any(x => x.Contains("CallService_DoWork==>Started")); i++)
+            // the worker waits for a thread of the pool, which the other tests' endless workers hold
+            for (int i = 0; i < 300 && !Lines(Today("ServiceLog")).Skip(iBefore).Any(x => x.Contains("CallService_DoWork==>Started")); i++)
                 Thread.Sleep(100);
             string[] strLines = Lines(Today("ServiceLog")).Skip(iBefore).ToArray();
             Assert.Contains(strLines, x => x.EndsWith("DEBUG OnStart==>Ended"));

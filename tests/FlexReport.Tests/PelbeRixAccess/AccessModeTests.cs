@@ -36,6 +36,9 @@ INSERT INTO tblUserDetailedLogPrev VALUES ('LIC2','bob','pc-bob','INVENTOR','202
         public AccessModeTests()
         {
             m_Saved = new[] { m_Settings.ConnectionString, m_Settings.ProviderName };
+            // the service leaves commands undisposed: their connections close when collected, so before the files go
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             Directory.CreateDirectory(Path.GetDirectoryName(m_Mdb));
             foreach (string strFile in Directory.GetFiles(Path.GetDirectoryName(m_Mdb)))
                 File.Delete(strFile);
