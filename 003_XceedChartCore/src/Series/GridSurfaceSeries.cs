@@ -73,7 +73,7 @@ namespace Xceed.Chart.Core
 
 		internal override void RenderZoneFilling()
 		{
-			foreach ( SurfacePoint[] triangle in GetTriangles() )
+			foreach ( SurfacePoint[] triangle in GetTriangles( GetPoints() ) )
 			{
 				m_ZoneTriangle.SetVertices( triangle[0], triangle[1], triangle[2] );
 				RenderZoneFilledTriangle();
@@ -82,7 +82,7 @@ namespace Xceed.Chart.Core
 
 		internal override void RenderUniformFilling()
 		{
-			foreach ( SurfacePoint[] triangle in GetTriangles() )
+			foreach ( SurfacePoint[] triangle in GetTriangles( GetPoints() ) )
 			{
 				foreach ( SurfacePoint p in triangle )
 					GLSurfacePolygon.Vertex( ref p.m_vec );
@@ -106,7 +106,7 @@ namespace Xceed.Chart.Core
 				}
 			}
 
-			foreach ( SurfacePoint[] triangle in GetTriangles() )
+			foreach ( SurfacePoint[] triangle in GetTriangles( points ) )
 			{
 				m_ZoneTriangle.SetVertices( triangle[0], triangle[1], triangle[2] );
 				RenderZoneFramedTriangle();
@@ -169,9 +169,8 @@ namespace Xceed.Chart.Core
 		}
 
 		// the two triangles of each cell, the cells in the render order: front right to back left, or the reverse
-		private ArrayList GetTriangles()
+		private ArrayList GetTriangles( SurfacePoint[,] points )
 		{
-			SurfacePoint[,] points = GetPoints();
 			int nCellsX = points.GetLength( 0 ) - 1, nCellsZ = points.GetLength( 1 ) - 1;
 			bool bBackLeftFirst = m_RenderOrder == RenderOrder.BackLeft2FrontRight;
 			ArrayList arrTriangles = new ArrayList();
