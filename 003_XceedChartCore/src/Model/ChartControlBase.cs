@@ -28,15 +28,26 @@ namespace Xceed.Chart.Core
 			get { return m_Charts; }
 		}
 
+		public LegendCollection Legends
+		{
+			get { return m_Legends; }
+		}
+
 		/// <summary>
 		/// Renders all the charts on the device, a SceneGL (3D) or a SceneGDI (2D), and keeps the device for the
-		/// charts' coordinate conversions.
+		/// charts' coordinate conversions. Each chart then fills the automatic legend it displays on.
 		/// </summary>
 		public void Render( GraphicsDeviceBase device )
 		{
 			SceneGL sceneGL = device as SceneGL;
 			m_Device = device;
 			m_Settings.m_RenderDevice = sceneGL != null ? RenderDevice.OpenGL : RenderDevice.NoOpenGL;
+
+			foreach ( Legend legend in m_Legends )
+			{
+				if ( legend.Mode == LegendMode.Automatic )
+					legend.Data.Items.Clear();
+			}
 
 			foreach ( Chart chart in m_Charts )
 			{
@@ -50,6 +61,8 @@ namespace Xceed.Chart.Core
 					chart.Render2D( (SceneGDI)device );
 					chart.RenderTexts2D( (SceneGDI)device );
 				}
+
+				chart.PopulateLegend();
 			}
 		}
 

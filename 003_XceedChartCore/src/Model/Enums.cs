@@ -68,7 +68,7 @@ namespace Xceed.Chart.Core
 		Text,
 		Shadows,
 		ShadowPass = Shadows,
-		MainSceneSelected
+		MainSceneSelected = Line
 	}
 
 	/// <summary>How the series of a chart tolerate each other.</summary>

@@ -108,6 +108,20 @@ namespace Xceed.Chart.Core
 			m_sFormat = "<label>";
 		}
 
+		[Description( "How the series shows on the legend" ), DefaultValue( SeriesLegendMode.Series )]
+		public SeriesLegendMode Mode
+		{
+			get { return m_Mode; }
+			set { m_Mode = value; }
+		}
+
+		[Description( "The format of the legend texts" ), DefaultValue( "<label>" )]
+		public string Format
+		{
+			get { return m_sFormat; }
+			set { m_sFormat = value; }
+		}
+
 		internal SeriesLegendMode m_Mode;
 		internal string m_sFormat;
 	}

@@ -33,6 +33,11 @@ namespace Xceed.Chart.Core
 			return SeriesType.Surface;
 		}
 
+		internal override string GetSeriesTypeStr()
+		{
+			return "Surface";
+		}
+
 		internal override object GetMinValue( DimensionType DimType, int nAxisId )
 		{
 			return GetLimit( DimType, false );

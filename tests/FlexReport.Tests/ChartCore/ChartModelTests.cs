@@ -142,11 +142,6 @@ namespace FlexReport.Tests.ChartCore
 			}
 			Assert.NotEqual( client.x, model.x );
 
-			// the series shows on the chart's legend
-			bubble.Name = "bubbles";
-			chart.PopulateLegend();
-			Assert.Equal( "bubbles", ( (LegendDataItem)Assert.Single( control.m_Legends[0].Data.Items ) ).Text );
-
 			// 3..47 in steps of 5; 12..31 in steps of 2; the range fills the chart height, the line on its front left edge
 			Assert.Equal( Enumerable.Range( 0, 11 ).Select( i => i * 5.0 ), Ticks( vertical ) );
 			Assert.Equal( Enumerable.Range( 6, 11 ).Select( i => i * 2.0 ), Ticks( chart.Axis( StandardAxis.PrimaryX ) ) );
@@ -171,6 +166,40 @@ namespace FlexReport.Tests.ChartCore
 			control.Render( scene );
 			Assert.Equal( 0.0, Ticks( vertical ).First() );
 			Assert.Equal( 1.0, Ticks( vertical ).Last() );
+		}
+
+		// C12: each render refills the control's automatic legend from its charts: an item a series, a surface's palette
+		// zones in SeriesLogic mode with the series' format, nothing for a chart that displays on no legend
+		[Fact]
+		public void RenderFillsTheLegendFromTheChartsSeries()
+		{
+			ChartControlBase control = new ChartControlBase();
+			Chart chart = MakeChart( control );
+			BubbleSeries bubble = new BubbleSeries();
+			bubble.Name = "Licences";
+			bubble.AddBubble( 12, 1, 5, "a" );
+			GridSurfaceSeries surface = new GridSurfaceSeries();
+			surface.Name = "Terrain";
+			surface.Values = new double[,] { { 10, 20 }, { 30, 20 } };
+			surface.SyncPaletteWithAxisScale = false;
+			surface.PaletteSteps = 2;
+			chart.Series.Add( bubble );
+			chart.Series.Add( surface );
+			System.Collections.ArrayList items = control.Legends[0].Data.Items;
+			Func<string[]> texts = () => items.Cast<LegendDataItem>().Select( i => i.Text ).ToArray();
+
+			control.Render( new SceneGL() );
+			control.Render( new SceneGL() );
+			Assert.Equal( new[] { "Licences", "Terrain" }, texts() );
+
+			surface.Legend.Mode = SeriesLegendMode.SeriesLogic;
+			surface.Legend.Format = "<zone_begin> - <zone_end>";
+			control.Render( new SceneGL() );
+			Assert.Equal( new[] { "Licences", "10 - 20", "20 - 30" }, texts() );
+
+			chart.DisplayOnLegend = -1;
+			control.Render( new SceneGL() );
+			Assert.Empty( items );
 		}
 
 		class FloatNear : System.Collections.Generic.IEqualityComparer<float>

@@ -89,7 +89,7 @@ namespace FlexReport.Tests.ChartCore
 		}
 
 		// C3: a grid surface beside bubbles: drawn in 3D only; after a render its automatic palette spans its values in
-		// PaletteSteps steps, or follows the vertical axis' ticks; the custom palette once the automatic one is off
+		// PaletteSteps steps, or follows the vertical axis' ticks; the custom palette once the automatic one is off; its frame
 		[Fact]
 		public void SurfaceSeriesBuildsItsAutomaticPaletteFromItsValues()
 		{
@@ -125,6 +125,15 @@ namespace FlexReport.Tests.ChartCore
 			control.Render( new SceneGL() );
 			Assert.Same( surface.Palette, surface.m_Palette );
 			Assert.Equal( new double[] { 0, 50, 100 }, Enumerable.Range( 0, 3 ).Select( surface.Palette.ValueByIndex ) );
+
+			// unfilled, its contour frame is drawn in the chart's line pass: the grid's last triangle reaches the zone triangle
+			surface.FillStyle = SurfaceFillStyle.None;
+			surface.m_ZoneTriangle.m_arrVertices = null;
+			control.Render( new SceneGL() );
+			Assert.Equal( new[] { 30.0, 15.0, 10.0 }, surface.m_ZoneTriangle.m_arrVertices.Select( p => p.m_dValue ) );
+			surface.FrameStyle = SurfaceFrameStyle.Dots;
+			surface.PaletteFrame = true;
+			control.Render( new SceneGL() );
 		}
 
 		// C1: a cloned chart has series of its own
