@@ -22,9 +22,12 @@ namespace PelbeRix
 
             string var_DatabaseProvider;
             var_DatabaseProvider = DatabaseFactory.CreateDatabase().DbProviderFactory.ToString();
-            if (var_DatabaseProvider== "System.Data.OleDb.OleDbFactory" && (Registry.LocalMachine.OpenSubKey("SOFTWARE\\FENROTOR World\\FENROTOR FlexReport Service\\Compactmdb").GetValue("Compactmdb").ToString().Equals("true")))
+            using (RegistryKey oCompactKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\FENROTOR World\\FENROTOR FlexReport Service\\Compactmdb"))
             {
-                Service1.CompactMDB();
+                if (var_DatabaseProvider== "System.Data.OleDb.OleDbFactory" && oCompactKey != null && (Convert.ToString(oCompactKey.GetValue("Compactmdb")).Equals("true")))
+                {
+                    Service1.CompactMDB();
+                }
             }
             Service1.UpdateTempTable();
             ServiceBase.Run(ServiceToRun);

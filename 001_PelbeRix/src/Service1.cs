@@ -99,11 +99,11 @@ namespace PelbeRix
                                 try
                                 {
                                     CGlobalLogging.Debug("CallService_DoWork", "Processing");
-                                    int iPrecisionVale = 0;
+                                    int iPrecisionVale = 15;
                                     RegistryKey oRegistrykey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\FENROTOR World\FENROTOR FlexReport Service\PrecisionMinute");
                                     if (oRegistrykey != null)
                                     {
-                                        iPrecisionVale = Convert.ToInt32(oRegistrykey.GetValue("PrecisionMinute"));
+                                        iPrecisionVale = Convert.ToInt32(oRegistrykey.GetValue("PrecisionMinute", iPrecisionVale));
                                     }
 
                                     Database oD = DatabaseFactory.CreateDatabase();
@@ -131,7 +131,7 @@ namespace PelbeRix
                                 }
                                 catch (Exception ex1)
                                 {
-                                    TrackErrorLog("Service1->CallService_DoWork() 1", DateTime.Now.ToString());
+                                    TrackErrorLog("Service1->CallService_DoWork() 1", DateTime.Now.ToString() + " " + ex1.ToString());
                                 }
                               
                             }
@@ -164,6 +164,7 @@ namespace PelbeRix
             settings = (DatabaseSettings)ConfigurationManager.GetSection("dataConfiguration");
             string strFinalConnectionString = System.Configuration.ConfigurationManager.ConnectionStrings[settings.DefaultDatabase].ConnectionString;
             CGlobalLogging.Error("SamplingNewRecordSql", "With IndexDB");
+            IDataReader dr = null;
             try
             {
                 using (SqlConnection oConn = new SqlConnection(strFinalConnectionString))
@@ -216,7 +217,7 @@ namespace PelbeRix
                     catch (Exception ex1)
                     {
                         ex1.ToString();
-                        Service1.TrackErrorLog("Service1->SamplingNewRecordSql() 2", DateTime.Now.ToString());
+                        Service1.TrackErrorLog("Service1->SamplingNewRecordSql() 2", DateTime.Now.ToString() + " " + ex1.ToString());
                     }
 
                     DbCommand oCmd1 = oD.GetSqlStringCommand("SELECT max(ID)AS ID FROM UserDetailedLogTemp");
@@ -245,7 +246,7 @@ namespace PelbeRix
                     + "FROM tblUserDetailedLogPrev  B ";
                     oCmd1 = oD.GetSqlStringCommand(strQuery);
                     oCmd1.CommandTimeout = 0;
-                    IDataReader dr = oD.ExecuteReader(oCmd1);
+                    dr = oD.ExecuteReader(oCmd1);
                     DataTable dt = new DataTable();
                     DataColumn dtServerName = new DataColumn("ServerName"); dt.Columns.Add(dtServerName);
                     DataColumn dtUserName = new DataColumn("UserName"); dt.Columns.Add(dtUserName);
@@ -382,6 +383,8 @@ namespace PelbeRix
             }
             finally
             {
+                if (dr != null)
+                    dr.Dispose();
                 GC.Collect();
                 using (SqlConnection oConn = new SqlConnection(strFinalConnectionString))
                 {
@@ -416,7 +419,7 @@ namespace PelbeRix
 
         private static void SamplingNewRecord(int iPrecisionVale)
         {
-            
+            OleDbConnection oConn = null;
             try
             {
                 Dictionary<int, string> appData = new Dictionary<int, string>();
@@ -436,7 +439,7 @@ namespace PelbeRix
                 fileName = fileName.Replace(".mdb", "-temp.mdb");
                 strFinalConnectionString = strFinalConnectionString.Replace(lastString[0], fileName);
 
-                OleDbConnection oConn = new OleDbConnection(strFinalConnectionString);
+                oConn = new OleDbConnection(strFinalConnectionString);
                 oConn.Open();
                 try
                 {
@@ -477,7 +480,7 @@ namespace PelbeRix
                 }
                 catch (Exception ex1)
                 {
-                    Service1.TrackErrorLog("Service1->SamplingNewRecordSql() 7", DateTime.Now.ToString());
+                    Service1.TrackErrorLog("Service1->SamplingNewRecordSql() 7", DateTime.Now.ToString() + " " + ex1.ToString());
                     ex1.ToString();
                 }
 
@@ -599,6 +602,8 @@ namespace PelbeRix
             }
             finally
             {
+                if (oConn != null)
+                    oConn.Dispose();
                 GC.Collect();
             }
 
@@ -964,6 +969,8 @@ namespace PelbeRix
                     }
                 }
                 DateTime strDateRun = new DateTime(oDesiredDate.Year, oDesiredDate.Month, oDesiredDate.Day, 22, 55, 0, 0);
+                if (strDateRun < DateTime.Now)
+                    strDateRun = strDateRun.AddDays(7);
                 int ts = (int)(DateTime.Now - strDateRun).TotalMilliseconds;
                 try
                 {
@@ -1070,6 +1077,7 @@ namespace PelbeRix
                 }
                 catch(Exception ex) 
                 {
+                    TrackErrorLog("CallDoWork_CompactMDB", ex.ToString());
                 }
                 
             }

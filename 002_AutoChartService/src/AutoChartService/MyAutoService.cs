@@ -10,6 +10,9 @@ namespace AutoChartService
 
         public static readonly object _locker = new object();
 
+        // true while the scheduler's worker chain runs: one chain at a time (see ClaimScheduler)
+        private static bool _schedulerStarted;
+
         public System.Collections.Generic.List<string> GetReportList(int iFileType)
         {
             string[] arrFiles = new string[0];
@@ -55,13 +58,14 @@ namespace AutoChartService
                 try
                 {
                     string strFileName = string.Empty;
+                    string strName = strReport.Substring(strReport.LastIndexOfAny(new char[] { '\\', '/' }) + 1);
                     if (iFileType == 1)
                     {
-                        strFileName = strCommonPath + @"\JTB World\FENROTOR FlexReport Service\" + strReport + ".xml";
+                        strFileName = strCommonPath + @"\JTB World\FENROTOR FlexReport Service\" + strName + ".xml";
                     }
                     else if (iFileType == 2)
                     {
-                        strFileName = strCommonPath + @"\JTB World\FENROTOR FlexReport Service\" + strReport + ".disabled";
+                        strFileName = strCommonPath + @"\JTB World\FENROTOR FlexReport Service\" + strName + ".disabled";
                     }
                     if (System.IO.File.Exists(strFileName))
                     {
@@ -114,7 +118,8 @@ namespace AutoChartService
             }
             else
             {
-                strPathFileNameToSave = objSerialize.AutoChartSchedule.CurrentFileName;
+                strPathFileNameToSave = strPathFileNameToSave + "\\" + objSerialize.AutoChartSchedule.CurrentFileName.Substring(objSerialize.AutoChartSchedule.CurrentFileName.LastIndexOfAny(new char[] { '\\', '/' }) + 1);
+                objSerialize.AutoChartSchedule.CurrentFileName = strPathFileNameToSave;
                 if (System.IO.File.Exists(strPathFileNameToSave))
                 {
                     System.IO.File.Delete(strPathFileNameToSave);
@@ -124,19 +129,22 @@ namespace AutoChartService
             {
                 strPathFileNameToSave = objSerialize.AutoChartSchedule.CurrentFileName;
                 var xs = new System.Xml.Serialization.XmlSerializer(typeof(FENROTORChartTool.FENROTORSerialize));
-                var stream1 = System.IO.File.Open(strPathFileNameToSave, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite, System.IO.FileShare.ReadWrite);
-                xs.Serialize(stream1, objSerialize);
-                stream1.Close();
+                using (var stream1 = System.IO.File.Open(strPathFileNameToSave, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite, System.IO.FileShare.ReadWrite))
+                {
+                    xs.Serialize(stream1, objSerialize);
+                    stream1.Close();
+                }
             }
             catch (Exception ex)
             {
-                ex.InnerException.InnerException.ToString();
+                TrackAutoChart("SetSerialize", ex.ToString());
+                throw;
             }
 
             //Start the AutoChart Service First Time
             strPathFileNameToSave = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData) + @"\JTB World\FENROTOR FlexReport Service";
 
-            if (System.IO.Directory.Exists(strPathFileNameToSave) && System.IO.Directory.GetFiles(strPathFileNameToSave, "*.xml").Length == 1)
+            if (System.IO.Directory.Exists(strPathFileNameToSave) && System.IO.Directory.GetFiles(strPathFileNameToSave, "*.xml").Length == 1 && ClaimScheduler())
             {
                 //New File
                 System.ComponentModel.BackgroundWorker luBackobjAutoChart = new System.ComponentModel.BackgroundWorker();
@@ -192,9 +200,11 @@ namespace AutoChartService
             if (System.IO.File.Exists(strFileName))
             {
                 var xs = new System.Xml.Serialization.XmlSerializer(typeof(FENROTORChartTool.FENROTORSerialize));
-                System.IO.Stream stream1 = System.IO.File.Open(strFileName, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite, System.IO.FileShare.ReadWrite);
-                objSerialize = (FENROTORChartTool.FENROTORSerialize)xs.Deserialize(stream1);
-                stream1.Close();
+                using (System.IO.Stream stream1 = System.IO.File.Open(strFileName, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite, System.IO.FileShare.ReadWrite))
+                {
+                    objSerialize = (FENROTORChartTool.FENROTORSerialize)xs.Deserialize(stream1);
+                    stream1.Close();
+                }
             }
 
             FENROTORChartTool.DataObject objData = objSerialize.DataObjectValue;
@@ -310,9 +320,11 @@ namespace AutoChartService
                 try
                 {
                     var xs = new System.Xml.Serialization.XmlSerializer(typeof(FENROTORChartTool.FENROTORSerialize));
-                    System.IO.Stream stream1 = System.IO.File.Open(strFileName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
-                    objSerialize = (FENROTORChartTool.FENROTORSerialize)xs.Deserialize(stream1);
-                    stream1.Close();
+                    using (System.IO.Stream stream1 = System.IO.File.Open(strFileName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite))
+                    {
+                        objSerialize = (FENROTORChartTool.FENROTORSerialize)xs.Deserialize(stream1);
+                        stream1.Close();
+                    }
                     objFlexData.AutoChartSchedule = objSerialize.AutoChartSchedule;
                     objFlexData.DataObjectValue = objSerialize.DataObjectValue;
                 }
@@ -365,7 +377,7 @@ namespace AutoChartService
             try
             {
                 string strDirectory = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData) + @"\JTB World\FENROTOR FlexReport Service";
-                if (System.IO.Directory.Exists(strDirectory) && System.IO.Directory.GetFiles(strDirectory, "*.xml").Length != 0)
+                if (System.IO.Directory.Exists(strDirectory) && System.IO.Directory.GetFiles(strDirectory, "*.xml").Length != 0 && ClaimScheduler())
                 {
                     System.ComponentModel.BackgroundWorker objAutoChart = new System.ComponentModel.BackgroundWorker();
                     objAutoChart.DoWork += new System.ComponentModel.DoWorkEventHandler(BackobjAutoChart_DoWork);
@@ -383,12 +395,17 @@ namespace AutoChartService
             try
             {
                 System.IO.DirectoryInfo diTop = new System.IO.DirectoryInfo(System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData) + @"\JTB World\FENROTOR FlexReport Service");
-                if (diTop.GetFiles("*.xml").Length != 0)
+                lock (_locker)
                 {
-                    System.ComponentModel.BackgroundWorker objAutoChart = new System.ComponentModel.BackgroundWorker();
-                    objAutoChart.DoWork += new System.ComponentModel.DoWorkEventHandler(BackobjAutoChart_DoWork);
-                    objAutoChart.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(BackobjAutoChart_RunWorkerCompleted);
-                    objAutoChart.RunWorkerAsync();
+                    _schedulerStarted = false;
+                    if (diTop.GetFiles("*.xml").Length != 0)
+                    {
+                        System.ComponentModel.BackgroundWorker objAutoChart = new System.ComponentModel.BackgroundWorker();
+                        objAutoChart.DoWork += new System.ComponentModel.DoWorkEventHandler(BackobjAutoChart_DoWork);
+                        objAutoChart.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(BackobjAutoChart_RunWorkerCompleted);
+                        objAutoChart.RunWorkerAsync();
+                        _schedulerStarted = true;
+                    }
                 }
             }
             catch (Exception ex)
@@ -409,6 +426,20 @@ namespace AutoChartService
             catch (Exception ex)
             {
                 TrackAutoChart("RestartWorkerWhileErrorHappen:  e.Error=", ex.Message.ToString() + System.Environment.NewLine + ex.StackTrace.ToString());
+            }
+        }
+
+        // Claims the start of the scheduler's worker chain: false while a chain runs, which goes on until no report is left.
+        private static bool ClaimScheduler()
+        {
+            lock (_locker)
+            {
+                if (_schedulerStarted)
+                {
+                    return false;
+                }
+                _schedulerStarted = true;
+                return true;
             }
         }
 
@@ -470,6 +501,10 @@ namespace AutoChartService
 
         public void StartAutoChartService()
         {
+            if (!ClaimScheduler())
+            {
+                return;
+            }
             try
             {
                 System.ComponentModel.BackgroundWorker objAutoChart = new System.ComponentModel.BackgroundWorker();
@@ -522,13 +557,13 @@ namespace AutoChartService
                             TrackAutoChart("BackobjAutoChart_DoWork", "Get data");
 
                             objFlex = GetDeSerializeFlexData(fileName);
-                            objFlex.strXAxisColor = System.Drawing.ColorTranslator.FromHtml(objFlex.strXColor);
-                            objFlex.strYAxisColor = System.Drawing.ColorTranslator.FromHtml(objFlex.strYColor);
                             objSchedule = GetDeSerializeScheduleData(fileName);
                             TrackAutoChart("BackobjAutoChart_DoWork", "End Get data");
 
                             if ((objSchedule != null && objFlex != null))
                             {
+                                objFlex.strXAxisColor = System.Drawing.ColorTranslator.FromHtml(objFlex.strXColor);
+                                objFlex.strYAxisColor = System.Drawing.ColorTranslator.FromHtml(objFlex.strYColor);
                                 #region FromToDate
 
                                 //Get the TimeFrame using Preset || Week || Month
@@ -843,7 +878,7 @@ namespace AutoChartService
                     int iDayOfWeek = (int)dtTemp.DayOfWeek;
                     if (strFirstDay == "Monday")
                     {
-                        dtFrom = dtTemp.AddDays(-iDayOfWeek + 1);
+                        dtFrom = dtTemp.AddDays(-((iDayOfWeek + 6) % 7));
                     }
                     else
                     {
@@ -900,7 +935,7 @@ namespace AutoChartService
                                 int iDayOfWeek = (int)dtLastWeek.DayOfWeek;
                                 if (System.Threading.Thread.CurrentThread.CurrentCulture.DateTimeFormat.FirstDayOfWeek.ToString() == "Monday")
                                 {
-                                    dtFrom = dtLastWeek.AddDays(-iDayOfWeek + 1);
+                                    dtFrom = dtLastWeek.AddDays(-((iDayOfWeek + 6) % 7));
                                 }
                                 else
                                 {
@@ -953,7 +988,7 @@ namespace AutoChartService
                                 int iDayOfWeek = (int)dtToday.DayOfWeek;
                                 if (System.Threading.Thread.CurrentThread.CurrentCulture.DateTimeFormat.FirstDayOfWeek.ToString() == "Monday")
                                 {
-                                    dtFrom = dtToday.AddDays(-iDayOfWeek + 1);
+                                    dtFrom = dtToday.AddDays(-((iDayOfWeek + 6) % 7));
                                 }
                                 else
                                 {

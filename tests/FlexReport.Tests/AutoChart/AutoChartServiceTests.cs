@@ -2,6 +2,7 @@ extern alias autochart;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -78,6 +79,8 @@ namespace FlexReport.Tests.AutoChart
                 oFirst.AvgGrouping = 3;
                 oClient.SetSerialize(new AutoFlexData { DataObjectValue = oFirst, AutoChartSchedule = new AutoChartScheduleInfo { UpdateType = "Monthly", MonthlyTime = "20300105 080000", M_CheckValue = "Day", M_Date = 5 } });
                 oClient.SetSerialize(new AutoFlexData { DataObjectValue = Data("SAUTO_OTHER", "lic9"), AutoChartSchedule = new AutoChartScheduleInfo { ImageName = "SAutoWire", UpdateType = "Daily", DailyTime = "20300101 090000", D_Monday = true } });
+                // a report file that can't be written (its name is too long) is an error, not a save
+                Assert.IsAssignableFrom<IOException>(Record.Exception(() => new MyAutoService().SetSerialize(new AutoFlexData { DataObjectValue = Data("SAUTO_OTHER", ""), AutoChartSchedule = new AutoChartScheduleInfo { ImageName = new string('n', 300), UpdateType = "Daily" } })));
                 lstAdded = oClient.GetReportList(1).Except(lstBefore).ToList();
                 string strAuto = lstAdded.Single(n => n.StartsWith("MonthlyAutoChart"));
                 Assert.Contains("SAutoWire", lstAdded);
@@ -145,9 +148,17 @@ namespace FlexReport.Tests.AutoChart
             return sb.ToString();
         }
 
+        private static int SchedulerPasses()
+        {
+            string strLog = Dir + "\\Logs\\AutoErrorLog_" + DateTime.Now.Year + "-" + DateTime.Now.Month + "-" + DateTime.Now.Day + ".txt";
+            return File.Exists(strLog) ? File.ReadAllLines(strLog).Count(x => x.EndsWith("BackobjAutoChart_DoWork==>single thread started")) : 0;
+        }
+
         // A5 and A6: due Daily, Hourly and Monthly reports get their chart and their next time; a Daily report for another
-        // weekday is left alone; a Daily report missed by more than an hour only moves on. CreateAutoChart draws the summed
-        // samples of the report's servers at once, and a feature without samples gives a chart without a line.
+        // weekday is left alone; a Daily report missed by more than an hour only moves on; a report without data is passed
+        // over; a second start adds no second scheduler. CreateAutoChart draws the summed samples of the report's servers
+        // at once, and a feature without samples gives a chart without a line; a week report taken on a Sunday, where weeks
+        // begin on Monday, covers the week that ends that Sunday.
         [Fact]
         public void Scheduler_ChartsDueReportsAndMovesTheirTimes_CreateAutoChartDrawsTheSamples()
         {
@@ -158,7 +169,7 @@ namespace FlexReport.Tests.AutoChart
             AutoChartScheduleInfo oOtherDay = new AutoChartScheduleInfo { UpdateType = "Daily", DailyTime = strDue };
             typeof(AutoChartScheduleInfo).GetProperty("D_" + dtNow.AddDays(1).DayOfWeek).SetValue(oOtherDay, true);
             AutoChartScheduleInfo oLate = new AutoChartScheduleInfo { UpdateType = "Daily", DailyTime = strLate, D_Sunday = true, D_Monday = true, D_Tuesday = true, D_Wednesday = true, D_Thursday = true, D_Friday = true, D_Saturday = true };
-            string[] strNames = { "SAutoDaily", "SAutoOtherDay", "SAutoLate", "SAutoHourly", "SAutoMonthly", "SAutoNow", "SAutoSrv1", "SAutoEmpty" };
+            List<string> strNames = new List<string> { "SAutoDaily", "SAutoOtherDay", "SAutoLate", "SAutoHourly", "SAutoMonthly", "SAutoNow", "SAutoSrv1", "SAutoEmpty", "SAutoWeek" };
             try
             {
                 Store("SAutoDaily", Data("SAUTO_FEAT", "All Servers"), oToday);
@@ -167,8 +178,22 @@ namespace FlexReport.Tests.AutoChart
                 Store("SAutoHourly", Data("SAUTO_FEAT", ""), new AutoChartScheduleInfo { UpdateType = "Hourly", DailyTime = strDue, HourlyTime = 60 });
                 Store("SAutoMonthly", Data("SAUTO_FEAT", ""), new AutoChartScheduleInfo { UpdateType = "Monthly", MonthlyTime = strDue, M_CheckValue = "Day", M_Date = dtNow.AddMinutes(-3).Day });
 
+                // the pass takes the files in the folder's order: the report without data goes before SAutoDaily
+                for (int i = 0; i < 50 && strNames.Count == 9; i++)
+                {
+                    File.WriteAllText(Dir + "\\SAutoBad" + i + ".xml", "<FENROTORSerialize />");
+                    List<string> lstOrder = new DirectoryInfo(Dir).GetFiles("*.xml").Select(f => f.Name).ToList();
+                    if (lstOrder.IndexOf("SAutoBad" + i + ".xml") < lstOrder.IndexOf("SAutoDaily.xml"))
+                        strNames.Add("SAutoBad" + i);
+                    else
+                        File.Delete(Dir + "\\SAutoBad" + i + ".xml");
+                }
+
                 MyAutoService oService = new MyAutoService();
+                int iPasses = SchedulerPasses();
                 OnOwnThread(oService.StartAutoChartService);
+                OnOwnThread(new MyAutoService().StartAutoChartService);
+                Assert.True(SchedulerPasses() - iPasses <= 1);
                 DateTime dtDue = DateTime.ParseExact(strDue, "yyyyMMdd HHmmss", null);
                 for (int i = 0; i < 90 && !new[] { "SAutoDaily", "SAutoHourly", "SAutoMonthly" }.All(n => File.Exists(Dir + "\\" + n + ".png")); i++)
                     Thread.Sleep(500);
@@ -188,6 +213,20 @@ namespace FlexReport.Tests.AutoChart
                 DataObject oSrv1 = Data("SAUTO_FEAT", "SRV1");
                 oService.CreateAutoChart(oSrv1, new AutoChartScheduleInfo { ImageName = "SAutoSrv1.png" });
                 oService.CreateAutoChart(Data("SAUTO_NONE", ""), new AutoChartScheduleInfo { ImageName = "SAutoEmpty.png" });
+                DataObject oWeek = Data("SAUTO_NONE", "");
+                oWeek.BWeekChecked = true;
+                oWeek.FromDate = new DateTime(2026, 12, 13);
+                CultureInfo oCulture = Thread.CurrentThread.CurrentCulture;
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                try
+                {
+                    oService.CreateAutoChart(oWeek, new AutoChartScheduleInfo { ImageName = "SAutoWeek.png" });
+                }
+                finally
+                {
+                    Thread.CurrentThread.CurrentCulture = oCulture;
+                }
+                Assert.Equal(new[] { new DateTime(2026, 12, 7), new DateTime(2026, 12, 14) }, new[] { oWeek.FromDate, oWeek.ToDate });
                 using (Bitmap bmp = new Bitmap(new MemoryStream(File.ReadAllBytes(Dir + "\\SAutoNow.png"))))
                 {
                     Assert.True(IsLine(bmp, 410, 106) && !IsLine(bmp, 410, 172));

@@ -121,6 +121,16 @@ INSERT INTO tblUserDetailedLogPrev VALUES ('LIC2','bob','pc-bob','INVENTOR','202
             }
         }
 
+        // S1 in Access mode: without the installer's Compactmdb key, Main compacts nothing and goes on to the hourly refresh
+        // and the service's run.
+        [Fact]
+        public void Main_WithoutTheCompactmdbKey_GoesOnToTheService()
+        {
+            Assert.Null(Registry.LocalMachine.OpenSubKey(@"SOFTWARE\FENROTOR World\FENROTOR FlexReport Service\Compactmdb"));
+
+            typeof(Service1).Assembly.EntryPoint.Invoke(null, null);
+        }
+
         // S5: with the last compaction more than a week back, CompactMDB launches "FENROTOR FlexReport Compact MDB.exe"
         // on the .mdb. It is looked for from four folders above the bin folder: the one built for the service is put there.
         [Fact]
