@@ -80,7 +80,7 @@ namespace Xceed.Chart.Core
         public override void UpdateBackpointers( IRebindableParent parent )
         {
             base.UpdateBackpointers( parent );
-            this.m_Chart = (Chart)m_Parent.ConvertTo( typeof( Chart ) );
+            this.m_Chart = m_Parent == null ? null : (Chart)m_Parent.ConvertTo( typeof( Chart ) );
         }
 
 

@@ -60,8 +60,8 @@ namespace Xceed.Chart.Core
 		public void UpdateBackpointers( IRebindableParent parent )
 		{
 			m_Parent = parent;
-			m_ChartControl = m_Parent.ConvertTo( typeof( ChartControlBase ) ) as ChartControlBase;
-			m_ChartCollection = m_Parent.ConvertTo( typeof( ChartCollection ) ) as ChartCollection;
+			m_ChartControl = m_Parent == null ? null : m_Parent.ConvertTo( typeof( ChartControlBase ) ) as ChartControlBase;
+			m_ChartCollection = m_Parent == null ? null : m_Parent.ConvertTo( typeof( ChartCollection ) ) as ChartCollection;
 
 			ReflectorReplicator replicator = new ReflectorReplicator();
 			replicator.UpdateBackpointers( this, this as IRebindableParent );
@@ -520,11 +520,13 @@ namespace Xceed.Chart.Core
 			Vector vecDepthBeginVector = depthAxis.GetBeginVector();
 			Vector vecDepthDirection = depthAxis.GetDirectionVector();
 			vecDepthDirection.Normalize();
-			vecDepthDirection.Multiply( ref vecDepthDirection, depthAxis.GetValueCoordinate( fDepthValue ) );
+			// the value's model coordinate, as a distance from the begin of the axis along its direction
+			AxisRuler ruler = depthAxis.m_AxisRuler;
+			vecDepthDirection.Multiply( ref vecDepthDirection, ( depthAxis.GetValueCoordinate( fDepthValue ) - ruler.m_fBegin ) * Math.Sign( ruler.m_fEnd - ruler.m_fBegin ) );
 			vecDepthBeginVector.Add( ref vecDepthBeginVector, ref vecDepthDirection );
 
 			Plane3D plane = new Plane3D();
-			plane.Define( ref vecNormalVector, ref vecDepthDirection );
+			plane.Define( ref vecNormalVector, ref vecDepthBeginVector );
 
 			return plane.Intersect( ref line, ref vecModelPoint );
 		}

@@ -74,9 +74,9 @@ namespace Xceed.Chart.Core
 		public virtual void UpdateBackpointers( IRebindableParent parent )
 		{
 			this.m_Parent = parent;
-			m_Chart = (Chart) m_Parent.ConvertTo( typeof( Chart ) );
-			m_ChartControl = (ChartControlBase) m_Parent.ConvertTo( typeof( ChartControlBase ) );
-			m_SeriesCollection = (SeriesCollection) m_Parent.ConvertTo( typeof( SeriesCollection ) ); 
+			m_Chart = m_Parent == null ? null : (Chart) m_Parent.ConvertTo( typeof( Chart ) );
+			m_ChartControl = m_Parent == null ? null : (ChartControlBase) m_Parent.ConvertTo( typeof( ChartControlBase ) );
+			m_SeriesCollection = m_Parent == null ? null : (SeriesCollection) m_Parent.ConvertTo( typeof( SeriesCollection ) ); 
 			ReflectorReplicator r = new ReflectorReplicator();
 			r.UpdateBackpointers( this, this );
 		}

@@ -68,7 +68,7 @@ namespace Xceed.Chart.Standard
 
         default:
         {
-          obj = m_Preview.m_Background.m_StandardFrame.Clone();
+          obj = m_Preview.m_Background.m_StandardFrame == null ? null : m_Preview.m_Background.m_StandardFrame.Clone();
           break;
         }
       }

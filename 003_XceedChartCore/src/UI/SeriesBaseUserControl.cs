@@ -144,7 +144,10 @@ namespace Xceed.Chart.Core
 				return;
 
 			object value = Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
-			if( ds.DataSeriesType == DataSeriesType.Double )
+			double dValue;
+			if( ds.DataSeriesType == DataSeriesType.Double && value is string && value.ToString().Length != 0 && !double.TryParse( (string)value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out dValue ) )
+				Rows[e.RowIndex].Cells[e.ColumnIndex].Value = ds.GetValueForIndex( e.RowIndex );	// no number: the cell shows the series' value again
+			else if( ds.DataSeriesType == DataSeriesType.Double )
 				ds[e.RowIndex] = ( value == null || value is DBNull || value.ToString().Length == 0 ) ? (object)DBNull.Value : Convert.ToDouble( value, CultureInfo.CurrentCulture );
 			else
 				ds[e.RowIndex] = value;

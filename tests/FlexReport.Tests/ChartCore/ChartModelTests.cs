@@ -139,6 +139,13 @@ namespace FlexReport.Tests.ChartCore
 				Assert.True( chart.ConvertModelToClientCoordinate( model, ref client ) );
 				Assert.True( chart.ConvertClientToModelCoordinate( client, ref back ) );
 				Assert.Equal( new[] { model.x, model.y, model.z }, new[] { back.x, back.y, back.z }, new FloatNear() );
+
+				// the client point of a model point at depth value 1 maps back to it on the plane of that depth
+				Vector atDepth = new Vector( 3, -5, chart.Axis( StandardAxis.Depth ).GetValueCoordinate( 1 ) ), onPlane = new Vector();
+				chart.ConvertModelToClientCoordinate( atDepth, ref client );
+				Assert.True( chart.MapClientPointToModelPlane( chart.Axis( StandardAxis.PrimaryX ), vertical, chart.Axis( StandardAxis.Depth ),
+					1, new System.Drawing.Point( (int)Math.Round( client.x ), (int)Math.Round( client.y ) ), ref onPlane ) );
+				Assert.Equal( new[] { atDepth.x, atDepth.y, atDepth.z }, new[] { onPlane.x, onPlane.y, onPlane.z }, new FloatNear( 0.5f ) );
 			}
 			Assert.NotEqual( client.x, model.x );
 
@@ -204,7 +211,9 @@ namespace FlexReport.Tests.ChartCore
 
 		class FloatNear : System.Collections.Generic.IEqualityComparer<float>
 		{
-			public bool Equals( float a, float b ) { return Math.Abs( a - b ) < 1e-3; }
+			readonly float m_fTolerance;
+			public FloatNear( float fTolerance = 1e-3f ) { m_fTolerance = fTolerance; }
+			public bool Equals( float a, float b ) { return Math.Abs( a - b ) < m_fTolerance; }
 			public int GetHashCode( float f ) { return 0; }
 		}
 	}

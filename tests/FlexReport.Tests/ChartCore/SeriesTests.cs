@@ -136,12 +136,16 @@ namespace FlexReport.Tests.ChartCore
 			control.Render( new SceneGL() );
 		}
 
-		// C1: a cloned chart has series of its own
+		// C1: a cloned chart has series of its own, a series clones before it joins a chart; the series editor's grid
+		// writes a number typed in a cell into its series, and puts the value back for text that is no number
 		[Fact]
 		public void ChartCloneHasIndependentSeries()
 		{
 			BubbleSeries bubble = new BubbleSeries();
 			bubble.AddBubble( 10, 1, 5, "a" );
+			BubbleSeries loose = (BubbleSeries)bubble.Clone();
+			Assert.Equal( 10.0, loose.m_Values[0] );
+			Assert.Null( loose.m_Chart );
 			Chart chart = MakeChart( new ChartControlBase(), bubble );
 
 			Chart copy = (Chart)chart.Clone();
@@ -154,6 +158,14 @@ namespace FlexReport.Tests.ChartCore
 			copied.Sizes[0] = 99.0;
 			copied.Name = "copy";
 			copy.Series.Add( new BubbleSeries() );
+
+			DataSeriesGrid grid = new DataSeriesGrid();
+			grid.SetSeries( copied );
+			System.Windows.Forms.DataGridViewCell size = grid.Rows[0].Cells[grid.ColumnCount - 1];
+			size.Value = "abc";
+			Assert.Equal( new object[] { 99.0, 99.0 }, new[] { copied.Sizes[0], size.Value } );
+			size.Value = "7";
+			Assert.Equal( 7.0, copied.Sizes[0] );
 
 			Assert.Single( chart.Series );
 			Assert.Equal( 1, bubble.m_Values.Count );

@@ -137,6 +137,15 @@ namespace FlexReport.Tests.ChartUI
 			Assert.False( frame.ShowEditor() );
 			Assert.Equal( FrameBevelStyle.Raised, frame.OuterStyle );
 
+			// the frame control shown with no frame hands back no frame
+			using( ImageAndStandardFramePropertiesUC control = new ImageAndStandardFramePropertiesUC() )
+			{
+				object result = frame;
+				control.UpdateFromObject( null );
+				control.UpdateObject( ref result );
+				Assert.Null( result );
+			}
+
 			ImageFrame image = new ImageFrame();
 			WhenShown<Form>( f =>
 			{
