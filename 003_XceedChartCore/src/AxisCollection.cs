@@ -303,7 +303,9 @@ namespace Xceed.Chart.Core
         {
             AxisCollectionForm dlg = new AxisCollectionForm( true );
             dlg.m_CollectionIn = (AxisCollection)inObj;
-            if( dlg.ShowDialog() == System.Windows.Forms.DialogResult.Cancel )
+            System.Windows.Forms.DialogResult result = dlg.ShowDialog();
+            dlg.Dispose();
+            if( result == System.Windows.Forms.DialogResult.Cancel )
                 return inObj;
             else
                 return dlg.m_CollectionOut;
@@ -329,7 +331,10 @@ namespace Xceed.Chart.Core
         {
             AddAxisForm dlg = new AddAxisForm();
             if( dlg.ShowDialog() == System.Windows.Forms.DialogResult.Cancel )
+            {
+                dlg.Dispose();
                 return null;
+            }
 
             AxisOrientation ao = AxisOrientation.Vertical;
             AxisPredefinedPosition pos = AxisPredefinedPosition.FrontLeft;
@@ -366,6 +371,7 @@ namespace Xceed.Chart.Core
                     }
                     break;
             }
+            dlg.Dispose();
 
             ( (AxisCollection)m_Collection ).AddCustomAxis( ao, pos );
 

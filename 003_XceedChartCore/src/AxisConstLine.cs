@@ -81,7 +81,7 @@ namespace Xceed.Chart.Core
         /// </summary>
         [Category( "General" )]
         [Description( "The line is displayed at this value on the corresponding axis" )]
-        [DefaultValue( 0 )]
+        [DefaultValue( 0.0 )]
         public double Value
         {
             get
@@ -117,7 +117,7 @@ namespace Xceed.Chart.Core
         /// </summary>
         [Category( "General" )]
         [Description( "Begin value for the const line" )]
-        [DefaultValue( 0 )]
+        [DefaultValue( 0.0 )]
         public double BeginValue
         {
             get
@@ -135,7 +135,7 @@ namespace Xceed.Chart.Core
         /// </summary>
         [Category( "General" )]
         [Description( "End value for the const line" )]
-        [DefaultValue( 0 )]
+        [DefaultValue( 0.0 )]
         public double EndValue
         {
             get
@@ -284,7 +284,9 @@ namespace Xceed.Chart.Core
         {
             AxisConstLineCollectionForm dlg = new AxisConstLineCollectionForm( true );
             dlg.m_CollectionIn = (AxisConstLineCollection)inObj;
-            if( dlg.ShowDialog() == System.Windows.Forms.DialogResult.Cancel )
+            System.Windows.Forms.DialogResult result = dlg.ShowDialog();
+            dlg.Dispose();
+            if( result == System.Windows.Forms.DialogResult.Cancel )
                 return inObj;
             else
                 return dlg.m_CollectionOut;

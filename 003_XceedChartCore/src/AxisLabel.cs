@@ -240,7 +240,9 @@ namespace Xceed.Chart.Core
         {
             AxisLabelCollectionForm dlg = new AxisLabelCollectionForm( true );
             dlg.m_CollectionIn = (AxisLabelCollection)inObj;
-            if( dlg.ShowDialog() == System.Windows.Forms.DialogResult.Cancel )
+            System.Windows.Forms.DialogResult result = dlg.ShowDialog();
+            dlg.Dispose();
+            if( result == System.Windows.Forms.DialogResult.Cancel )
                 return inObj;
             else
                 return dlg.m_CollectionOut;

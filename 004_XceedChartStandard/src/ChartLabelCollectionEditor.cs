@@ -38,7 +38,9 @@ namespace Xceed.Chart.Standard
       ChartLabelCollectionForm LabelForm = new ChartLabelCollectionForm(true);
       LabelForm.m_CollectionIn = (ChartLabelCollection)inObj;
 
-      if (LabelForm.ShowDialog() == DialogResult.Cancel)
+      DialogResult result = LabelForm.ShowDialog();
+      LabelForm.Dispose();
+      if (result == DialogResult.Cancel)
         return inObj;
 
       return LabelForm.m_CollectionOut;

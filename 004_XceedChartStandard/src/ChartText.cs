@@ -480,8 +480,10 @@ namespace Xceed.Chart.Standard
          form.Location = location;
          form.Text = "Text Properties Editor";
 
+         DialogResult result = form.ShowDialog();
+         form.Dispose();
 
-         if (form.ShowDialog() == DialogResult.OK)
+         if (result == DialogResult.OK)
          {
             InitFromText((ChartText)form.m_ObjectOut);
             return true;

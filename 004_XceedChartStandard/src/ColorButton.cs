@@ -90,6 +90,14 @@ namespace Xceed.Chart.Standard
          m_Window.ShowPopupWindow( rect, this );
       }
 
+      protected override void Dispose( bool disposing )
+      {
+         if( disposing )
+            m_Window.Dispose();
+
+         base.Dispose( disposing );
+      }
+
       protected void OnColorChanged()
       {
          if( ColorChanged != null )

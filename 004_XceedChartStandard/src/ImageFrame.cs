@@ -452,6 +452,7 @@ namespace Xceed.Chart.Standard
       editor.Location             = location;
 
       DialogResult result         = editor.ShowDialog();
+      editor.Dispose();
 
       if( result == DialogResult.Cancel )
         return false;

@@ -178,7 +178,10 @@ namespace Xceed.Chart.Standard
 			editor.Location = location;
 			editor.Text = "Shadow Editor";
 
-			if(editor.ShowDialog() == DialogResult.OK)
+			DialogResult result = editor.ShowDialog();
+			editor.Dispose();
+
+			if(result == DialogResult.OK)
 			{
 				InitFromShadow( (Shadow) editor.m_ObjectOut );
 				return true;

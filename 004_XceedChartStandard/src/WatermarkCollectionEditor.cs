@@ -23,9 +23,11 @@ namespace Xceed.Chart.Standard
 	    //I need to create a form in order to display the collection
 	    WatermarkCollectionForm sf = new WatermarkCollectionForm( /*top level=*/true );
 	    sf.m_CollectionIn = (WatermarkCollection) inObj;
+	    System.Windows.Forms.DialogResult result = sf.ShowDialog();
+	    sf.Dispose();
 
 	    //if the user presses cancel the just discart any changes and return
-	    if( sf.ShowDialog() ==  System.Windows.Forms.DialogResult.Cancel )
+	    if( result ==  System.Windows.Forms.DialogResult.Cancel )
       {
 		    return inObj;
 	    }
