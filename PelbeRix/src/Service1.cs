@@ -968,10 +968,10 @@ namespace PelbeRix
                         break;
                     }
                 }
-                DateTime strDateRun = new DateTime(oDesiredDate.Year, oDesiredDate.Month, oDesiredDate.Day, 22, 55, 0, 0);
-                if (strDateRun < DateTime.Now)
-                    strDateRun = strDateRun.AddDays(7);
-                int ts = (int)(DateTime.Now - strDateRun).TotalMilliseconds;
+                DateTime oDateRun = new DateTime(oDesiredDate.Year, oDesiredDate.Month, oDesiredDate.Day, 22, 55, 0, 0);
+                if (oDateRun < DateTime.Now)
+                    oDateRun = oDateRun.AddDays(7);
+                int ts = (int)(DateTime.Now - oDateRun).TotalMilliseconds;
                 try
                 {
                     if (ts < 0)
@@ -1013,7 +1013,7 @@ namespace PelbeRix
 
                 int iTimePeriod = 7;
                 DateTime oDesiredDate = DateTime.Now.AddDays(1);
-                DateTime strDateRun;
+                DateTime oDateRun;
                 for (int i = 0; i < iTimePeriod; i++)
                 {
                     if (oDesiredDate.AddDays(i).DayOfWeek.ToString() == "Friday")
@@ -1022,8 +1022,8 @@ namespace PelbeRix
                         break;
                     }
                 }
-                strDateRun = new DateTime(oDesiredDate.Year, oDesiredDate.Month, oDesiredDate.Day, 22, 55, 0, 0);
-                int ts = (int)(DateTime.Now - strDateRun).TotalMilliseconds;
+                oDateRun = new DateTime(oDesiredDate.Year, oDesiredDate.Month, oDesiredDate.Day, 22, 55, 0, 0);
+                int ts = (int)(DateTime.Now - oDateRun).TotalMilliseconds;
                 if (ts < 0)
                     ts = -ts;
                 timer.Interval = ts;
