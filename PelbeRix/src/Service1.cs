@@ -263,7 +263,7 @@ namespace PelbeRix
                         try
                         {
                             DateTime CheckedOutDate = Convert.ToDateTime(dr["CheckedOutDate"]);
-                            CheckedOutDate = CheckedOutDate.AddMinutes(-(int)(CheckedOutDate.Minute % iPrecisionVale));
+                            CheckedOutDate = CheckedOutDate.AddMinutes(-(CheckedOutDate.Minute % iPrecisionVale));
                             try
                             {
                                 int iServerID = serverData.FirstOrDefault(x => x.Value == dr["ServerName"].ToString().Trim().ToUpper()).Key;
@@ -289,7 +289,7 @@ namespace PelbeRix
                                         dt.Rows.Add(row);
                                         #endregion "Build datatable"
                                     }
-                                    CheckedOutDate = CheckedOutDate.AddMinutes(Convert.ToDouble(iPrecisionVale));
+                                    CheckedOutDate = CheckedOutDate.AddMinutes(iPrecisionVale);
                                 }
                             }
                             catch (Exception e1)
@@ -541,7 +541,7 @@ namespace PelbeRix
                     try
                     {
                         DateTime CheckedOutDate = Convert.ToDateTime(dr["CheckedOutDate"]);
-                        CheckedOutDate = CheckedOutDate.AddMinutes(-(int)(CheckedOutDate.Minute % iPrecisionVale));
+                        CheckedOutDate = CheckedOutDate.AddMinutes(-(CheckedOutDate.Minute % iPrecisionVale));
 
                         int iServerID = serverData.FirstOrDefault(x => x.Value == dr["ServerName"].ToString().Trim().ToUpper()).Key;
                         int iUserID = userData.FirstOrDefault(x => x.Value == dr["UserName"].ToString().Trim().ToUpper()).Key;
@@ -553,7 +553,7 @@ namespace PelbeRix
                             while (CheckedOutDate < Convert.ToDateTime(dr["DateField"]))
                             {
                                 dt.Rows.Add(iServerID, iUserID, iHostID, iAppID, CheckedOutDate, dr["LingerValue"], dr["Licenses"], dr["ID"], dr["ProjectID"]);
-                                CheckedOutDate = CheckedOutDate.AddMinutes(Convert.ToDouble(iPrecisionVale));
+                                CheckedOutDate = CheckedOutDate.AddMinutes(iPrecisionVale);
                             }
                             if (dt.Rows.Count > 100000)
                             {
