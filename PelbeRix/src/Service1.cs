@@ -99,17 +99,17 @@ namespace PelbeRix
                                 try
                                 {
                                     CGlobalLogging.Debug("CallService_DoWork", "Processing");
-                                    int iPrecisionVale = 15;
+                                    int iPrecisionValue = 15;
                                     RegistryKey oRegistrykey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\FENROTOR World\FENROTOR FlexReport Service\PrecisionMinute");
                                     if (oRegistrykey != null)
                                     {
-                                        iPrecisionVale = Convert.ToInt32(oRegistrykey.GetValue("PrecisionMinute", iPrecisionVale));
+                                        iPrecisionValue = Convert.ToInt32(oRegistrykey.GetValue("PrecisionMinute", iPrecisionValue));
                                     }
 
                                     Database oD = DatabaseFactory.CreateDatabase();
                                     if (oD.DbProviderFactory.ToString() == "System.Data.SqlClient.SqlClientFactory")
                                     {
-                                        SamplingNewRecordSql(iPrecisionVale);
+                                        SamplingNewRecordSql(iPrecisionValue);
                                     }
                                     else
                                     {
@@ -125,7 +125,7 @@ namespace PelbeRix
                                         }
                                         else
                                         {
-                                            SamplingNewRecord(iPrecisionVale);
+                                            SamplingNewRecord(iPrecisionValue);
                                         }
                                     }
                                 }
@@ -153,7 +153,7 @@ namespace PelbeRix
         }
 
         // This method adds sampling records on SQL Server. The samples are collected in memory and bulk copied into the temporary table.
-        private static void SamplingNewRecordSql(int iPrecisionVale)
+        private static void SamplingNewRecordSql(int iPrecisionValue)
         {
             DatabaseSettings settings;
             Dictionary<int, string> appData = new Dictionary<int, string>();
@@ -172,7 +172,7 @@ namespace PelbeRix
                     if (oConn.State == ConnectionState.Closed)
                         oConn.Open();
                     CGlobalLogging.Error("SamplingNewRecordSql", "Database connected");
-                    CGlobalLogging.Debug("SamplingNewRecordSql", "Starting with iPrecisionVale: " + iPrecisionVale.ToString());
+                    CGlobalLogging.Debug("SamplingNewRecordSql", "Starting with iPrecisionVale: " + iPrecisionValue.ToString());
                     Database oD = DatabaseFactory.CreateDatabase();
                     try
                     {
@@ -263,7 +263,7 @@ namespace PelbeRix
                         try
                         {
                             DateTime CheckedOutDate = Convert.ToDateTime(dr["CheckedOutDate"]);
-                            CheckedOutDate = CheckedOutDate.AddMinutes(-(CheckedOutDate.Minute % iPrecisionVale));
+                            CheckedOutDate = CheckedOutDate.AddMinutes(-(CheckedOutDate.Minute % iPrecisionValue));
                             try
                             {
                                 int iServerID = serverData.FirstOrDefault(x => x.Value == dr["ServerName"].ToString().Trim().ToUpper()).Key;
@@ -289,7 +289,7 @@ namespace PelbeRix
                                         dt.Rows.Add(row);
                                         #endregion "Build datatable"
                                     }
-                                    CheckedOutDate = CheckedOutDate.AddMinutes(iPrecisionVale);
+                                    CheckedOutDate = CheckedOutDate.AddMinutes(iPrecisionValue);
                                 }
                             }
                             catch (Exception e1)
@@ -417,7 +417,7 @@ namespace PelbeRix
 
         }
 
-        private static void SamplingNewRecord(int iPrecisionVale)
+        private static void SamplingNewRecord(int iPrecisionValue)
         {
             OleDbConnection oConn = null;
             try
@@ -426,7 +426,7 @@ namespace PelbeRix
                 Dictionary<int, string> serverData = new Dictionary<int, string>();
                 Dictionary<int, string> userData = new Dictionary<int, string>();
                 Dictionary<int, string> hostData = new Dictionary<int, string>();
-                CGlobalLogging.Debug("SamplingNewRecord", "Starting with iPrecisionVale: " + iPrecisionVale.ToString());
+                CGlobalLogging.Debug("SamplingNewRecord", "Starting with iPrecisionVale: " + iPrecisionValue.ToString());
                 Database oD = DatabaseFactory.CreateDatabase();
                 DbCommand oCmd;
                 DatabaseSettings settings = (DatabaseSettings)ConfigurationManager.GetSection("dataConfiguration");
@@ -541,7 +541,7 @@ namespace PelbeRix
                     try
                     {
                         DateTime CheckedOutDate = Convert.ToDateTime(dr["CheckedOutDate"]);
-                        CheckedOutDate = CheckedOutDate.AddMinutes(-(CheckedOutDate.Minute % iPrecisionVale));
+                        CheckedOutDate = CheckedOutDate.AddMinutes(-(CheckedOutDate.Minute % iPrecisionValue));
 
                         int iServerID = serverData.FirstOrDefault(x => x.Value == dr["ServerName"].ToString().Trim().ToUpper()).Key;
                         int iUserID = userData.FirstOrDefault(x => x.Value == dr["UserName"].ToString().Trim().ToUpper()).Key;
@@ -553,7 +553,7 @@ namespace PelbeRix
                             while (CheckedOutDate < Convert.ToDateTime(dr["DateField"]))
                             {
                                 dt.Rows.Add(iServerID, iUserID, iHostID, iAppID, CheckedOutDate, dr["LingerValue"], dr["Licenses"], dr["ID"], dr["ProjectID"]);
-                                CheckedOutDate = CheckedOutDate.AddMinutes(iPrecisionVale);
+                                CheckedOutDate = CheckedOutDate.AddMinutes(iPrecisionValue);
                             }
                             if (dt.Rows.Count > 100000)
                             {
