@@ -78,7 +78,7 @@ INSERT INTO tblUserDetailedLogPrev VALUES ('LIC2','bob','pc-bob','INVENTOR','202
             return FlexReportTestDb.Rows("select ServerName, UserName, UserHost, AppName, DateField, LingerValue, Licenses, ID, ProjectID from UserDetailedLogTemp order by ID desc, DateField");
         }
 
-        // S2: each known checkout, new or still open, gives one row of ids per 15-minute step from its start (seconds and
+        // Each known checkout, new or still open, gives one row of ids per 15-minute step from its start (seconds and
         // minutes cut to the step) to its end; IsNull(Licenses,1) and the linger flag come through; unknown names give none.
         [Fact]
         public void SamplingOnSqlServer_WritesOneRowPerPrecisionStep()
@@ -107,7 +107,7 @@ INSERT INTO tblUserDetailedLogPrev VALUES ('LIC2','bob','pc-bob','INVENTOR','202
             Assert.Equal("2|2|2|1|2026-12-10 11:15|1|3|3|", Samples()[1]);
         }
 
-        // S4: UpdateTable fills the eleven tblTemp* tables, joining the junctions' text ids (Convert(int, ...)) and the samples' ids
+        // UpdateTable fills the eleven tblTemp* tables, joining the junctions' text ids (Convert(int, ...)) and the samples' ids
         // (names compared as SQL Server's usual collation does, without case).
         [Fact]
         public void UpdateTable_FillsTheElevenTempTables()
@@ -153,7 +153,7 @@ INSERT INTO tblUserDetailedLogPrev VALUES ('LIC2','bob','pc-bob','INVENTOR','202
                 return oReader.ReadToEnd().Split('\n');
         }
 
-        // S1: OnStart logs its start and end and starts the sampling worker.
+        // OnStart logs its start and end and starts the sampling worker.
         [Fact]
         public void OnStart_StartsTheSamplingWorker()
         {
@@ -181,7 +181,7 @@ INSERT INTO tblUserDetailedLogPrev VALUES ('LIC2','bob','pc-bob','INVENTOR','202
             Assert.Equal("FENROTOR FlexReport Sampling Service", oService.ServiceName);
         }
 
-        // S6: TrackErrorLog writes a dated SamplingLog line and removes the "Log" files older than two months, and only those.
+        // TrackErrorLog writes a dated SamplingLog line and removes the "Log" files older than two months, and only those.
         [Fact]
         public void TrackErrorLog_WritesTheDatedLogAndRemovesOldLogs()
         {

@@ -72,7 +72,7 @@ INSERT INTO tblUserDetailedLogPrev VALUES ('LIC2','bob','pc-bob','INVENTOR','202
             return FlexReportTestDb.Rows("select ServerName, UserName, UserHost, AppName, DateField, LingerValue, Licenses, ID, ProjectID from UserDetailedLogTemp order by ID desc, DateField");
         }
 
-        // S3: each checkout gives one row of ids per 15-minute step into the -temp.mdb (seconds and minutes cut to the
+        // Each checkout gives one row of ids per 15-minute step into the -temp.mdb (seconds and minutes cut to the
         // step); IIf(IsNull(Licenses) OR Licenses=0,1,..) and the linger flag come through; a small file is no reason to stop.
         [Fact]
         public void SamplingOnAccess_WritesOneRowPerPrecisionStepIntoTheTempFile()
@@ -99,7 +99,7 @@ INSERT INTO tblUserDetailedLogPrev VALUES ('LIC2','bob','pc-bob','INVENTOR','202
             Assert.Equal("2|2|2|1|2026-12-10 11:15|1|3|3|", Samples()[1]);
         }
 
-        // S4 on Access: UpdateTable reads the .mdb (and the samples through its link) and fills the eleven tblTemp*
+        // On Access, UpdateTable reads the .mdb (and the samples through its link) and fills the eleven tblTemp*
         // tables of the -temp.mdb.
         [Fact]
         public void UpdateTableOnAccess_FillsTheElevenTempTablesOfTheTempFile()
@@ -121,7 +121,7 @@ INSERT INTO tblUserDetailedLogPrev VALUES ('LIC2','bob','pc-bob','INVENTOR','202
             }
         }
 
-        // S1 in Access mode: without the installer's Compactmdb key, Main compacts nothing and goes on to the hourly refresh
+        // In Access mode, without the installer's Compactmdb key, Main compacts nothing and goes on to the hourly refresh
         // and the service's run.
         [Fact]
         public void Main_WithoutTheCompactmdbKey_GoesOnToTheService()
@@ -131,7 +131,7 @@ INSERT INTO tblUserDetailedLogPrev VALUES ('LIC2','bob','pc-bob','INVENTOR','202
             typeof(Service1).Assembly.EntryPoint.Invoke(null, null);
         }
 
-        // S5: with the last compaction more than a week back, CompactMDB launches "FENROTOR FlexReport Compact MDB.exe"
+        // With the last compaction more than a week back, CompactMDB launches "FENROTOR FlexReport Compact MDB.exe"
         // on the .mdb. It is looked for from four folders above the bin folder: the one built for the service is put there.
         [Fact]
         public void CompactMDB_LaunchesTheCompactorOnTheMdb()
