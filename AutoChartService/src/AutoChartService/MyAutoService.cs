@@ -147,10 +147,10 @@ namespace AutoChartService
             if (System.IO.Directory.Exists(strPathFileNameToSave) && System.IO.Directory.GetFiles(strPathFileNameToSave, "*.xml").Length == 1 && ClaimScheduler())
             {
                 //New File
-                System.ComponentModel.BackgroundWorker luBackobjAutoChart = new System.ComponentModel.BackgroundWorker();
-                luBackobjAutoChart.DoWork += new System.ComponentModel.DoWorkEventHandler(BackobjAutoChart_DoWork);
-                luBackobjAutoChart.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(BackobjAutoChart_RunWorkerCompleted);
-                luBackobjAutoChart.RunWorkerAsync();
+                System.ComponentModel.BackgroundWorker objAutoChart = new System.ComponentModel.BackgroundWorker();
+                objAutoChart.DoWork += new System.ComponentModel.DoWorkEventHandler(BackobjAutoChart_DoWork);
+                objAutoChart.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(BackobjAutoChart_RunWorkerCompleted);
+                objAutoChart.RunWorkerAsync();
             }
             return;
 
