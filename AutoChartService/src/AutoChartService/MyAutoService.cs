@@ -581,7 +581,7 @@ namespace AutoChartService
                                     if (objSchedule.HourlyTime > 0)
                                     {
                                         System.DateTime dtUpdateTime;
-                                        int iHourly = Convert.ToInt32(objSchedule.HourlyTime);
+                                        int iHourly = objSchedule.HourlyTime;
                                         String strUpdateTime = objSchedule.DailyTime;
                                         TrackAutoChart("BackobjAutoChart_DoWork", "strUpdateTime:" + strUpdateTime);
                                         if (string.IsNullOrEmpty(strUpdateTime))
@@ -640,7 +640,7 @@ namespace AutoChartService
                                 {
                                     TrackAutoChart("BackobjAutoChart_DoWork", "Daily started");
                                     System.DateTime dtUpdateTime;
-                                    String strUpdateTime = (objSchedule.DailyTime).Trim().ToString();
+                                    String strUpdateTime = objSchedule.DailyTime.Trim();
                                     TrackAutoChart("BackobjAutoChart_DoWork", "strUpdateTime:" + strUpdateTime);
                                     if (string.IsNullOrEmpty(strUpdateTime))
                                     {
