@@ -655,7 +655,7 @@ namespace AutoChartService
                                     
                                     if (tsTime.TotalMinutes >= 0 && tsTime.TotalMinutes < 60)
                                     {
-                                        if ((objSchedule.D_Sunday && System.Convert.ToInt32(dtCurrentTime.DayOfWeek) == 0) |
+                                        if ((objSchedule.D_Sunday && dtCurrentTime.DayOfWeek == System.DayOfWeek.Sunday) |
                                             (objSchedule.D_Monday && dtCurrentTime.DayOfWeek == System.DayOfWeek.Monday) |
                                             (objSchedule.D_Tuesday && dtCurrentTime.DayOfWeek == System.DayOfWeek.Tuesday) |
                                             (objSchedule.D_Wednesday && dtCurrentTime.DayOfWeek == System.DayOfWeek.Wednesday) |
@@ -751,7 +751,7 @@ namespace AutoChartService
                                         System.DateTime dtMonthStart = new System.DateTime(dtUpdateTime.Year, dtUpdateTime.Month, 1);
                                         int count = 0;
 
-                                        if ((objSchedule.M_Selected_Day.Equals("Sunday") && System.Convert.ToInt32(dtCurrentTime.DayOfWeek) == 0) |
+                                        if ((objSchedule.M_Selected_Day.Equals("Sunday") && dtCurrentTime.DayOfWeek == System.DayOfWeek.Sunday) |
                                         (objSchedule.M_Selected_Day.Equals("Monday") && dtCurrentTime.DayOfWeek == System.DayOfWeek.Monday) |
                                         (objSchedule.M_Selected_Day.Equals("Tuesday") && dtCurrentTime.DayOfWeek == System.DayOfWeek.Tuesday) |
                                         (objSchedule.M_Selected_Day.Equals("Wednesday") && dtCurrentTime.DayOfWeek == System.DayOfWeek.Wednesday) |
