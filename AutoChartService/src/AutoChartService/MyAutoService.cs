@@ -414,7 +414,7 @@ namespace AutoChartService
             }
         }
 
-        private void RestartWorkerWhileErrorHappen(string strRestartFilebName)
+        private void RestartWorkerWhileErrorHappen(string strRestartFileName)
         {
             try
             {
