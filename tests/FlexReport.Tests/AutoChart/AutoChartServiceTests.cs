@@ -50,7 +50,7 @@ namespace FlexReport.Tests.AutoChart
                 System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(oError).Throw();
         }
 
-        // A1-A4, A7 through the real host (App.config's endpoint) and a WCF client.
+        // Storing, listing, reading back, deleting and the connection calls, through the real host (App.config's endpoint) and a WCF client.
         [Fact]
         public void Host_StoresListsReadsAndDeletesReportsOverWcf()
         {
@@ -154,7 +154,7 @@ namespace FlexReport.Tests.AutoChart
             return File.Exists(strLog) ? File.ReadAllLines(strLog).Count(x => x.EndsWith("BackobjAutoChart_DoWork==>single thread started")) : 0;
         }
 
-        // A5 and A6: due Daily, Hourly and Monthly reports get their chart and their next time; a Daily report for another
+        // Due Daily, Hourly and Monthly reports get their chart and their next time; a Daily report for another
         // weekday is left alone; a Daily report missed by more than an hour only moves on; a report without data is passed
         // over; a second start adds no second scheduler. CreateAutoChart draws the summed samples of the report's servers
         // at once, and a feature without samples gives a chart without a line; a week report taken on a Sunday, where weeks
