@@ -22,7 +22,7 @@ namespace FlexReport.Tests.ChartCore
 			return axis.m_arrDisplayedMajorTicks.Cast<object>().Select( Convert.ToDouble ).ToArray();
 		}
 
-		// C1: the seven standard axes, custom axes, the walls, the predefined styles, an independent clone
+		// the seven standard axes, custom axes, the walls, the predefined styles, an independent clone
 		[Fact]
 		public void ChartHasItsAxesWallsAndPredefinedStyles()
 		{
@@ -77,7 +77,7 @@ namespace FlexReport.Tests.ChartCore
 			Assert.Equal( 1f, chart.Wall( ChartWallType.Back ).Width );
 		}
 
-		// C4: an axis' const lines and labels are added, indexed and cloned as collections
+		// an axis' const lines and labels are added, indexed and cloned as collections
 		[Fact]
 		public void AxisConstLinesAndLabelsAddIndexAndClone()
 		{
@@ -112,7 +112,7 @@ namespace FlexReport.Tests.ChartCore
 			Assert.NotSame( label, labels[0] );
 		}
 
-		// C11: a control renders its chart in 3D and 2D and keeps the device for the conversions; the axes scale to the data
+		// a control renders its chart in 3D and 2D and keeps the device for the conversions; the axes scale to the data
 		[Fact]
 		public void ControlRendersItsChartScalesTheAxesAndConvertsThroughTheDevice()
 		{
@@ -175,7 +175,7 @@ namespace FlexReport.Tests.ChartCore
 			Assert.Equal( 1.0, Ticks( vertical ).Last() );
 		}
 
-		// C12: each render refills the control's automatic legend from its charts: an item a series, a surface's palette
+		// each render refills the control's automatic legend from its charts: an item a series, a surface's palette
 		// zones in SeriesLogic mode with the series' format, nothing for a chart that displays on no legend
 		[Fact]
 		public void RenderFillsTheLegendFromTheChartsSeries()

@@ -30,7 +30,7 @@ namespace FlexReport.Tests.ChartCore
 			return Enumerable.Range( 0, ds.Count ).Select( i => ds[i] ).ToArray();
 		}
 
-		// C2: every AddBubble form, the order by size (DBNull last), the data series, the bubble scale
+		// every AddBubble form, the order by size (DBNull last), the data series, the bubble scale
 		[Fact]
 		public void BubbleSeriesTakesBubblesOrdersThemBySizeAndHandsOutItsData()
 		{
@@ -88,7 +88,7 @@ namespace FlexReport.Tests.ChartCore
 			Assert.Same( bubble.BubbleBorder, bubble.m_CurDataPoint.m_LineProps );
 		}
 
-		// C3: a grid surface beside bubbles: drawn in 3D only; after a render its automatic palette spans its values in
+		// a grid surface beside bubbles: drawn in 3D only; after a render its automatic palette spans its values in
 		// PaletteSteps steps, or follows the vertical axis' ticks; the custom palette once the automatic one is off; its frame
 		[Fact]
 		public void SurfaceSeriesBuildsItsAutomaticPaletteFromItsValues()
@@ -136,7 +136,7 @@ namespace FlexReport.Tests.ChartCore
 			control.Render( new SceneGL() );
 		}
 
-		// C1: a cloned chart has series of its own, a series clones before it joins a chart; the series editor's grid
+		// a cloned chart has series of its own, a series clones before it joins a chart; the series editor's grid
 		// writes a number typed in a cell into its series, and puts the value back for text that is no number
 		[Fact]
 		public void ChartCloneHasIndependentSeries()
