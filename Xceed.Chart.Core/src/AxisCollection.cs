@@ -26,44 +26,44 @@ namespace Xceed.Chart.Core
 
             // Initialize the default axes
             Axis axis = new VerticalAxis();
-            axis.m_nAxisId = 0;
+            axis.m_nAxisId = (int)StandardAxis.PrimaryY;
             axis.m_bVisible = true;
             axis.m_arrMajorLineWalls.Add( ChartWallType.Left );
             axis.m_arrMajorLineWalls.Add( ChartWallType.Back );
             AddNoRebind( axis );
 
             axis = new VerticalAxis();
-            axis.m_nAxisId = 1;
+            axis.m_nAxisId = (int)StandardAxis.SecondaryY;
             axis.m_bVisible = false;
             axis.m_PredefinedPos = AxisPredefinedPosition.BackRight;
             AddNoRebind( axis );
 
             axis = new HorizontalAxis();
-            axis.m_nAxisId = 2;
+            axis.m_nAxisId = (int)StandardAxis.PrimaryX;
             axis.m_bVisible = true;
             axis.m_PredefinedPos = AxisPredefinedPosition.FrontBottom;
             axis.m_arrMajorLineWalls.Add( ChartWallType.Floor );
             AddNoRebind( axis );
 
             axis = new HorizontalAxis();
-            axis.m_nAxisId = 3;
+            axis.m_nAxisId = (int)StandardAxis.SecondaryX;
             axis.m_bVisible = false;
             axis.m_PredefinedPos = AxisPredefinedPosition.BackTop;
             AddNoRebind( axis );
 
             axis = new DepthAxis();
-            axis.m_nAxisId = 4;
+            axis.m_nAxisId = (int)StandardAxis.Depth;
             axis.m_bVisible = true;
             axis.m_PredefinedPos = AxisPredefinedPosition.BottomRight;
             AddNoRebind( axis );
 
             axis = new RadarAxis();
-            axis.m_nAxisId = 5;
+            axis.m_nAxisId = (int)StandardAxis.RadarAxis;
             axis.m_bVisible = true;
             AddNoRebind( axis );
 
             axis = new PolarAxis();
-            axis.m_nAxisId = 6;
+            axis.m_nAxisId = (int)StandardAxis.PolarAxis;
             axis.m_bVisible = true;
             AddNoRebind( axis );
 
@@ -151,13 +151,13 @@ namespace Xceed.Chart.Core
             int i;
             for( i = 0; i < this.Count; i++ )
             {
-                if( i != 6 && i != 5 )
+                if( i != (int)StandardAxis.PolarAxis && i != (int)StandardAxis.RadarAxis )
                     ( (Axis)this[ i ] ).CalculateScaleAndRuler();
             }
 
             for( i = 0; i < this.Count; i++ )
             {
-                if( i != 6 && i != 5 )
+                if( i != (int)StandardAxis.PolarAxis && i != (int)StandardAxis.RadarAxis )
                     ( (Axis)this[ i ] ).CalculateCenterAndDimensions();
             }
         }
@@ -207,9 +207,9 @@ namespace Xceed.Chart.Core
 
         internal void InitFromChartStyle( PredefinedChartStyle style )
         {
-            Axis VertAxis = this.GetAxis( 0 );
-            Axis VertMirrorAxis = this.GetAxis( 1 );
-            Axis DepthAxis = this.GetAxis( 4 );
+            Axis VertAxis = this.GetAxis( (int)StandardAxis.PrimaryY );
+            Axis VertMirrorAxis = this.GetAxis( (int)StandardAxis.SecondaryY );
+            Axis DepthAxis = this.GetAxis( (int)StandardAxis.Depth );
 			
             switch( style )
             {
@@ -248,7 +248,7 @@ namespace Xceed.Chart.Core
         // Indices into the array of the standard axis objects
         internal bool IsStandardAxisId( int nAxisId )
         {
-            return( nAxisId <= 6 );
+            return( nAxisId <= (int)StandardAxis.PolarAxis );
         }
 
         // Returns the first index in the array of custom axis
@@ -261,8 +261,8 @@ namespace Xceed.Chart.Core
         {
             for( int i = 0; i < this.Count; i++ )
             {
-                if( i != 6 && 
-					i != 5 )
+                if( i != (int)StandardAxis.PolarAxis && 
+					i != (int)StandardAxis.RadarAxis )
                 {
                     ( (Axis)this[ i ] ).Render( scene, rp );
                 }
@@ -273,8 +273,8 @@ namespace Xceed.Chart.Core
         {
             for( int i = 0; i < this.Count; i++ )
             {
-                if( i != 6 && 
-					i != 5 )
+                if( i != (int)StandardAxis.PolarAxis && 
+					i != (int)StandardAxis.RadarAxis )
                 {
                     ((Axis)this[ i ]).Render2D( scene, rp );
                 }

@@ -25,7 +25,7 @@ namespace Xceed.Chart.Core
 
             this.m_dBeginValue = 0;
             this.m_dEndValue = 0;
-            this.m_BeginEndAxisId = 2;
+            this.m_BeginEndAxisId = (int)StandardAxis.PrimaryX;
             this.m_bEnableBeginEnd = false;
 
             this.m_LineProps = new LineProperties();
