@@ -393,7 +393,7 @@ namespace Xceed.Chart.Core
 
         protected override int GetImageIndex( object obj, int index )
         {
-            return 18 + (int)( (Axis)obj ).m_AxisOrientation;
+            return (int)CollectionFormIcons.HorzAxis + (int)( (Axis)obj ).m_AxisOrientation;
         }
 
         protected override bool CanDeleteAtIndex( int nIndex )

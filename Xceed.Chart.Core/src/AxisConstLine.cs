@@ -326,7 +326,7 @@ namespace Xceed.Chart.Core
 
         protected override int GetImageIndex( object obj, int index )
         {
-            return 15;
+            return (int)CollectionFormIcons.AxisConstLine;
         }
     }
 

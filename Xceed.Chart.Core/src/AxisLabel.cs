@@ -282,7 +282,7 @@ namespace Xceed.Chart.Core
 
         protected override int GetImageIndex( object obj, int index )
         {
-            return 17;
+            return (int)CollectionFormIcons.AxisLabel;
         }
     }
 }
