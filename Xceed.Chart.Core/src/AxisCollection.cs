@@ -168,8 +168,8 @@ namespace Xceed.Chart.Core
             TypedArrayList arrNewSeries =
 				new TypedArrayList( typeof( int ) );
             arrSeries.Clear();
-            Axis ds1 = this.GetAxis( nAxisId );
-            ds1.GetDirectSeries( ref arrSeries );
+            Axis axis = this.GetAxis( nAxisId );
+            axis.GetDirectSeries( ref arrSeries );
 
             // Get any other axes and see if they are interconnected with this one
             bool bChanged = true;
@@ -179,7 +179,7 @@ namespace Xceed.Chart.Core
                 for( int i = 0; i < this.Count; i++ )
                 {
                     Axis NewAxis = (Axis)this[ i ];
-                    if( NewAxis.GetType() == ds1.GetType() &&
+                    if( NewAxis.GetType() == axis.GetType() &&
 						NewAxis.AxisId != nAxisId )
                     {
                         NewAxis.GetDirectSeries( ref arrNewSeries );

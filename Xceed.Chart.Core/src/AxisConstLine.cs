@@ -71,9 +71,9 @@ namespace Xceed.Chart.Core
         public object Clone()
         {
             ReflectorReplicator r = new ReflectorReplicator();
-            AxisConstLine nex = (AxisConstLine)r.Replicate( this );
-            nex.UpdateBackpointers( m_Parent );
-            return nex;
+            AxisConstLine copy = (AxisConstLine)r.Replicate( this );
+            copy.UpdateBackpointers( m_Parent );
+            return copy;
         }
 
         /// <summary>

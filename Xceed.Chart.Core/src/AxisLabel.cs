@@ -67,9 +67,9 @@ namespace Xceed.Chart.Core
         public object Clone()
         {
             ReflectorReplicator r = new ReflectorReplicator();
-            AxisLabel nex = (AxisLabel)r.Replicate( this );
-            r.UpdateBackpointers( nex, m_Parent );
-            return nex;
+            AxisLabel copy = (AxisLabel)r.Replicate( this );
+            r.UpdateBackpointers( copy, m_Parent );
+            return copy;
         }
 
         /// <summary>
