@@ -250,7 +250,7 @@ namespace Xceed.Chart.Core
     {
       LegendDataItem newItem ;
       LegendMarkShape legendMarkShape = GetLegendMarkShape() ;
-      TypedArrayList tAL = m_Chart.m_Legend.Data.Items ;
+      TypedArrayList legendItems = m_Chart.m_Legend.Data.Items ;
       LineProperties tempLine = new LineProperties( 1, Color.Black ) ;
 
       if ( m_bSmoothPalette )
@@ -264,7 +264,7 @@ namespace Xceed.Chart.Core
           double dValue = m_Palette.ValueByIndex( i ) ;
           ReplaceFormatCommandValue( "<zone_value>", dValue, m_ValueFormat, ref str ) ;
           newItem.Text = str ;
-          tAL.Add( newItem ) ;
+          legendItems.Add( newItem ) ;
         }
       }
       else
@@ -283,14 +283,14 @@ namespace Xceed.Chart.Core
           newItem.Text = str ;
           newItem.m_MarkLineProps = tempLine;
           newItem.m_MarkFillEffect.SetSolidColor( m_Palette.ColorByIndex( i ) ) ;
-          tAL.Add( newItem ) ;
+          legendItems.Add( newItem ) ;
         }
       }
     }
 
-    internal override void Render( SceneGL scene, RenderPass rm ) 
+    internal override void Render( SceneGL scene, RenderPass rp ) 
     {
-      base.Render( scene, rm ) ;
+      base.Render( scene, rp ) ;
 
       scene.FlushArrays() ;
 
@@ -301,7 +301,7 @@ namespace Xceed.Chart.Core
         return ;
       }
 
-      switch( rm )
+      switch( rp )
       {
         case RenderPass.MainScene :
         {
