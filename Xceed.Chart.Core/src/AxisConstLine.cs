@@ -310,8 +310,7 @@ namespace Xceed.Chart.Core
 
         protected override object OnAddButtonClicked() // virtual
         {
-            AxisConstLine r = new AxisConstLine();
-            return r;
+            return new AxisConstLine();
         }
 
         protected override object CreateCollection()

@@ -266,8 +266,7 @@ namespace Xceed.Chart.Core
 
         protected override object OnAddButtonClicked() // virtual
         {
-            AxisLabel r = new AxisLabel();
-            return r;
+            return new AxisLabel();
         }
 
         protected override object CreateCollection()

@@ -58,7 +58,7 @@ namespace Xceed.Chart.Core
 		{
 			m_bVisible = true;
 			m_bInflateMargins = false;
-			m_sName = new string( (char) '<', 1 )   +  "new series>";
+			m_sName = "<new series>";
 			m_arrVerticalAxes = new TypedArrayList( "Vertical Axes", typeof( System.Int32 ) );
 			m_arrVerticalAxes.Add( (int) StandardAxis.PrimaryY );
 			m_arrHorizontalAxes = new TypedArrayList( "Horizontal Axes", typeof( System.Int32 ) );
@@ -921,8 +921,7 @@ namespace Xceed.Chart.Core
 					format = format.Replace( commandName, (string)series[ index ] );
 				else
 				{
-					string formattedString = series.GetFormattedValue( index );
-					format = format.Replace( commandName, formattedString );
+					format = format.Replace( commandName, series.GetFormattedValue( index ) );
 				}
 			}
 			else
@@ -931,8 +930,7 @@ namespace Xceed.Chart.Core
 
 		internal void ReplaceFormatCommandValue( string commandName, double val, ValueFormatting valueFormat, ref string format )
 		{
-			string formattedString = valueFormat.FormatValue( val );
-			format = format.Replace( commandName, formattedString );
+			format = format.Replace( commandName, valueFormat.FormatValue( val ) );
 		}
 	}
 }

@@ -97,8 +97,7 @@ namespace Xceed.Chart.Core
     [ EditorBrowsable( EditorBrowsableState.Never ) ]
     public UserControl GetUserControl( DataSeriesGrid grid )
     {
-      SurfaceDataUserControl uc = new SurfaceDataUserControl( grid, this ); 
-      return uc ;
+      return new SurfaceDataUserControl( grid, this ) ;
     }
 
     [EditorBrowsable( EditorBrowsableState.Never )]
