@@ -25,7 +25,7 @@ namespace Xceed.Chart.Core
 
             this.m_dBeginValue = 0;
             this.m_dEndValue = 0;
-            this.m_BeginEndAxisId = 2;
+            this.m_BeginEndAxisId = (int)StandardAxis.PrimaryX;
             this.m_bEnableBeginEnd = false;
 
             this.m_LineProps = new LineProperties();
@@ -71,9 +71,9 @@ namespace Xceed.Chart.Core
         public object Clone()
         {
             ReflectorReplicator r = new ReflectorReplicator();
-            AxisConstLine nex = (AxisConstLine)r.Replicate( this );
-            nex.UpdateBackpointers( m_Parent );
-            return nex;
+            AxisConstLine copy = (AxisConstLine)r.Replicate( this );
+            copy.UpdateBackpointers( m_Parent );
+            return copy;
         }
 
         /// <summary>
@@ -310,8 +310,7 @@ namespace Xceed.Chart.Core
 
         protected override object OnAddButtonClicked() // virtual
         {
-            AxisConstLine r = new AxisConstLine();
-            return r;
+            return new AxisConstLine();
         }
 
         protected override object CreateCollection()
@@ -326,7 +325,7 @@ namespace Xceed.Chart.Core
 
         protected override int GetImageIndex( object obj, int index )
         {
-            return 15;
+            return (int)CollectionFormIcons.AxisConstLine;
         }
     }
 

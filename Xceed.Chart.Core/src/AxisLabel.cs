@@ -67,9 +67,9 @@ namespace Xceed.Chart.Core
         public object Clone()
         {
             ReflectorReplicator r = new ReflectorReplicator();
-            AxisLabel nex = (AxisLabel)r.Replicate( this );
-            r.UpdateBackpointers( nex, m_Parent );
-            return nex;
+            AxisLabel copy = (AxisLabel)r.Replicate( this );
+            r.UpdateBackpointers( copy, m_Parent );
+            return copy;
         }
 
         /// <summary>
@@ -266,8 +266,7 @@ namespace Xceed.Chart.Core
 
         protected override object OnAddButtonClicked() // virtual
         {
-            AxisLabel r = new AxisLabel();
-            return r;
+            return new AxisLabel();
         }
 
         protected override object CreateCollection()
@@ -282,7 +281,7 @@ namespace Xceed.Chart.Core
 
         protected override int GetImageIndex( object obj, int index )
         {
-            return 17;
+            return (int)CollectionFormIcons.AxisLabel;
         }
     }
 }
