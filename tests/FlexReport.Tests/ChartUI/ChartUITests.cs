@@ -112,7 +112,7 @@ namespace FlexReport.Tests.ChartUI
 		}
 
 		[Fact]
-		public void C8_ShadowEditor_HandsBackOnOK_KeepsOnCancel()
+		public void ShadowEditor_HandsBackOnOK_KeepsOnCancel()
 		{
 			Shadow shadow = new Shadow();
 			EditInGrid<Shadow>( false, s => s.Offset = new PointF( 9, 9 ) );
@@ -126,7 +126,7 @@ namespace FlexReport.Tests.ChartUI
 		}
 
 		[Fact]
-		public void C7_FrameEditors_EditACopyInTheFrameControl()
+		public void FrameEditors_EditACopyInTheFrameControl()
 		{
 			StandardFrame frame = new StandardFrame();
 			EditInGrid<StandardFrame>( true, f => f.OuterStyle = FrameBevelStyle.Raised );
@@ -168,7 +168,7 @@ namespace FlexReport.Tests.ChartUI
 		}
 
 		[Fact]
-		public void C9_ViewEditor_PredefinedProjectionChangesTheView()
+		public void ViewEditor_PredefinedProjectionChangesTheView()
 		{
 			View view = new View();
 			view.SetPredefinedProjection( PredefinedProjection.Orthogonal );
@@ -196,7 +196,7 @@ namespace FlexReport.Tests.ChartUI
 		}
 
 		[Fact]
-		public void C6_WatermarkCollectionEditor_AddsToACopy()
+		public void WatermarkCollectionEditor_AddsToACopy()
 		{
 			WatermarkCollection marks = new WatermarkCollection();
 			marks.Add( new Watermark() );
@@ -213,7 +213,7 @@ namespace FlexReport.Tests.ChartUI
 		}
 
 		[Fact]
-		public void C4_AxisEditors_AddCustomAxisConstLineAndLabel()
+		public void AxisEditors_AddCustomAxisConstLineAndLabel()
 		{
 			Chart chart = new Chart();
 			new ChartControlBase().Charts.Add( chart );
@@ -256,7 +256,7 @@ namespace FlexReport.Tests.ChartUI
 		}
 
 		[Fact]
-		public void C10_ColorButton_ClickShowsPopup_PickSetsColor()
+		public void ColorButton_ClickShowsPopup_PickSetsColor()
 		{
 			Form host = new Form();
 			ColorButton button = new ColorButton();
