@@ -178,7 +178,7 @@ namespace Xceed.Chart.Standard
 
       StringBuilder st = new StringBuilder();
       st.Append("<Label> <parameter value = \"");
-      st.AppendFormat("{0:}\"", ((ArrayList)EventCollection).LastIndexOf(this));
+      st.AppendFormat("{0:}\"", EventCollection.LastIndexOf(this));
       st.Append("/>  </Label>");
 
       return st.ToString();
@@ -209,7 +209,7 @@ namespace Xceed.Chart.Standard
       objectDescription.m_Object = this;
       objectDescription.m_nChartElement = ChartElement.Labels;
       objectDescription.m_arrIndices = new int[1];
-      objectDescription.m_arrIndices[0] = ((ArrayList)EventCollection).LastIndexOf(this);
+      objectDescription.m_arrIndices[0] = EventCollection.LastIndexOf(this);
     }
     #endregion
 
