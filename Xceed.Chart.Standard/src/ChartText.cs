@@ -709,7 +709,7 @@ namespace Xceed.Chart.Standard
          // Image filters
          if( m_FillEffect.HasImageFilters() )
          {
-            SizeF extraSize = ( SizeF )m_FillEffect.m_ImageFiltersCollection.GetMaxRequiredExtraBitmapSize();
+            SizeF extraSize = m_FillEffect.m_ImageFiltersCollection.GetMaxRequiredExtraBitmapSize();
             invalidRect.Inflate( extraSize.Width / 2, extraSize.Height / 2 );
          }
 
