@@ -278,11 +278,11 @@ namespace Xceed.Chart.Standard
     {
       set
       {
-        m_Backplane.m_FillEffect = (Xceed.Chart.GraphicsCore.FillEffect) value;
+        m_Backplane.m_FillEffect = value;
       }
       get
       {
-        return (FillEffect) m_Backplane.m_FillEffect;	
+        return m_Backplane.m_FillEffect;	
       }
     }
 
@@ -293,7 +293,7 @@ namespace Xceed.Chart.Standard
     {
       set
       {
-        m_Backplane.m_StandardFrame = (Xceed.Chart.GraphicsCore.StandardFrame) value;
+        m_Backplane.m_StandardFrame = value;
       }
       get
       {
