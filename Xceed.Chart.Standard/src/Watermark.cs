@@ -78,9 +78,7 @@ namespace Xceed.Chart.Standard
     public object Clone()
     {
 			ReflectorReplicator reflectorReplicator = new ReflectorReplicator();
-			Watermark clone = (Watermark) reflectorReplicator.Replicate( this );
-
-        return clone;
+			return reflectorReplicator.Replicate( this );
     }
 
     [EditorBrowsable( EditorBrowsableState.Never )]
