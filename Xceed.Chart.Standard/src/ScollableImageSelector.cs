@@ -27,14 +27,14 @@ namespace Xceed.Chart.Standard
 			{
 				if(m_ImageSelector != null)
 				{
-					m_ImageSelector.LayoutChanged -= new EventHandler(OnLaoyoutChanged);
+					m_ImageSelector.LayoutChanged -= new EventHandler(OnLayoutChanged);
 				}    
 			
 				m_ImageSelector = value;
 
 				if(m_ImageSelector != null)
 				{
-					m_ImageSelector.LayoutChanged += new EventHandler(OnLaoyoutChanged);
+					m_ImageSelector.LayoutChanged += new EventHandler(OnLayoutChanged);
 
 					m_ImageSelector.Parent = this;
 					m_ImageSelector.Location = new Point(0, 0);
@@ -78,7 +78,7 @@ namespace Xceed.Chart.Standard
 			}
 		}
 
-		private void OnLaoyoutChanged(object sender, EventArgs e)
+		private void OnLayoutChanged(object sender, EventArgs e)
 		{
 			m_ImageSelector.Height = m_ImageSelector.GetSize().Height;
 		}
