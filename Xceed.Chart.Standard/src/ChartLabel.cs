@@ -174,11 +174,11 @@ namespace Xceed.Chart.Standard
       if (m_Parent == null)
         return "";
 
-      RebindableArrayList EventCollection = m_Parent as RebindableArrayList;
+      RebindableArrayList LabelCollection = m_Parent as RebindableArrayList;
 
       StringBuilder st = new StringBuilder();
       st.Append("<Label> <parameter value = \"");
-      st.AppendFormat("{0:}\"", EventCollection.LastIndexOf(this));
+      st.AppendFormat("{0:}\"", LabelCollection.LastIndexOf(this));
       st.Append("/>  </Label>");
 
       return st.ToString();
@@ -196,9 +196,9 @@ namespace Xceed.Chart.Standard
     [EditorBrowsable(EditorBrowsableState.Never)]
     public void GetObjectDescription(int nID, ref ObjectDescription objectDescription)
     {
-      RebindableArrayList EventCollection = m_Parent as RebindableArrayList;
+      RebindableArrayList LabelCollection = m_Parent as RebindableArrayList;
 
-      if (EventCollection == null)
+      if (LabelCollection == null)
       {
         objectDescription.m_Object = null;
         objectDescription.m_nChartElement = 0;
@@ -209,7 +209,7 @@ namespace Xceed.Chart.Standard
       objectDescription.m_Object = this;
       objectDescription.m_nChartElement = ChartElement.Labels;
       objectDescription.m_arrIndices = new int[1];
-      objectDescription.m_arrIndices[0] = EventCollection.LastIndexOf(this);
+      objectDescription.m_arrIndices[0] = LabelCollection.LastIndexOf(this);
     }
     #endregion
 
