@@ -78,9 +78,7 @@ namespace Xceed.Chart.Standard
     public object Clone()
     {
 			ReflectorReplicator reflectorReplicator = new ReflectorReplicator();
-			Watermark clone = (Watermark) reflectorReplicator.Replicate( this );
-
-        return clone;
+			return reflectorReplicator.Replicate( this );
     }
 
     [EditorBrowsable( EditorBrowsableState.Never )]
@@ -278,11 +276,11 @@ namespace Xceed.Chart.Standard
     {
       set
       {
-        m_Backplane.m_FillEffect = (Xceed.Chart.GraphicsCore.FillEffect) value;
+        m_Backplane.m_FillEffect = value;
       }
       get
       {
-        return (FillEffect) m_Backplane.m_FillEffect;	
+        return m_Backplane.m_FillEffect;	
       }
     }
 
@@ -293,7 +291,7 @@ namespace Xceed.Chart.Standard
     {
       set
       {
-        m_Backplane.m_StandardFrame = (Xceed.Chart.GraphicsCore.StandardFrame) value;
+        m_Backplane.m_StandardFrame = value;
       }
       get
       {
